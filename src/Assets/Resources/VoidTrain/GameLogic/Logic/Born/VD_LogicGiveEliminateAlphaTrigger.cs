@@ -1,0 +1,49 @@
+using UnityEngine;
+
+public class VD_LogicGiveEliminateAlphaTrigger : VD_LogicBornTrigger
+{
+	public AnimatedUV aUV;
+	private bool oneTimeTrigger = false;
+	public Material accelerometerMat;
+	public Material normalMat;
+	
+	protected override void PhysicsTriggerExit (VD_Physics col)
+	{
+		if(aUV.timeToReach == 5) 	aUV.timeToFade = 5;
+		else 						aUV.timeToFade = 5 - aUV.timeToReach;
+		aUV.GIVEALPHA = false;
+		aUV.ELIMINATEALPHA = true;
+		aUV.SETCOLOR = false;
+		base.PhysicsTriggerExit (col);
+	}
+	
+	protected override void PhysicsTriggerEnter (VD_Physics col)
+	{
+		if(!oneTimeTrigger)
+		{
+			aUV.GIVEALPHA = true;
+			aUV.ELIMINATEALPHA = false;
+			aUV.SETCOLOR = false;
+			aUV.timeToFade = 5 - aUV.timeToReach;
+			oneTimeTrigger = true;
+		}
+	
+		base.PhysicsTriggerEnter (col);
+	}
+	
+	public override void Initialize ()
+	{
+		VD_HudManager hudManager = VD_HudManager.Instance;
+		if(hudManager.GetHudMode() == HudMode.Accelerometer)
+			GetComponent<Renderer>().material = accelerometerMat;
+		else
+			GetComponent<Renderer>().material = normalMat;
+		
+		base.Initialize ();
+	}
+	
+	public override void Reset ()
+	{	
+		base.Reset ();
+	}
+}

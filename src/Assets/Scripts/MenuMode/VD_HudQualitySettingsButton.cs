@@ -1,0 +1,42 @@
+using UnityEngine;
+
+public class VD_HudQualitySettingsButton : VD_HudMenuButtonWithText
+{
+	public override void OnAddedToHudManager()
+	{
+		base.OnAddedToHudManager();
+		if(menuManager.IsMenuMode(menuManager.GetGameState()) == true)
+		{
+			mDownHudElement = (VD_HudElement) hudManager.GetHudElement("SettingsBackToMainMenu");
+			mRightHudElement = (VD_HudElement) hudManager.GetHudElement("SettingsBackToMainMenu");
+		}
+		else
+		{
+			mDownHudElement = (VD_HudElement) hudManager.GetHudElement("PauseSettingsBackToPauseMainMenu");
+			mRightHudElement = (VD_HudElement) hudManager.GetHudElement("PauseSettingsBackToPauseMainMenu");
+		}
+	}
+
+	public override void ApplyHudElementEffects ()
+	{
+		SetTouched(isElementActivated());
+		
+		if(isElementPressDown())
+		{
+			PlaySound();
+		}
+		
+		if(isElementPressUpAndFingerReleased())
+		{
+			if(menuManager.IsMenuMode(menuManager.GetGameState()) == true)
+			{
+				menuManager.SetGameState(GameState.QualityOptions);
+			}
+			else
+			{
+				menuManager.SetGameState(GameState.PauseQualityOptions);
+			}
+		}
+	}
+	
+}

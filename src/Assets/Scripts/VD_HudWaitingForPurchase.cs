@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class VD_HudWaitingForPurchase : VD_HudElementTextured
+{
+
+}

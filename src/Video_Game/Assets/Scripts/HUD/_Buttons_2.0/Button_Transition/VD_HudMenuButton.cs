@@ -1,0 +1,25 @@
+using UnityEngine;
+
+public class VD_HudMenuButton : VD_HudButton
+{
+	protected VD_MenuManager menuManager = null;
+	
+	public GameState gameStateWhenPressed;
+	
+	override public void Initialize()
+	{
+		menuManager = VD_MenuManager.Instance;
+		
+		base.Initialize();
+	}
+    
+    public override void ApplyHudElementEffects()
+    {
+        base.ApplyHudElementEffects();
+
+        if(this.isElementPressUpAndFingerReleased())
+        {
+            this.menuManager.SetGameState(gameStateWhenPressed);
+        }
+    }
+}
