@@ -354,7 +354,7 @@ public class VD_BrushManager : VD_Manager {
 
 	void RefreshMouseParticlesList(){
 		for(int i = mouseParticles.Count-1; i >= 0; --i){
-			if(mouseParticles[i].GetCurrentState() == LogicState.Disactivated){
+			if(mouseParticles[i].GetCurrentState() == VD_Logic.LogicState.Disactivated){
 				mouseParticles.Remove (mouseParticles[i]);
 			}
 		}

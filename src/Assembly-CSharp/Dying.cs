@@ -1,0 +1,7 @@
+public enum Dying
+{
+	Box,
+	Normal,
+	Smashed,
+	Sucked
+}

@@ -1,0 +1,9 @@
+public enum RambleType
+{
+	Connect,
+	Fire,
+	Long,
+	Piston,
+	Rocks,
+	Rocks2
+}

@@ -1,0 +1,14 @@
+using UnityEngine;
+
+public class VD_LightningBolt : MonoBehaviour
+{
+	public void Enable()
+	{
+		throw new System.NotImplementedException();
+	}
+
+	public void Disable()
+	{
+		throw new System.NotImplementedException();
+	}
+}

@@ -1,0 +1,13 @@
+public enum CollisionLayer
+{
+	Standard,
+	Static,
+	Void,
+	WalkingEnemy,
+	Coconut,
+	Fillior,
+	Mandakkar,
+	ProbeShot,
+	AntenaRay,
+	Vaccumore,
+}

@@ -1,0 +1,5 @@
+public class VD_Collision
+{
+	public VD_PhysicsMovable otherObject;
+	public Direction direction;
+}

@@ -1,0 +1,34 @@
+using UnityEngine;
+
+public class VD_LogicBorn : VD_Logic
+{
+	public VD_PhysicsMovable GetBornPhysics()
+	{
+		throw new System.NotImplementedException();
+	}
+
+	public VD_Aura GetAura()
+	{
+		throw new System.NotImplementedException();
+	}
+
+	public void Move(MoveDirection direction)
+	{
+		throw new System.NotImplementedException();
+	}
+
+	public void Jump()
+	{
+		throw new System.NotImplementedException();
+	}
+
+	public void CancelBounce()
+	{
+		throw new System.NotImplementedException();
+	}
+
+	public void SetGetColorState(bool value)
+	{
+		throw new System.NotImplementedException();
+	}
+}

@@ -1,0 +1,4 @@
+public class VD_Screen
+{
+	public VD_Quad quad;
+}

@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public class VD_AudioComponent : MonoBehaviour
+{
+	public string clipName;
+	public bool isLoop;
+}

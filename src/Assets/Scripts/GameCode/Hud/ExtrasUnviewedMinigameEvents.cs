@@ -1,0 +1,7 @@
+public enum ExtrasUnviewedMinigameEvents
+{
+	Crawlaggar,
+	Custodiss,
+	Shyphonith,
+	Vaccumore
+}

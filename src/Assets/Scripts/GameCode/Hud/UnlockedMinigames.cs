@@ -1,0 +1,7 @@
+public enum UnlockedMinigames
+{
+	Crawlaggar,
+	Custodiss,
+	Shyphonith,
+	Vaccumore
+}

@@ -1,0 +1,25 @@
+public enum GameState
+{
+	LoadingMenuMode,
+	LoadingPlayMode,
+	LoadingCutSceneStoryTelling,
+	CutSceneStoryTelling,
+	MainMenu,
+	SelectLanguageFirstTime,
+	SelectControlsFirstTime,
+	KeyboardInputProfileNameFirstTime,
+	KeyboardInputProfileName,
+	DeleteProfileConfirmation,
+	SelectLanguage,
+	SettingsMenu,
+	QualityOptions,
+	ExtrasMenu,
+	Playing,
+	PauseMainMenu,
+	PauseSettingsMenu,
+	PauseQualityOptions,
+	SelectLanguagePause,
+	Minigame,
+	MinigameFinish,
+	PauseMinigameSettingsMenu
+}

@@ -1,0 +1,5 @@
+public enum SettingsUnviewedElements
+{
+	HasViewedInternetLanguage,
+	HasViewedOldSongs
+}

@@ -1,0 +1,11 @@
+using UnityEngine;
+
+public class VD_SocialNetworkManager : VD_Manager
+{
+	public static VD_SocialNetworkManager Instance;
+
+	void Awake()
+	{
+		Instance = this;
+	}
+}

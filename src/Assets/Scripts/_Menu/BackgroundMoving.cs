@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class BackgroundMoving : MonoBehaviour
+{
+	public void SetNoNeedToUpdate(bool b)
+	{
+		throw new System.NotImplementedException();
+	}
+}

@@ -1,0 +1,7 @@
+public enum LevelFlags
+{
+	AfterTutorial,
+	Challenge,
+	Normal,
+	NormalMode = Normal
+}

@@ -1,0 +1,8 @@
+public enum HudAlignment
+{
+	BottomLeft,
+	BottomRight,
+	Center,
+	TopLeft,
+	TopRight
+}

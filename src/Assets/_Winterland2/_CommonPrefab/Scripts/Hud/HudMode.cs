@@ -1,0 +1,5 @@
+public enum HudMode
+{
+	Accelerometer,
+	Slide
+}

@@ -1,0 +1,6 @@
+public enum MoveDirection
+{
+	Left,
+	Right,
+	Stop
+}

@@ -1,0 +1,38 @@
+using UnityEngine;
+
+public class VD_HudPalette : VD_HudElement
+{
+	public static VD_HudPalette Instance;
+
+	public TerrainColor choosenColor;
+
+	void Awake()
+	{
+		Instance = this;
+	}
+
+	public PaletteState GetPaletteState()
+	{
+		throw new System.NotImplementedException();
+	}
+
+	public void AutoFoldPalette()
+	{
+		throw new System.NotImplementedException();
+	}
+
+	public void ResetAddedPaletteColors()
+	{
+		throw new System.NotImplementedException();
+	}
+
+	public void SetRemainingPainting(float perc)
+	{
+		throw new System.NotImplementedException();
+	}
+
+	public void ShowNoMorePaintingsLeft(bool show, bool force)
+	{
+		throw new System.NotImplementedException();
+	}
+}

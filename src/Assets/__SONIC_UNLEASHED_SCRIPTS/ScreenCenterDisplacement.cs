@@ -1,0 +1,6 @@
+public enum ScreenCenterDisplacement
+{
+	None,
+	StartScreen,
+	EndScreen,
+}

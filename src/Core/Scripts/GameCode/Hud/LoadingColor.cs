@@ -1,0 +1,6 @@
+public enum LoadingColor
+{
+	Black,
+	Red,
+	White
+}

@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class VD_PaintGeometry
+{
+	public void Initialize()
+	{
+		throw new System.NotImplementedException();
+	}
+}

@@ -1,0 +1,7 @@
+public enum VD_Device
+{
+	IPhone,
+	IPad,
+	Android,
+	AndroidTablet,
+}

@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class VD_LogicTutorialCrawlaggar : VD_Logic
+{
+	public void FadeIn()
+	{
+		throw new System.NotImplementedException();
+	}
+}

@@ -1,0 +1,5 @@
+using UnityEngine;
+
+public class VD_HudElementDragable : VD_HudElementTextured
+{
+}

@@ -1,0 +1,12 @@
+public enum TerrainColor
+{
+	Black,
+	Blue,
+	Brown,
+	Empty,
+	Green,
+	NonTraspasableNonPaintable,
+	Red,
+	White,
+	Yellow
+}

@@ -1,0 +1,4 @@
+public class VD_TerrainCollision
+{
+	public bool hasCollided;
+}

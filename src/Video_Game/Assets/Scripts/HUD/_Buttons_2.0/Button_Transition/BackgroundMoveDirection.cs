@@ -1,0 +1,6 @@
+public enum BackgroundMoveDirection
+{
+	ToCenter,
+	ToLeftLevel,
+	ToRightLevel,
+}
