@@ -10,7 +10,15 @@ namespace UnityEngine
 		public float x, y;
 		public Vector2(float x, float y) { this.x = x; this.y = y; }
 		public static Vector2 zero => new Vector2(0f, 0f);
+		public static Vector2 one => new Vector2(1f, 1f);
+		public float magnitude => (float)Math.Sqrt(x * x + y * y);
+		public static float Distance(Vector2 a, Vector2 b) => (a - b).magnitude;
 		public static implicit operator Vector3(Vector2 v) => new Vector3(v.x, v.y, 0f);
+		public static implicit operator Vector2(Vector3 v) => new Vector2(v.x, v.y);
+		public static Vector2 operator +(Vector2 a, Vector2 b) => new Vector2(a.x + b.x, a.y + b.y);
+		public static Vector2 operator -(Vector2 a, Vector2 b) => new Vector2(a.x - b.x, a.y - b.y);
+		public static Vector2 operator *(Vector2 a, float d) => new Vector2(a.x * d, a.y * d);
+		public static Vector2 operator /(Vector2 a, float d) => new Vector2(a.x / d, a.y / d);
 		public override string ToString() => string.Format(CultureInfo.InvariantCulture, "({0:F1}, {1:F1})", x, y);
 	}
 
@@ -20,7 +28,7 @@ namespace UnityEngine
 		public Vector3(float x, float y, float z) { this.x = x; this.y = y; this.z = z; }
 		public static Vector3 zero => new Vector3(0f, 0f, 0f);
 		public static Vector3 one => new Vector3(1f, 1f, 1f);
-		internal float magnitude => (float)Math.Sqrt(x * x + y * y + z * z);
+		public float magnitude => (float)Math.Sqrt(x * x + y * y + z * z);
 		public Vector3 normalized { get { Vector3 v = this; v.Normalize(); return v; } }
 		// Unit length, or zero when too short to normalise
 		public void Normalize()
@@ -113,7 +121,7 @@ namespace UnityEngine
 	// Axis-aligned box
 	public struct Bounds
 	{
-		Vector3 center, extents;
+		public Vector3 center, extents;
 		internal Bounds(Vector3 center, Vector3 size) { this.center = center; extents = size * 0.5f; }
 		internal static Bounds FromPoints(IEnumerable<Vector3> points)
 		{
@@ -139,12 +147,17 @@ namespace UnityEngine
 		public static float Abs(float f) => Math.Abs(f);
 		public static float Min(float a, float b) => a < b ? a : b;
 		public static float Max(float a, float b) => a > b ? a : b;
+		public static float Clamp(float v, float min, float max) => v < min ? min : v > max ? max : v;
+		public static int Clamp(int v, int min, int max) => v < min ? min : v > max ? max : v;
+		public static float Lerp(float a, float b, float t) => a + (b - a) * Clamp01(t);
+		public static int FloorToInt(float f) => (int)Math.Floor(f);
 		public static float Clamp01(float v) => v < 0f ? 0f : v > 1f ? 1f : v;
 		public static float Sin(float f) => (float)Math.Sin(f);
 		public static float Cos(float f) => (float)Math.Cos(f);
 		public static float Sqrt(float f) => (float)Math.Sqrt(f);
 		public static float Pow(float f, float p) => (float)Math.Pow(f, p);
 		// Halves round to even, as Unity does
+		public static float Round(float f) => (float)Math.Round(f, MidpointRounding.ToEven);
 		public static int RoundToInt(float f) => (int)Math.Round(f, MidpointRounding.ToEven);
 	}
 

@@ -15,6 +15,7 @@ namespace UnityEngine
 		static double now, real;
 		static float scale = 1f;
 		public static float deltaTime { get; private set; }
+		public static float unscaledDeltaTime { get; private set; }
 		public static float time => (float)now;
 		// Sum of the frames' unscaled durations
 		public static float realtimeSinceStartup => (float)real;
@@ -24,10 +25,11 @@ namespace UnityEngine
 		{
 			frameCount++;
 			real += unscaled;
+			unscaledDeltaTime = unscaled;
 			deltaTime = unscaled * scale;
 			now += deltaTime;
 		}
-		internal static void Reset() { now = real = 0; deltaTime = 0f; frameCount = 0; scale = 1f; }
+		internal static void Reset() { now = real = 0; deltaTime = unscaledDeltaTime = 0f; frameCount = 0; scale = 1f; }
 	}
 
 	public struct Touch

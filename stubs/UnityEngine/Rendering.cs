@@ -170,9 +170,27 @@ namespace UnityEngine
 		}
 	}
 
+	// Renders nothing; an orthographic camera maps the screen to the world for real
 	public sealed class Camera : Behaviour
 	{
 		public float nearClipPlane { get; set; } = 0.3f;
+		public bool orthographic { get; set; }
+		public float orthographicSize { get; set; } = 5f;
+		public float aspect => (float)Screen.width / Screen.height;
+
+		public Vector3 ScreenToWorldPoint(Vector3 position)
+		{
+			float unitsPerPixel = orthographicSize * 2f / Screen.height;
+			Vector3 local = new Vector3((position.x - Screen.width * 0.5f) * unitsPerPixel, (position.y - Screen.height * 0.5f) * unitsPerPixel, position.z);
+			return transform.position + transform.rotation * local;
+		}
+
+		public Vector3 WorldToScreenPoint(Vector3 position)
+		{
+			float pixelsPerUnit = Screen.height / (orthographicSize * 2f);
+			Vector3 local = Quaternion.Inverse(transform.rotation) * (position - transform.position);
+			return new Vector3(local.x * pixelsPerUnit + Screen.width * 0.5f, local.y * pixelsPerUnit + Screen.height * 0.5f, local.z);
+		}
 	}
 
 	// No clips are played here: it keeps which one was asked for

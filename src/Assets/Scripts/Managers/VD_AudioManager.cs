@@ -1,8 +1,37 @@
+using System.Collections.Generic;
 using UnityEngine;
 
+// The game's sound: one song at a time (from the new or the old set), FX and voices played by name on a game object.
+// There is no sound device here: the manager keeps what plays, where and how loud, as it would hand it to Unity's audio.
 public class VD_AudioManager : VD_Manager
 {
 	public static VD_AudioManager Instance;
+
+	// seconds a song takes to fade out
+	public float songFadeOutTime = 1f;
+
+	public class PlayingSound
+	{
+		public string name;
+		public GameObject source;
+		public bool loop;
+		public bool isVoice;
+		// 2D: heard the same wherever the object is
+		public bool ignorePosition;
+		public int startFrame;
+	}
+
+	private float songVolume = 1f;
+	private float fxVolume = 1f;
+	private float voiceVolume = 1f;
+	private bool newSongs = true;
+	private string currentSong;
+	private bool songLoop;
+	private bool songPlaying;
+	private bool songPaused;
+	private float songFade = 1f;
+	private bool songFadingOut;
+	private List<PlayingSound> sounds = new List<PlayingSound>();
 
 	void Awake()
 	{
@@ -12,108 +41,186 @@ public class VD_AudioManager : VD_Manager
 	override public void Initialize()
 	{
 		base.Initialize();
-		throw new System.NotImplementedException();
+		sounds.Clear();
+		currentSong = null;
+		songPlaying = false;
+		songPaused = false;
 	}
 
-	override public void StartUpdating()
+	void Update()
 	{
-		base.StartUpdating();
-		throw new System.NotImplementedException();
+		if (songFadingOut)
+		{
+			songFade -= Time.unscaledDeltaTime / songFadeOutTime;
+			if (songFade <= 0f)
+			{
+				songFade = 0f;
+				songFadingOut = false;
+				songPlaying = false;
+			}
+		}
+		// sounds on destroyed objects end with them; with no clips here, a sound that does not loop lasts its frame
+		sounds.RemoveAll(s => s.source == null || (!s.loop && s.startFrame < Time.frameCount));
 	}
 
-	// Songs
-
-	public void PlaySong(string song, bool b)
+	// Plays a song of the current set; the song that is playing already goes on
+	public void PlaySong(string song, bool loop)
 	{
-		throw new System.NotImplementedException();
+		if (string.IsNullOrEmpty(song))
+		{
+			return;
+		}
+		if (song == currentSong && songPlaying && !songFadingOut)
+		{
+			return;
+		}
+		currentSong = song;
+		songLoop = loop;
+		RestartSong();
 	}
 
 	public void PlayCurrentSong()
 	{
-		throw new System.NotImplementedException();
+		if (currentSong != null)
+		{
+			songPlaying = true;
+			songPaused = false;
+			songFadingOut = false;
+			songFade = 1f;
+		}
 	}
 
 	public void RestartSong()
 	{
-		throw new System.NotImplementedException();
+		PlayCurrentSong();
 	}
 
 	public void PauseSong()
 	{
-		throw new System.NotImplementedException();
+		songPaused = true;
 	}
 
 	public bool IsSongPaused()
 	{
-		throw new System.NotImplementedException();
+		return songPaused;
 	}
 
 	public void FadeOutSong()
 	{
-		throw new System.NotImplementedException();
+		if (songPlaying)
+		{
+			songFadingOut = true;
+		}
 	}
 
+	// Which set the songs are played from: the new songs or the old ones
 	public void SetNewSongs(bool b)
 	{
-		throw new System.NotImplementedException();
+		newSongs = b;
 	}
 
-	// Fx and voices
+	public bool GetNewSongs()
+	{
+		return newSongs;
+	}
+
+	// The clip the song plays: the song in the current set, or nothing when no song plays
+	public string GetCurrentSongClip()
+	{
+		if (!songPlaying || songPaused)
+		{
+			return null;
+		}
+		return (newSongs ? "NewSongs/" : "OldSongs/") + currentSong;
+	}
+
+	// The volume the song plays at now (its fade included)
+	public float GetCurrentSongVolume()
+	{
+		return songVolume * songFade;
+	}
 
 	public void PlayFx(string name, GameObject go, bool ignorePosition = false, bool loop = false)
 	{
-		throw new System.NotImplementedException();
+		Play(name, go, ignorePosition, loop, false);
 	}
 
 	public void StopFx(string name, GameObject go, bool ignorePosition = false)
 	{
-		throw new System.NotImplementedException();
+		Stop(name, go, false);
 	}
 
 	public void PlayVoice(string name, GameObject go, bool b)
 	{
-		throw new System.NotImplementedException();
+		Play(name, go, b, false, true);
 	}
 
 	public void StopVoice(string name, GameObject go)
 	{
-		throw new System.NotImplementedException();
+		Stop(name, go, true);
 	}
 
 	public void StopAllVoiceAndFx()
 	{
-		throw new System.NotImplementedException();
+		sounds.Clear();
 	}
 
-	// Volumes
+	// A sound already playing on that object starts again
+	void Play(string name, GameObject go, bool ignorePosition, bool loop, bool isVoice)
+	{
+		Stop(name, go, isVoice);
+		PlayingSound sound = new PlayingSound();
+		sound.name = name;
+		sound.source = go;
+		sound.loop = loop;
+		sound.isVoice = isVoice;
+		sound.ignorePosition = ignorePosition;
+		sound.startFrame = Time.frameCount;
+		sounds.Add(sound);
+	}
+
+	void Stop(string name, GameObject go, bool isVoice)
+	{
+		sounds.RemoveAll(s => s.name == name && s.source == go && s.isVoice == isVoice);
+	}
+
+	public bool IsPlaying(string name, GameObject go)
+	{
+		return sounds.Exists(s => s.name == name && s.source == go);
+	}
+
+	public List<PlayingSound> GetPlayingSounds()
+	{
+		return sounds;
+	}
 
 	public float GetSongVolume()
 	{
-		throw new System.NotImplementedException();
+		return songVolume;
 	}
 
 	public void SetSongVolume(float v)
 	{
-		throw new System.NotImplementedException();
+		songVolume = Mathf.Clamp01(v);
 	}
 
 	public float GetFXVolume()
 	{
-		throw new System.NotImplementedException();
+		return fxVolume;
 	}
 
 	public void SetFXVolume(float v)
 	{
-		throw new System.NotImplementedException();
+		fxVolume = Mathf.Clamp01(v);
 	}
 
 	public float GetVoiceVolume()
 	{
-		throw new System.NotImplementedException();
+		return voiceVolume;
 	}
 
 	public void SetVoiceVolume(float v)
 	{
-		throw new System.NotImplementedException();
+		voiceVolume = Mathf.Clamp01(v);
 	}
 }

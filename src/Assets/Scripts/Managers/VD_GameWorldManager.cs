@@ -8,7 +8,7 @@ public class VD_GameWorldManager : VD_Manager
 	public string startingLevel;
 	public int[] levelNumbers;
 	public int[] demoLevels;
-	public bool isDemo;
+	public bool isDemo = true;
 	public bool isJapaneseVersion;
 	public bool debugging;
 	public bool allowCheats;
@@ -18,6 +18,20 @@ public class VD_GameWorldManager : VD_Manager
 	public GameObject paintElectricityPrefab;
 	public VD_InternetAdLoader internetAdLoader;
 
+	private VD_ProfileManager profileManager;
+	private VD_MenuManager menuManager;
+	private VD_AudioManager audioManager;
+	private string levelUniqueId;
+	private bool isTutorialLevel;
+	private LevelTemperature levelTemperature;
+	private TerrainColor paintedOnMagentaSpriteColor;
+	private bool hasNextLevelStartingGameState;
+	private GameState nextLevelStartingGameState;
+	private float timePlayed;
+	private bool challengeModeActivated;
+	private bool hasPromptedRateApplication;
+	private VD_LogicBorn born;
+
 	void Awake()
 	{
 		Instance = this;
@@ -26,25 +40,44 @@ public class VD_GameWorldManager : VD_Manager
 	override public void Initialize()
 	{
 		base.Initialize();
-		throw new System.NotImplementedException();
+		profileManager = VD_ProfileManager.Instance;
+		menuManager = VD_MenuManager.Instance;
+		audioManager = VD_AudioManager.Instance;
+		hasNextLevelStartingGameState = false;
+		born = null;
+	}
+
+	// The game loop: the profile is written when something asked for it
+	void Update()
+	{
+		if (!canStartUpdating)
+		{
+			return;
+		}
+		profileManager.SaveIfNeeded();
 	}
 
 	override public void StartUpdating()
 	{
 		base.StartUpdating();
-		throw new System.NotImplementedException();
 	}
 
 	// Levels
 
 	public void LoadLevel(string levelName, bool changeSong)
 	{
-		throw new System.NotImplementedException();
+		if (changeSong)
+		{
+			FadeOutSong();
+		}
+		Application.LoadLevel(levelName);
 	}
 
 	public void LoadLevel(string levelName, bool changeSong, GameState startingState)
 	{
-		throw new System.NotImplementedException();
+		nextLevelStartingGameState = startingState;
+		hasNextLevelStartingGameState = true;
+		LoadLevel(levelName, changeSong);
 	}
 
 	public void ResetAndReturnToLastCheckPoint(bool b)
@@ -54,7 +87,7 @@ public class VD_GameWorldManager : VD_Manager
 
 	public void SetLevelUNIQUEID(string id)
 	{
-		throw new System.NotImplementedException();
+		levelUniqueId = id;
 	}
 
 	public LevelFlags GetCurrentLevelFlags()
@@ -64,22 +97,23 @@ public class VD_GameWorldManager : VD_Manager
 
 	public void SetIsTutorialLevel(bool b)
 	{
-		throw new System.NotImplementedException();
+		isTutorialLevel = b;
 	}
 
 	public void SetLevelTemperature(LevelTemperature t)
 	{
-		throw new System.NotImplementedException();
+		levelTemperature = t;
 	}
 
 	public bool HasToSetNextLevelStartingGameState()
 	{
-		throw new System.NotImplementedException();
+		return hasNextLevelStartingGameState;
 	}
 
 	public GameState GetNextLevelStartingGameState()
 	{
-		throw new System.NotImplementedException();
+		hasNextLevelStartingGameState = false;
+		return nextLevelStartingGameState;
 	}
 
 	public int GetCurrentScreenNumber()
@@ -89,7 +123,7 @@ public class VD_GameWorldManager : VD_Manager
 
 	public void SetCameraMode(CameraMode mode, bool b)
 	{
-		throw new System.NotImplementedException();
+		VD_GameCamera.Instance.SetCameraMode(mode, b);
 	}
 
 	public void UpdateBackGorunds()
@@ -109,19 +143,19 @@ public class VD_GameWorldManager : VD_Manager
 
 	public float GetTimePlayed()
 	{
-		throw new System.NotImplementedException();
+		return timePlayed;
 	}
 
 	public void SetTimePlayed(float t)
 	{
-		throw new System.NotImplementedException();
+		timePlayed = t;
 	}
 
 	// Born and logic objects
 
 	public VD_LogicBorn GetBorn()
 	{
-		throw new System.NotImplementedException();
+		return born;
 	}
 
 	public void SetBorn(VD_LogicBorn born, BornType type)
@@ -166,7 +200,7 @@ public class VD_GameWorldManager : VD_Manager
 
 	public void SetHasPaintedOnMagentaSpriteColor(TerrainColor c)
 	{
-		throw new System.NotImplementedException();
+		paintedOnMagentaSpriteColor = c;
 	}
 
 	public void ActivateRamble(RambleType type, bool a, bool b, float delay = 0)
@@ -178,17 +212,22 @@ public class VD_GameWorldManager : VD_Manager
 
 	public bool PlayFx(string name, GameObject go, bool ignorePosition = false, bool loop = false)
 	{
-		throw new System.NotImplementedException();
+		if (!IsPlayFXEnabled())
+		{
+			return false;
+		}
+		audioManager.PlayFx(name, go, ignorePosition, loop);
+		return true;
 	}
 
 	public void StopFx(string name, GameObject go, bool ignorePosition = false)
 	{
-		throw new System.NotImplementedException();
+		audioManager.StopFx(name, go, ignorePosition);
 	}
 
 	public bool IsFxPlaying(string name, GameObject go)
 	{
-		throw new System.NotImplementedException();
+		return audioManager.IsPlaying(name, go);
 	}
 
 	public bool IsPlayFXEnabled()
@@ -203,7 +242,7 @@ public class VD_GameWorldManager : VD_Manager
 
 	public void FadeOutSong()
 	{
-		throw new System.NotImplementedException();
+		audioManager.FadeOutSong();
 	}
 
 	// Modes
@@ -220,34 +259,34 @@ public class VD_GameWorldManager : VD_Manager
 
 	public bool IsChallengeModeActivated()
 	{
-		throw new System.NotImplementedException();
+		return challengeModeActivated;
 	}
 
 	public void SetChallengeModeActivated(bool b)
 	{
-		throw new System.NotImplementedException();
+		challengeModeActivated = b;
 	}
 
 	public bool GetHasPromptedRateApplication()
 	{
-		throw new System.NotImplementedException();
+		return hasPromptedRateApplication;
 	}
 
 	public void SetHasPromptedRateApplication(bool b)
 	{
-		throw new System.NotImplementedException();
+		hasPromptedRateApplication = b;
 	}
 
 	// Events, unlocks and achievements
 
 	public bool EventHappened(GameEvent e)
 	{
-		throw new System.NotImplementedException();
+		return profileManager.EventHappened(e);
 	}
 
 	public void SetGameEventHappened(GameEvent e)
 	{
-		throw new System.NotImplementedException();
+		profileManager.SetGameEventHappened(e);
 	}
 
 	public void SetAchievement(Achievements a)
@@ -257,76 +296,76 @@ public class VD_GameWorldManager : VD_Manager
 
 	public bool GetUnlockedOldSongs()
 	{
-		throw new System.NotImplementedException();
+		return profileManager.GetUnlockedOldSongs();
 	}
 
 	public bool UnlockedArtGalleryHappened(UnlockedArtGallery e)
 	{
-		throw new System.NotImplementedException();
+		return profileManager.UnlockedArtGalleryHappened(e);
 	}
 
 	public bool SetUnlockedArtGalleryHappened(UnlockedArtGallery e)
 	{
-		throw new System.NotImplementedException();
+		return profileManager.SetUnlockedArtGalleryHappened(e);
 	}
 
 	public int GetUnlockedArtGalleryCount()
 	{
-		throw new System.NotImplementedException();
+		return profileManager.GetUnlockedArtGalleryCount();
 	}
 
 	public bool UnviewedArtGalleryHappened(ExtrasUnviewedArtGalleryEvents e)
 	{
-		throw new System.NotImplementedException();
+		return profileManager.UnviewedArtGalleryHappened(e);
 	}
 
 	public void SetUnviewedArtGallery(ExtrasUnviewedArtGalleryEvents e)
 	{
-		throw new System.NotImplementedException();
+		profileManager.SetUnviewedArtGallery(e);
 	}
 
 	public void RemoveUnviewedArtGalleryHappened(ExtrasUnviewedArtGalleryEvents e)
 	{
-		throw new System.NotImplementedException();
+		profileManager.RemoveUnviewedArtGalleryHappened(e);
 	}
 
 	public int GetUnviewedArtGalleryCount()
 	{
-		throw new System.NotImplementedException();
+		return profileManager.GetUnviewedArtGalleryCount();
 	}
 
 	public bool UnlockedMinigameHappened(UnlockedMinigames e)
 	{
-		throw new System.NotImplementedException();
+		return profileManager.UnlockedMinigameHappened(e);
 	}
 
 	public int GetUnlockedMinigameCount()
 	{
-		throw new System.NotImplementedException();
+		return profileManager.GetUnlockedMinigameCount();
 	}
 
 	public bool UnviewedMinigameHappened(ExtrasUnviewedMinigameEvents e)
 	{
-		throw new System.NotImplementedException();
+		return profileManager.UnviewedMinigameHappened(e);
 	}
 
 	public void RemoveUnviewedMinigameHappened(ExtrasUnviewedMinigameEvents e)
 	{
-		throw new System.NotImplementedException();
+		profileManager.RemoveUnviewedMinigameHappened(e);
 	}
 
 	public int GetUnviewedMinigameCount()
 	{
-		throw new System.NotImplementedException();
+		return profileManager.GetUnviewedMinigameCount();
 	}
 
 	public bool UnviewedSettingsHappened(SettingsUnviewedElements e)
 	{
-		throw new System.NotImplementedException();
+		return profileManager.UnviewedSettingsHappened(e);
 	}
 
 	public void RemoveUnviewedSettingsHappened(SettingsUnviewedElements e)
 	{
-		throw new System.NotImplementedException();
+		profileManager.RemoveUnviewedSettings(e);
 	}
 }

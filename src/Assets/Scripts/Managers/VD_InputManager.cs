@@ -1,5 +1,7 @@
 using UnityEngine;
 
+// Reads the mouse, the touches, the keyboard and the accelerometer from Unity's Input for the rest of the game.
+// The game draws its own mouse pointer: its position moves with the mouse, scaled by the mouse speed.
 public class VD_InputManager : VD_Manager
 {
 	public static VD_InputManager Instance;
@@ -10,6 +12,15 @@ public class VD_InputManager : VD_Manager
 	public float scrollWithAccelerometerMoveFactorY;
 	public float scrollWithAccelerometerZFactor;
 
+	// 0..1 (the settings bar); 0.5 moves the pointer as the mouse moves
+	private float mouseSpeed = 0.5f;
+	private Vector3 mousePosition;
+	private Vector3 lastHardwareMousePosition;
+	private Vector3 lastAccelerometerInput;
+	private bool controlEnabled;
+	private bool inputEnabled;
+	private bool keyboardModeActive;
+
 	void Awake()
 	{
 		Instance = this;
@@ -18,77 +29,110 @@ public class VD_InputManager : VD_Manager
 	override public void Initialize()
 	{
 		base.Initialize();
-		throw new System.NotImplementedException();
+		controlEnabled = true;
+		inputEnabled = true;
+		keyboardModeActive = false;
+		lastHardwareMousePosition = Input.mousePosition;
+		mousePosition = Input.mousePosition;
+		lastAccelerometerInput = Input.acceleration;
 	}
 
-	override public void StartUpdating()
+	void Update()
 	{
-		base.StartUpdating();
-		throw new System.NotImplementedException();
+		if (!canStartUpdating)
+		{
+			return;
+		}
+		Vector3 hardwareMousePosition = Input.mousePosition;
+		mousePosition += (hardwareMousePosition - lastHardwareMousePosition) * mouseSpeed * 2f;
+		lastHardwareMousePosition = hardwareMousePosition;
+		ClampMousePosition();
+		lastAccelerometerInput = Input.acceleration;
+	}
+
+	void ClampMousePosition()
+	{
+		mousePosition.x = Mathf.Clamp(mousePosition.x, 0f, Screen.width);
+		mousePosition.y = Mathf.Clamp(mousePosition.y, 0f, Screen.height);
+		mousePosition.z = 0f;
 	}
 
 	public void UpdateResolution()
 	{
-		throw new System.NotImplementedException();
+		ClampMousePosition();
 	}
 
+	// The HUD takes no pointer or keyboard input while disabled (a purchase dialog, a loading screen)
 	public void SetInputEnabled(bool b)
 	{
-		throw new System.NotImplementedException();
+		inputEnabled = b;
 	}
 
+	public bool IsInputEnabled()
+	{
+		return inputEnabled;
+	}
+
+	// While typing a name, the keys are text and not HUD navigation
 	public void SetInputKeyboardModeActive(bool b)
 	{
-		throw new System.NotImplementedException();
+		keyboardModeActive = b;
 	}
 
+	public bool IsInputKeyboardModeActive()
+	{
+		return keyboardModeActive;
+	}
+
+	// Whether the player controls the game (off during flashes and cut scenes)
 	public bool CanControl()
 	{
-		throw new System.NotImplementedException();
+		return controlEnabled;
 	}
 
 	public void EnableControl()
 	{
-		throw new System.NotImplementedException();
+		controlEnabled = true;
 	}
 
 	public void DisableControl()
 	{
-		throw new System.NotImplementedException();
+		controlEnabled = false;
 	}
 
 	public Vector3 GetScreenMousePosition()
 	{
-		throw new System.NotImplementedException();
+		return mousePosition;
 	}
 
 	public Vector3 GetWorldMousePosition()
 	{
-		throw new System.NotImplementedException();
+		return VD_GameCamera.Instance.GetComponent<Camera>().ScreenToWorldPoint(mousePosition);
 	}
 
 	public void SetMousePosition(Vector3 p)
 	{
-		throw new System.NotImplementedException();
+		mousePosition = p;
+		ClampMousePosition();
 	}
 
 	public void ResetMousePosition()
 	{
-		throw new System.NotImplementedException();
+		SetMousePosition(new Vector3(Screen.width * 0.5f, Screen.height * 0.5f, 0f));
 	}
 
 	public float GetMouseSpeed()
 	{
-		throw new System.NotImplementedException();
+		return mouseSpeed;
 	}
 
 	public void SetMouseSpeed(float s)
 	{
-		throw new System.NotImplementedException();
+		mouseSpeed = s;
 	}
 
 	public Vector3 GetLastAccelerometerInput()
 	{
-		throw new System.NotImplementedException();
+		return lastAccelerometerInput;
 	}
 }

@@ -1,8 +1,30 @@
 using UnityEngine;
 
+// The game's screens are GameState values: each state shows its own HUD elements (scene data, set like inspector values).
+// Loading states keep the loading screen up; pause states stop time until the game goes back to the state before pause.
 public class VD_MenuManager : VD_Manager
 {
 	public static VD_MenuManager Instance;
+
+	// Which HUD elements (by GameObject name) a state shows, and which of them has the keyboard focus first
+	[System.Serializable]
+	public class GameStateHud
+	{
+		public GameState state;
+		public string[] hudElements = new string[0];
+		public string focusedElement;
+	}
+
+	public GameStateHud[] hudElementsByState = new GameStateHud[0];
+
+	private GameState gameState = GameState.LoadingMenuMode;
+	private GameState gameStateBeforePause = GameState.Playing;
+	private int currentLevelNumber;
+	private int currentInputProfileSlot;
+	private int profileSlotToDelete;
+
+	private VD_HudManager hudManager;
+	private VD_HudLoading hudLoading;
 
 	void Awake()
 	{
@@ -12,33 +34,87 @@ public class VD_MenuManager : VD_Manager
 	override public void Initialize()
 	{
 		base.Initialize();
-		throw new System.NotImplementedException();
-	}
-
-	override public void StartUpdating()
-	{
-		base.StartUpdating();
-		throw new System.NotImplementedException();
+		hudManager = VD_HudManager.Instance;
+		hudLoading = VD_HudLoading.Instance;
+		gameState = GameState.LoadingMenuMode;
 	}
 
 	public GameState GetGameState()
 	{
-		throw new System.NotImplementedException();
+		return gameState;
 	}
 
+	GameStateHud GetStateHud(GameState state)
+	{
+		foreach (GameStateHud stateHud in hudElementsByState)
+		{
+			if (stateHud.state == state)
+			{
+				return stateHud;
+			}
+		}
+		return null;
+	}
+
+	// Leaves the old state's HUD elements and shows the new state's
 	public void SetGameState(GameState state)
 	{
-		throw new System.NotImplementedException();
+		GameState oldState = gameState;
+		GameStateHud oldHud = GetStateHud(oldState);
+		GameStateHud newHud = GetStateHud(state);
+		gameState = state;
+
+		if (oldHud != null)
+		{
+			foreach (string element in oldHud.hudElements)
+			{
+				if (newHud == null || System.Array.IndexOf(newHud.hudElements, element) < 0)
+				{
+					hudManager.RemoveHudElement(element);
+				}
+			}
+		}
+		if (newHud != null)
+		{
+			foreach (string element in newHud.hudElements)
+			{
+				hudManager.AddHudElement(element);
+			}
+			if (!string.IsNullOrEmpty(newHud.focusedElement))
+			{
+				hudManager.SetFocus(newHud.focusedElement);
+			}
+		}
+
+		// time stops while paused and goes on when the game leaves the pause
+		if (IsPauseGameState(state))
+		{
+			if (!IsPauseGameState(oldState))
+			{
+				gameStateBeforePause = oldState;
+			}
+			Time.timeScale = 0f;
+		}
+		else
+		{
+			Time.timeScale = 1f;
+		}
+
+		// the loading screen goes once the new screen is up
+		if (IsLoadingState(oldState) && !IsLoadingState(state) && hudLoading.isAddedToHudManager)
+		{
+			hudLoading.Hide();
+		}
 	}
 
 	public GameState GetGameStateBeforePause()
 	{
-		throw new System.NotImplementedException();
+		return gameStateBeforePause;
 	}
 
 	public void SetGameStateBeforePause()
 	{
-		throw new System.NotImplementedException();
+		SetGameState(gameStateBeforePause);
 	}
 
 	public GameState GetDefaultSelectLevelState()
@@ -46,24 +122,54 @@ public class VD_MenuManager : VD_Manager
 		throw new System.NotImplementedException();
 	}
 
+	bool IsLoadingState(GameState state)
+	{
+		return state == GameState.LoadingMenuMode || state == GameState.LoadingPlayMode || state == GameState.LoadingCutSceneStoryTelling;
+	}
+
 	public bool IsMenuMode(GameState state)
 	{
-		throw new System.NotImplementedException();
+		switch (state)
+		{
+		case GameState.MainMenu:
+		case GameState.SelectLanguageFirstTime:
+		case GameState.SelectControlsFirstTime:
+		case GameState.KeyboardInputProfileNameFirstTime:
+		case GameState.KeyboardInputProfileName:
+		case GameState.DeleteProfileConfirmation:
+		case GameState.SelectLanguage:
+		case GameState.SettingsMenu:
+		case GameState.QualityOptions:
+		case GameState.ExtrasMenu:
+			return true;
+		default:
+			return false;
+		}
 	}
 
 	public bool IsPauseGameState(GameState state)
 	{
-		throw new System.NotImplementedException();
+		switch (state)
+		{
+		case GameState.PauseMainMenu:
+		case GameState.PauseSettingsMenu:
+		case GameState.PauseQualityOptions:
+		case GameState.SelectLanguagePause:
+		case GameState.PauseMinigameSettingsMenu:
+			return true;
+		default:
+			return false;
+		}
 	}
 
 	public bool IsPlayingGameState()
 	{
-		throw new System.NotImplementedException();
+		return gameState == GameState.Playing || gameState == GameState.Minigame;
 	}
 
 	public bool IsLoadingScreenActive()
 	{
-		throw new System.NotImplementedException();
+		return IsLoadingState(gameState) || hudLoading.isAddedToHudManager;
 	}
 
 	public void OnESCAction()
@@ -71,14 +177,27 @@ public class VD_MenuManager : VD_Manager
 		throw new System.NotImplementedException();
 	}
 
+	// The menu's intro: from inside the void, zooming out to the menu
 	public void StartingMenuForFirstTime()
 	{
-		throw new System.NotImplementedException();
+		VD_MainMenuVoid mainMenuVoid = (VD_MainMenuVoid)FindObjectOfType(typeof(VD_MainMenuVoid));
+		if (mainMenuVoid != null)
+		{
+			mainMenuVoid.GoInsideVoid();
+			mainMenuVoid.Force();
+			mainMenuVoid.GoOutsideVoid();
+		}
 	}
 
+	// The menu shows at once outside the void, without the zoom
 	public void ForceMainMenuOutSideVoid()
 	{
-		throw new System.NotImplementedException();
+		VD_MainMenuVoid mainMenuVoid = (VD_MainMenuVoid)FindObjectOfType(typeof(VD_MainMenuVoid));
+		if (mainMenuVoid != null)
+		{
+			mainMenuVoid.GoOutsideVoid();
+			mainMenuVoid.Force();
+		}
 	}
 
 	public void DoFadeOutAndLoadFirstLevel()
@@ -93,17 +212,17 @@ public class VD_MenuManager : VD_Manager
 
 	public void SetCurrentLevelNumber(int level)
 	{
-		throw new System.NotImplementedException();
+		currentLevelNumber = level;
 	}
 
 	public void SetCurrentInputProfileSlot(int slot)
 	{
-		throw new System.NotImplementedException();
+		currentInputProfileSlot = slot;
 	}
 
 	public void SetProfileSlotToDelete(int slot)
 	{
-		throw new System.NotImplementedException();
+		profileSlotToDelete = slot;
 	}
 
 	public void ShowKeyboard()

@@ -1,8 +1,17 @@
 using UnityEngine;
 
+// The camera that looks at the level: orthographic, as high as the game size. In Normal mode it shows the screen
+// (VD_ScreenManager) the Born is in, in CameraVoid mode it follows the Born; a change of mode can be a transition.
 public class VD_GameCamera : MonoBehaviour
 {
 	public static VD_GameCamera Instance;
+
+	public float transitionTime = 1f;
+
+	private Camera gameCamera;
+	private CameraMode cameraMode = CameraMode.Normal;
+	private float transitionElapsed;
+	private bool transitioning;
 
 	void Awake()
 	{
@@ -11,31 +20,70 @@ public class VD_GameCamera : MonoBehaviour
 
 	public void Initialize()
 	{
-		throw new System.NotImplementedException();
+		gameCamera = GetComponent<Camera>();
+		gameCamera.orthographic = true;
+		transitioning = false;
 	}
 
+	// Places the camera on what it looks at now
 	public void UpdateCamera()
 	{
-		throw new System.NotImplementedException();
+		VD_GameWorldManager gameWorldManager = VD_GameWorldManager.Instance;
+		VD_LogicBorn born = gameWorldManager != null ? gameWorldManager.GetBorn() : null;
+		if (born == null)
+		{
+			return;
+		}
+		Vector3 target = born.transform.position;
+		if (cameraMode == CameraMode.Normal)
+		{
+			target = VD_ScreenManager.Instance.CalculateScreenByPosition(target, true).quad.center;
+		}
+		transform.position = new Vector3(target.x, target.y, transform.position.z);
 	}
 
 	public void UpdateResolution()
 	{
-		throw new System.NotImplementedException();
+		if (gameCamera != null)
+		{
+			gameCamera.orthographicSize = VD_ConfigurationManager.GetInstance().GetGameSize().y * 0.5f;
+		}
+	}
+
+	public void SetCameraMode(CameraMode mode, bool transition)
+	{
+		transitioning = transition && mode != cameraMode;
+		transitionElapsed = 0f;
+		cameraMode = mode;
+		if (!transitioning)
+		{
+			UpdateCamera();
+		}
 	}
 
 	public CameraMode GetCameraMode()
 	{
-		throw new System.NotImplementedException();
+		return cameraMode;
 	}
 
 	public bool IsTransitioning()
 	{
-		throw new System.NotImplementedException();
+		return transitioning;
 	}
 
+	// 0 at the start of a transition, 1 at its end
 	public float GetTransitionPerc()
 	{
-		throw new System.NotImplementedException();
+		return transitioning ? Mathf.Clamp01(transitionElapsed / transitionTime) : 1f;
+	}
+
+	void LateUpdate()
+	{
+		if (transitioning)
+		{
+			transitionElapsed += Time.deltaTime;
+			transitioning = transitionElapsed < transitionTime;
+		}
+		UpdateCamera();
 	}
 }

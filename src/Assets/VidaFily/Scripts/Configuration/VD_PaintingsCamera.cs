@@ -1,8 +1,11 @@
 using UnityEngine;
 
+// The camera that renders the paint layer of the terrains; it follows the game camera
 public class VD_PaintingsCamera : MonoBehaviour
 {
 	public static VD_PaintingsCamera Instance;
+
+	private Camera paintingsCamera;
 
 	void Awake()
 	{
@@ -11,6 +14,17 @@ public class VD_PaintingsCamera : MonoBehaviour
 
 	public void Initialize()
 	{
-		throw new System.NotImplementedException();
+		paintingsCamera = GetComponent<Camera>();
+		paintingsCamera.orthographic = true;
+	}
+
+	void LateUpdate()
+	{
+		VD_GameCamera gameCamera = VD_GameCamera.Instance;
+		if (paintingsCamera != null && gameCamera != null)
+		{
+			transform.position = gameCamera.transform.position;
+			paintingsCamera.orthographicSize = gameCamera.GetComponent<Camera>().orthographicSize;
+		}
 	}
 }

@@ -1,14 +1,12 @@
 using UnityEngine;
 
+// The full-screen fade of the game (loading screen, flashes): it adds itself to the HUD to show
+// and leaves it once faded out; while shown it can keep the HUD from taking input.
 public class VD_HudLoading : VD_HudBackgroundTexture
 {
 	public static VD_HudLoading Instance;
 
-	public GameObject screenToAttach;
-
-	protected Color currentAlpha;
-	protected bool isHiding;
-	protected int skipThisFrame;
+	private bool disabledInput;
 
 	void Awake()
 	{
@@ -17,16 +15,44 @@ public class VD_HudLoading : VD_HudBackgroundTexture
 
 	public void SetColor(LoadingColor color)
 	{
-		throw new System.NotImplementedException();
+		float alpha = currentAlpha.a;
+		switch (color)
+		{
+		case LoadingColor.Red: currentAlpha = new Color(1f, 0f, 0f, alpha); break;
+		case LoadingColor.White: currentAlpha = new Color(1f, 1f, 1f, alpha); break;
+		default: currentAlpha = new Color(0f, 0f, 0f, alpha); break;
+		}
+		ApplyAlpha();
 	}
 
-	public void Show(bool a, bool b)
+	// fade: fade in from the current alpha, else opaque at once; disableInput: the HUD takes no input until hidden
+	public void Show(bool fade, bool disableInput)
 	{
-		throw new System.NotImplementedException();
+		if (!isAddedToHudManager)
+		{
+			hudManager.AddHudElement(name);
+		}
+		Show();
+		skipThisFrame = 1;
+		if (!fade)
+		{
+			ForceShow();
+		}
+		if (disableInput)
+		{
+			disabledInput = true;
+			inputManager.SetInputEnabled(false);
+		}
 	}
 
-	public bool IsOpaque()
+	protected override void OnFadedOut()
 	{
-		throw new System.NotImplementedException();
+		base.OnFadedOut();
+		if (disabledInput)
+		{
+			disabledInput = false;
+			inputManager.SetInputEnabled(true);
+		}
+		hudManager.RemoveHudElement(name);
 	}
 }

@@ -1,5 +1,6 @@
 public enum HudMode
 {
+	Slide,
 	Accelerometer,
-	Slide
+	AccelerometerWithJump
 }

@@ -1,29 +1,71 @@
 using UnityEngine;
 
+// A HUD element drawn with a mesh: its size comes from the mesh bounds and its scale
 public class VD_HudElementTextured : VD_HudElement
 {
 	public bool fixedScale;
 	public bool hidden;
 	public Vector2 meshDimensions;
+	// set while the element is attached to a screen of the level instead of the HUD camera
+	public GameObject screenToAttach;
+
+	public override void Initialize()
+	{
+		meshDimensions = CalculateMeshDimensions();
+		base.Initialize();
+	}
 
 	protected virtual Vector2 CalculateMeshDimensions()
 	{
-		throw new System.NotImplementedException();
+		MeshFilter meshFilter = GetComponent<MeshFilter>();
+		if (meshFilter == null || meshFilter.sharedMesh == null)
+		{
+			return Vector2.zero;
+		}
+		Vector3 size = meshFilter.sharedMesh.bounds.size;
+		Vector3 scale = transform.localScale;
+		return new Vector2(Mathf.Abs(size.x * scale.x), Mathf.Abs(size.y * scale.y));
 	}
 
+	protected override void SetPosition()
+	{
+		transform.position = AddAttachToScreenOffset(AlignedPosition(meshDimensions));
+	}
+
+	protected override void SetClickQuad()
+	{
+		quad = ClickQuad(meshDimensions);
+	}
+
+	// Places the element with a scale and a position relative to its aligned place
 	public void CalculateTransforms(Vector3 scale, Vector3 relativePosition)
 	{
-		throw new System.NotImplementedException();
+		transform.localScale = new Vector3(initialScale.x * scale.x, initialScale.y * scale.y, initialScale.z * scale.z);
+		meshDimensions = CalculateMeshDimensions();
+		relativeElementPosition = relativePosition;
+		SetRotation();
+		SetPosition();
+		SetClickQuad();
 	}
 
+	// Takes the current scale as the initial one
 	public void RecalculateInitialTransform()
 	{
-		throw new System.NotImplementedException();
+		initialScale = transform.localScale;
+		meshDimensions = CalculateMeshDimensions();
+		RecalculateHudQuad();
 	}
 
+	// An element attached to a screen moves with that screen relative to the camera
 	protected Vector3 AddAttachToScreenOffset(Vector3 position)
 	{
-		throw new System.NotImplementedException();
+		if (screenToAttach != null)
+		{
+			Vector3 offset = screenToAttach.transform.position - VD_GameCamera.Instance.transform.position;
+			position.x += offset.x;
+			position.y += offset.y;
+		}
+		return position;
 	}
 
 	public bool IsHidden()
@@ -33,16 +75,18 @@ public class VD_HudElementTextured : VD_HudElement
 
 	protected bool IsEnabled()
 	{
-		throw new System.NotImplementedException();
+		return !disabled;
 	}
 
 	protected void Enable()
 	{
-		throw new System.NotImplementedException();
+		disabled = false;
+		GetComponent<Renderer>().enabled = true;
 	}
 
 	protected void Disable()
 	{
-		throw new System.NotImplementedException();
+		disabled = true;
+		GetComponent<Renderer>().enabled = false;
 	}
 }

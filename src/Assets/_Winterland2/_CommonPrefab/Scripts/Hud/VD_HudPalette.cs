@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using UnityEngine;
 
 public class VD_HudPalette : VD_HudElement
@@ -5,6 +6,9 @@ public class VD_HudPalette : VD_HudElement
 	public static VD_HudPalette Instance;
 
 	public TerrainColor choosenColor;
+
+	// colours the palette got during this level (shown as new until reset)
+	private List<TerrainColor> addedColors = new List<TerrainColor>();
 
 	void Awake()
 	{
@@ -23,7 +27,7 @@ public class VD_HudPalette : VD_HudElement
 
 	public void ResetAddedPaletteColors()
 	{
-		throw new System.NotImplementedException();
+		addedColors.Clear();
 	}
 
 	public void SetRemainingPainting(float perc)
