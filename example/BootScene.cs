@@ -4,14 +4,38 @@ using UnityEngine;
 
 // The host's part: what the Unity editor holds as scenes and prefabs, built here with the engine stand-in.
 // Art is blank: meshes, textures, fonts and materials are placeholders.
-public static class BootScene
+// Each part of the game adds its own content in its own file through the partial methods below.
+public static partial class BootScene
 {
 	static GameObject[] managers;
+	static GameObject hudPrefab;
+	static List<VD_MenuManager.GameStateHud> stateHuds;
+
+	// HUD elements kept in the HUD manager's prefab (on screen in every scene)
+	static partial void BuildHudMenus(GameObject hud);
+	static partial void BuildHudLevel(GameObject hud);
+	static partial void BuildHudSettings(GameObject hud);
+	static partial void BuildHudPurchase(GameObject hud);
+	// HUD elements and objects of the "Menu" scene
+	static partial void BuildMenuSceneMenus(GameObject root);
+	static partial void BuildMenuSceneLanguages(GameObject root);
+	static partial void BuildMenuSceneProfiles(GameObject root);
+	static partial void BuildMenuSceneSettings(GameObject root);
+	static partial void BuildMenuSceneExtras(GameObject root);
+	static partial void BuildMenuScenePurchase(GameObject root);
+	// other scenes, prefabs and resources (inside BeginAssets / EndAssets)
+	static partial void RegisterMenus();
+	static partial void RegisterLanguages();
+	static partial void RegisterLevels();
+	static partial void RegisterMinigames();
+	static partial void RegisterGallery();
+	static partial void RegisterServices();
 
 	// Builds the prefabs and registers the scenes ("Boot", "Menu") and resources the game loads
 	public static void Register()
 	{
 		Host.BeginAssets();
+		stateHuds = new List<VD_MenuManager.GameStateHud>();
 		managers = new GameObject[] {
 			Prefab("inputManagerPrefab", "InputManager", typeof(VD_InputManager)),
 			GameCamera(),
@@ -35,22 +59,66 @@ public static class BootScene
 		fontResources.NormalFont = new Font();
 		fontResources.NormalMaterial = new Material(Shader.Find("GUI/Text Shader"));
 		fontResources.NormalTexture = new Texture2D(1, 1);
-		Host.EndAssets();
 		Host.RegisterResource("FontResourcesStandard", fonts);
+		BuildHudMenus(hudPrefab);
+		BuildHudLevel(hudPrefab);
+		BuildHudSettings(hudPrefab);
+		BuildHudPurchase(hudPrefab);
+		RegisterMenus();
+		RegisterLanguages();
+		RegisterLevels();
+		RegisterMinigames();
+		RegisterGallery();
+		RegisterServices();
+		Host.EndAssets();
+		managers[3].GetComponent<VD_MenuManager>().hudElementsByState = stateHuds.ToArray();
 
 		Host.RegisterScene("Boot", delegate {
 			SetPrefabs(new GameObject("GameLoader").AddComponent<VD_GameLoader>());
 		});
 		Host.RegisterScene("Menu", delegate {
-			VD_LevelLoader loader = new GameObject("LevelLoader").AddComponent<VD_LevelLoader>();
-			SetPrefabs(loader);
-			loader.startingGameState = GameState.MainMenu;
-			loader.cameraMode = CameraMode.Normal;
+			GameObject root = new GameObject("Menu");
+			BuildMenuSceneMenus(root);
+			BuildMenuSceneLanguages(root);
+			BuildMenuSceneProfiles(root);
+			BuildMenuSceneSettings(root);
+			BuildMenuSceneExtras(root);
+			BuildMenuScenePurchase(root);
+			Loader("LevelLoader", GameState.MainMenu);
 		});
 	}
 
+	// The scene's VD_LevelLoader with the manager prefabs, starting in a state
+	internal static VD_LevelLoader Loader(string name, GameState startingGameState)
+	{
+		VD_LevelLoader loader = new GameObject(name).AddComponent<VD_LevelLoader>();
+		SetPrefabs(loader);
+		loader.startingGameState = startingGameState;
+		loader.cameraMode = CameraMode.Normal;
+		return loader;
+	}
+
+	// The HUD elements (by GameObject name) a state shows; focus: the one the keyboard starts on, or null
+	internal static void ShowInState(GameState state, string focus, params string[] elements)
+	{
+		VD_MenuManager.GameStateHud stateHud = stateHuds.Find(h => h.state == state);
+		if (stateHud == null)
+		{
+			stateHud = new VD_MenuManager.GameStateHud();
+			stateHud.state = state;
+			stateHuds.Add(stateHud);
+		}
+		List<string> names = new List<string>(stateHud.hudElements);
+		names.AddRange(elements);
+		stateHud.hudElements = names.ToArray();
+		if (focus != null)
+		{
+			stateHud.focusedElement = focus;
+		}
+	}
+
 	// A prefab named after the loader field that points at it
-	static GameObject Prefab(string field, string name, params Type[] components)
+	internal static GameObject Prefab(string field, string name, params Type[] components)
 	{
 		GameObject prefab = new GameObject(name);
 		foreach (Type t in components)
@@ -63,7 +131,7 @@ public static class BootScene
 	}
 	static readonly Dictionary<GameObject, string> fieldOf = new Dictionary<GameObject, string>();
 
-	static GameObject Child(GameObject parent, string name, params Type[] components)
+	internal static GameObject Child(GameObject parent, string name, params Type[] components)
 	{
 		GameObject child = new GameObject(name);
 		child.transform.parent = parent.transform;
@@ -76,7 +144,7 @@ public static class BootScene
 	}
 
 	// Blank art: a unit quad and a plain material
-	static void Blank(GameObject go)
+	internal static void Blank(GameObject go)
 	{
 		MeshFilter meshFilter = go.GetComponent<MeshFilter>();
 		if (meshFilter != null)
@@ -94,7 +162,7 @@ public static class BootScene
 	}
 
 	// The loaders' prefab fields, as the inspector sets them
-	static void SetPrefabs(MonoBehaviour loader)
+	internal static void SetPrefabs(MonoBehaviour loader)
 	{
 		foreach (GameObject prefab in managers)
 		{
@@ -113,6 +181,7 @@ public static class BootScene
 	static GameObject HudManager()
 	{
 		GameObject hud = Prefab("hudManagerPrefab", "HudManager", typeof(VD_HudManager));
+		hudPrefab = hud;
 		Child(hud, "HudCamera", typeof(Camera), typeof(VD_HudCamera));
 		Child(hud, "Loading", typeof(MeshFilter), typeof(MeshRenderer), typeof(VD_HudLoading));
 		GameObject palette = Child(hud, "Palette", typeof(MeshFilter), typeof(MeshRenderer), typeof(VD_HudPalette));

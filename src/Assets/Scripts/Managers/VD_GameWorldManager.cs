@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using UnityEngine;
 
 public class VD_GameWorldManager : VD_Manager
@@ -31,6 +32,11 @@ public class VD_GameWorldManager : VD_Manager
 	private bool challengeModeActivated;
 	private bool hasPromptedRateApplication;
 	private VD_LogicBorn born;
+	private BornType bornType;
+	// the level's logic objects: updated by themselves, reset, paused and saved together
+	private List<VD_Logic> logicObjects = new List<VD_Logic>();
+	private bool levelPending;
+	private bool paused;
 
 	void Awake()
 	{
@@ -47,14 +53,88 @@ public class VD_GameWorldManager : VD_Manager
 		born = null;
 	}
 
-	// The game loop: the profile is written when something asked for it
+	// The game loop: a new scene starts its level, the profile is written when something asked for it
 	void Update()
 	{
 		if (!canStartUpdating)
 		{
 			return;
 		}
+		if (levelPending)
+		{
+			StartLevel();
+		}
 		profileManager.SaveIfNeeded();
+	}
+
+	// The scene's logic objects are initialized (with their physics and graphics), then reset together
+	void StartLevel()
+	{
+		levelPending = false;
+		foreach (Object found in FindObjectsOfType(typeof(VD_Logic)))
+		{
+			VD_Logic logic = (VD_Logic)found;
+			if (!logicObjects.Contains(logic))
+			{
+				logic.SendMessage("Initialize", SendMessageOptions.DontRequireReceiver);
+			}
+		}
+		ResetLogicObjects();
+	}
+
+	// Every logic object back to its checkpoint: PreReset, Reset, then LateReset once all are reset
+	void ResetLogicObjects()
+	{
+		VD_Logic[] objects = logicObjects.ToArray();
+		foreach (VD_Logic logic in objects)
+		{
+			if (logic != null) logic.SendMessage("PreReset", SendMessageOptions.DontRequireReceiver);
+		}
+		foreach (VD_Logic logic in objects)
+		{
+			if (logic != null) logic.SendMessage("Reset", SendMessageOptions.DontRequireReceiver);
+		}
+		foreach (VD_Logic logic in objects)
+		{
+			if (logic != null) logic.SendMessage("LateReset", SendMessageOptions.DontRequireReceiver);
+		}
+	}
+
+	void ResetLogicObject(VD_Logic logic)
+	{
+		logic.SendMessage("PreReset", SendMessageOptions.DontRequireReceiver);
+		logic.SendMessage("Reset", SendMessageOptions.DontRequireReceiver);
+		logic.SendMessage("LateReset", SendMessageOptions.DontRequireReceiver);
+	}
+
+	// A checkpoint: every logic object keeps what it is now as the state the level resets to
+	public void SaveCheckpoint()
+	{
+		foreach (VD_Logic logic in logicObjects.ToArray())
+		{
+			if (logic != null)
+			{
+				logic.SaveState();
+			}
+		}
+	}
+
+	public void Pause()
+	{
+		paused = true;
+		foreach (VD_Logic logic in logicObjects.ToArray())
+		{
+			if (logic != null)
+			{
+				logic.Pause();
+			}
+		}
+	}
+
+	// The logic objects run once the level has started, while the game is not paused
+	public bool IsUpdatingLogic()
+	{
+		return canStartUpdating && !paused && !levelPending;
 	}
 
 	override public void StartUpdating()
@@ -82,12 +162,16 @@ public class VD_GameWorldManager : VD_Manager
 
 	public void ResetAndReturnToLastCheckPoint(bool b)
 	{
-		throw new System.NotImplementedException();
+		ResetLogicObjects();
 	}
 
 	public void SetLevelUNIQUEID(string id)
 	{
 		levelUniqueId = id;
+		logicObjects.Clear();
+		born = null;
+		paused = false;
+		levelPending = true;
 	}
 
 	public LevelFlags GetCurrentLevelFlags()
@@ -133,12 +217,19 @@ public class VD_GameWorldManager : VD_Manager
 
 	public bool IsPaused()
 	{
-		throw new System.NotImplementedException();
+		return paused;
 	}
 
 	public void Unpause()
 	{
-		throw new System.NotImplementedException();
+		paused = false;
+		foreach (VD_Logic logic in logicObjects.ToArray())
+		{
+			if (logic != null)
+			{
+				logic.Unpause();
+			}
+		}
 	}
 
 	public float GetTimePlayed()
@@ -160,12 +251,24 @@ public class VD_GameWorldManager : VD_Manager
 
 	public void SetBorn(VD_LogicBorn born, BornType type)
 	{
-		throw new System.NotImplementedException();
+		this.born = born;
+		bornType = type;
+		if (born != null)
+		{
+			born.SendMessage("Initialize", SendMessageOptions.DontRequireReceiver);
+		}
 	}
 
 	public void AddLogicObject(VD_Logic logic, bool b)
 	{
-		throw new System.NotImplementedException();
+		if (!logicObjects.Contains(logic))
+		{
+			logicObjects.Add(logic);
+		}
+		if (b)
+		{
+			ResetLogicObject(logic);
+		}
 	}
 
 	public GameObject CreateGameObject(Object prefab, Vector3 position, Quaternion rotation)

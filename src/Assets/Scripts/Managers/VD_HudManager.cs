@@ -225,6 +225,8 @@ public class VD_HudManager : VD_Manager
 		{
 			return;
 		}
+		// the elements of a scene that was left are gone with it
+		addedElements.RemoveAll(e => e == null);
 		UpdatePointers();
 		UpdateKeyboard();
 		foreach (VD_HudElement element in addedElements.ToArray())

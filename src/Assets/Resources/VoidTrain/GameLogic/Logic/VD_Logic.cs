@@ -42,49 +42,76 @@ public class VD_Logic : MonoBehaviour
 	protected LogicState currentState;
 	protected LogicState newState;
 
+	private bool initialized;
+	private bool paused;
+	// the checkpoint: the state and place the object goes back to when the level resets
+	private bool hasSavedState;
+	private LogicState savedState;
+	private Vector3 savedPosition;
+
+	// Registers with the game world manager, which resets, pauses and saves it with the level
 	public virtual void Initialize()
 	{
-		throw new System.NotImplementedException();
+		gameWorldManager = VD_GameWorldManager.Instance;
+		gameWorldManager.AddLogicObject(this, false);
+		initialized = true;
 	}
 
+	// Back to the last checkpoint, or to the initial state
 	public virtual void Reset()
 	{
-		throw new System.NotImplementedException();
+		if (hasSavedState)
+		{
+			transform.position = savedPosition;
+		}
+		currentState = newState = hasSavedState ? savedState : initialState;
+		paused = false;
 	}
 
 	protected bool IsInitialized()
 	{
-		throw new System.NotImplementedException();
+		return initialized;
 	}
 
+	// A checkpoint: the level resets the object to what it is now
 	public virtual void SaveState()
 	{
-		throw new System.NotImplementedException();
+		hasSavedState = true;
+		savedState = currentState;
+		savedPosition = transform.position;
 	}
 
+	// The logic runs each frame while the game world runs it and the object is not paused
 	public virtual void Update()
 	{
-		throw new System.NotImplementedException();
+		if (initialized && !paused && gameWorldManager != null && gameWorldManager.IsUpdatingLogic())
+		{
+			UpdateLogic();
+		}
 	}
 
 	public virtual void LateUpdate()
 	{
-		throw new System.NotImplementedException();
 	}
 
+	// Asks for the next state and changes to it when it differs
 	public virtual void UpdateLogic()
 	{
-		throw new System.NotImplementedException();
+		newState = UpdateState();
+		if (newState != currentState)
+		{
+			ChangeState(newState);
+		}
 	}
 
 	protected virtual LogicState UpdateState()
 	{
-		throw new System.NotImplementedException();
+		return currentState;
 	}
 
 	protected virtual void ChangeState(LogicState newState)
 	{
-		throw new System.NotImplementedException();
+		currentState = newState;
 	}
 
 	public LogicState GetCurrentState()
@@ -94,26 +121,28 @@ public class VD_Logic : MonoBehaviour
 
 	public virtual void Pause()
 	{
-		throw new System.NotImplementedException();
+		paused = true;
 	}
 
 	public virtual void Unpause()
 	{
-		throw new System.NotImplementedException();
+		paused = false;
 	}
 
 	public virtual void KillIt(Dying wayToDie)
 	{
-		throw new System.NotImplementedException();
+		ChangeState(LogicState.Die);
 	}
 
+	// The object FX sounds are played on
 	public virtual GameObject GetFxGameObject()
 	{
-		throw new System.NotImplementedException();
+		return gameObject;
 	}
 
+	// Paint taken away at this object shows as a removing quad
 	public void AddRemovingQuad(Vector3 position, TerrainColor color)
 	{
-		throw new System.NotImplementedException();
+		VD_BrushManager.Instance.AddRemovingQuad(position, color);
 	}
 }
