@@ -51,6 +51,7 @@ public class VD_GameWorldManager : VD_Manager
 		audioManager = VD_AudioManager.Instance;
 		hasNextLevelStartingGameState = false;
 		born = null;
+		VD_TextManager.Instance.LoadTextPack("Menu");
 	}
 
 	// The game loop: a new scene starts its level, the profile is written when something asked for it
@@ -172,6 +173,18 @@ public class VD_GameWorldManager : VD_Manager
 		born = null;
 		paused = false;
 		levelPending = true;
+		LoadLevelTextPack(id);
+	}
+
+	// The scene's own texts replace those of the scene left behind; the "Menu" pack, loaded at boot, stays
+	void LoadLevelTextPack(string levelName)
+	{
+		VD_TextManager textManager = VD_TextManager.Instance;
+		textManager.UnLoadAllTextPacksExceptMenu();
+		if (levelName != "Menu")
+		{
+			textManager.LoadTextPack(levelName);
+		}
 	}
 
 	public LevelFlags GetCurrentLevelFlags()
@@ -273,7 +286,7 @@ public class VD_GameWorldManager : VD_Manager
 
 	public GameObject CreateGameObject(Object prefab, Vector3 position, Quaternion rotation)
 	{
-		throw new System.NotImplementedException();
+		return (GameObject)Instantiate(prefab, position, rotation);
 	}
 
 	public void RecycleGameObject(GameObject go, Vector3 position, Quaternion rotation)

@@ -92,8 +92,12 @@ public class VD_HudManager : VD_Manager
 			addedElements.Add(element);
 			element.isAddedToHudManager = true;
 			element.Reset();
-			element.OnAddedToHudManager();
-			element.SetHudMode(hudMode);
+			// its Reset may take it off again (a locked button)
+			if (element.isAddedToHudManager)
+			{
+				element.OnAddedToHudManager();
+				element.SetHudMode(hudMode);
+			}
 		}
 	}
 

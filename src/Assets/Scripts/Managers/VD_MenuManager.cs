@@ -105,6 +105,17 @@ public class VD_MenuManager : VD_Manager
 		{
 			hudLoading.Hide();
 		}
+		KeepLanguageChoice(oldState);
+	}
+
+	// Leaving the language choice keeps the language in the selected profile and in the meta profile data
+	void KeepLanguageChoice(GameState oldState)
+	{
+		if (oldState == GameState.SelectLanguage || oldState == GameState.SelectLanguageFirstTime || oldState == GameState.SelectLanguagePause)
+		{
+			VD_ProfileManager.Instance.SaveGame();
+			VD_ProfileManager.Instance.SaveMetaProfileData();
+		}
 	}
 
 	public GameState GetGameStateBeforePause()
