@@ -24,7 +24,7 @@ public class VD_HudWorldSelector : VD_HudElementTextured
         {
             m.sharedMesh = nonSelectedMesh;
         }
-        CalculateMeshDimensions();
+        meshDimensions = CalculateMeshDimensions();
         RecalculateHudQuad();
     }
 

@@ -26,12 +26,12 @@ public class VD_HudHideByMoving : VD_HudElementTextured
 	{
 		base.Initialize ();
 		
-		CalculateHideDisplacement();
-		CalculateDisplacementSpeed();
-		
 		VD_HudManager hudManager = VD_HudManager.Instance;
 		
 		elapsedTime = hudManager.DefaultHideElapsedTime;
+		
+		CalculateHideDisplacement();
+		CalculateDisplacementSpeed();
 	}
 	
 	public override void Reset ()
