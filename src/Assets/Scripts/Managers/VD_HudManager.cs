@@ -227,8 +227,9 @@ public class VD_HudManager : VD_Manager
 		}
 		// the elements of a scene that was left are gone with it
 		addedElements.RemoveAll(e => e == null);
-		UpdatePointers();
+		// keys first: a click from the keyboard takes effect this frame
 		UpdateKeyboard();
+		UpdatePointers();
 		foreach (VD_HudElement element in addedElements.ToArray())
 		{
 			if (element != null && element.isAddedToHudManager)
@@ -238,13 +239,15 @@ public class VD_HudManager : VD_Manager
 		}
 	}
 
-	// The mouse (id -1) and the touches set the press state of the elements; a new press goes to the top element under it
+	// The mouse (id -1) and the touches set the press state of the elements; a new press goes to the top element under it.
+	// Only a pointer let go (not a cancelled touch, not input switched off) clicks.
 	void UpdatePointers()
 	{
 		List<int> ids = new List<int>();
 		List<Vector2> positions = new List<Vector2>();
 		List<bool> held = new List<bool>();
 		List<bool> began = new List<bool>();
+		List<bool> released = new List<bool>();
 		bool enabled = inputManager.IsInputEnabled();
 		if (Input.touchCount > 0)
 		{
@@ -254,6 +257,7 @@ public class VD_HudManager : VD_Manager
 				positions.Add(ScreenToHud(touch.position));
 				held.Add(enabled && touch.phase != TouchPhase.Ended && touch.phase != TouchPhase.Canceled);
 				began.Add(enabled && touch.phase == TouchPhase.Began);
+				released.Add(enabled && touch.phase == TouchPhase.Ended);
 			}
 		}
 		else
@@ -262,6 +266,7 @@ public class VD_HudManager : VD_Manager
 			positions.Add(ScreenToHud(inputManager.GetScreenMousePosition()));
 			held.Add(enabled && Input.GetMouseButton(0));
 			began.Add(enabled && Input.GetMouseButtonDown(0));
+			released.Add(enabled && !Input.GetMouseButton(0));
 		}
 
 		List<VD_HudElement> elements = addedElements.FindAll(e => e != null && e.quad != null);
@@ -305,7 +310,7 @@ public class VD_HudManager : VD_Manager
 			}
 			else
 			{
-				element.UpdatePressState(held[p], pressed.ContainsKey(element), element.quad.IsPointInsideQuad(positions[p]), positions[p], ids[p]);
+				element.UpdatePressState(held[p], pressed.ContainsKey(element), released[p] && element.quad.IsPointInsideQuad(positions[p]), positions[p], ids[p]);
 			}
 			if (element.isElementActivated())
 			{

@@ -256,8 +256,8 @@ public class VD_HudElement : MonoBehaviour
 		pendingClick = true;
 	}
 
-	// held: the pointer (touch) is down; takesPress: the HUD manager gave this element a new press; inside: the pointer is over the quad
-	public void UpdatePressState(bool held, bool takesPress, bool inside, Vector2 hudPosition, int touchId)
+	// held: the pointer (touch) is down; takesPress: the HUD manager gave this element a new press; releasedInside: the pointer was let go over the quad
+	public void UpdatePressState(bool held, bool takesPress, bool releasedInside, Vector2 hudPosition, int touchId)
 	{
 		bool wasLocked = locked;
 		ClearPressState();
@@ -280,7 +280,7 @@ public class VD_HudElement : MonoBehaviour
 		else if (wasLocked)
 		{
 			pressUp = true;
-			pressUpAndFingerReleased = inside && !held;
+			pressUpAndFingerReleased = releasedInside;
 		}
 	}
 
