@@ -118,7 +118,7 @@ public class VD_HudButtonArtGalleryLowResolution : VD_HudButton {
 		{
 			if(!mHudmanager.GetHudElement(PageX+"Image"+i).GetComponent<VD_HudTextArtGallery>().IsLocked()) {
 				Found=true;
-				return mCurrentSlot;
+				return i;
 			}
 		}
 		return 0;

@@ -21,5 +21,6 @@ public enum GameState
 	SelectLanguagePause,
 	Minigame,
 	MinigameFinish,
-	PauseMinigameSettingsMenu
+	PauseMinigameSettingsMenu,
+	ArtGallery
 }

@@ -338,9 +338,9 @@ public class VD_GameWorldManager : VD_Manager
 		throw new System.NotImplementedException();
 	}
 
+	// FX go on through a pause: nothing here pauses them (Pause stops the logic objects only), so none needs keeping
 	public void PreventFxFromPausing(string name, GameObject go)
 	{
-		throw new System.NotImplementedException();
 	}
 
 	public void FadeOutSong()
@@ -392,9 +392,13 @@ public class VD_GameWorldManager : VD_Manager
 		profileManager.SetGameEventHappened(e);
 	}
 
+	// An achievement counts once per profile: its UnlockAchievement_ event marks it, then the platform's service gets it
 	public void SetAchievement(Achievements a)
 	{
-		throw new System.NotImplementedException();
+		if (profileManager.SetGameEventHappened((GameEvent)System.Enum.Parse(typeof(GameEvent), "UnlockAchievement_" + a)))
+		{
+			VD_SocialNetworkManager.Instance.ReportAchievement(a);
+		}
 	}
 
 	public bool GetUnlockedOldSongs()

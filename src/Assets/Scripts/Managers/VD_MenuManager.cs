@@ -85,6 +85,7 @@ public class VD_MenuManager : VD_Manager
 				hudManager.SetFocus(newHud.focusedElement);
 			}
 		}
+		StartArtGallery(state);
 
 		// time stops while paused and goes on when the game leaves the pause
 		if (IsPauseGameState(state))
@@ -141,6 +142,7 @@ public class VD_MenuManager : VD_Manager
 		case GameState.SettingsMenu:
 		case GameState.QualityOptions:
 		case GameState.ExtrasMenu:
+		case GameState.ArtGallery:
 			return true;
 		default:
 			return false;
@@ -174,7 +176,22 @@ public class VD_MenuManager : VD_Manager
 
 	public void OnESCAction()
 	{
+		// the art gallery's full view closes first
+		if (gameState == GameState.ArtGallery && VD_HudButtonArtGalleryHighResolution.Instance.isAddedToHudManager)
+		{
+			VD_HudButtonArtGalleryHighResolution.Instance.OnESCAction();
+			return;
+		}
 		throw new System.NotImplementedException();
+	}
+
+	// The art gallery shows its first page when its state starts
+	void StartArtGallery(GameState state)
+	{
+		if (state == GameState.ArtGallery)
+		{
+			VD_HudButtonArtGalleryLowResolution.Instance.Init();
+		}
 	}
 
 	// The menu's intro: from inside the void, zooming out to the menu
