@@ -91,11 +91,11 @@ public class VD_HudManager : VD_Manager
 		{
 			addedElements.Add(element);
 			element.isAddedToHudManager = true;
+			// prepared for showing, then reset; its Reset may take it off again (a locked button)
+			element.OnAddedToHudManager();
 			element.Reset();
-			// its Reset may take it off again (a locked button)
 			if (element.isAddedToHudManager)
 			{
-				element.OnAddedToHudManager();
 				element.SetHudMode(hudMode);
 			}
 		}
@@ -337,7 +337,7 @@ public class VD_HudManager : VD_Manager
 			if (Input.GetKeyDown(KeyCode.RightArrow)) { keyboardPressed = true; MoveFocus(VD_HudElement.THudDirections.Right); }
 			if (Input.GetKeyDown(KeyCode.UpArrow)) { keyboardPressed = true; MoveFocus(VD_HudElement.THudDirections.Up); }
 			if (Input.GetKeyDown(KeyCode.DownArrow)) { keyboardPressed = true; MoveFocus(VD_HudElement.THudDirections.Down); }
-			if (Input.GetKeyDown(KeyCode.Return) && focusedElement != null && focusedElement.isAddedToHudManager)
+			if (Input.GetKeyDown(KeyCode.Return) && focusedElement != null && focusedElement.isAddedToHudManager && focusedElement.isTouchable)
 			{
 				focusedElement.DoClick(1);
 			}
