@@ -58,6 +58,7 @@ public static partial class BootScene
 		VD_FontResources fontResources = fonts.GetComponent<VD_FontResources>();
 		fontResources.NormalFont = new Font();
 		fontResources.NormalMaterial = new Material(Shader.Find("GUI/Text Shader"));
+		fontResources.NormalFont.material = fontResources.NormalMaterial;
 		fontResources.NormalTexture = new Texture2D(1, 1);
 		Host.RegisterResource("FontResourcesStandard", fonts);
 		BuildHudMenus(hudPrefab);

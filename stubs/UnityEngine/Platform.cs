@@ -12,24 +12,24 @@ namespace UnityEngine
 	// Advanced by Host.Frame
 	public static class Time
 	{
-		static double now, real;
+		static double now;
+		static readonly System.Diagnostics.Stopwatch clock = System.Diagnostics.Stopwatch.StartNew();
 		static float scale = 1f;
 		public static float deltaTime { get; private set; }
 		public static float unscaledDeltaTime { get; private set; }
 		public static float time => (float)now;
-		// Sum of the frames' unscaled durations
-		public static float realtimeSinceStartup => (float)real;
+		// Wall-clock seconds since the start (Host.Reset), whatever the frames' durations
+		public static float realtimeSinceStartup => (float)clock.Elapsed.TotalSeconds;
 		public static int frameCount { get; private set; }
 		public static float timeScale { get => scale; set => scale = Math.Max(0f, value); }
 		internal static void Advance(float unscaled)
 		{
 			frameCount++;
-			real += unscaled;
 			unscaledDeltaTime = unscaled;
 			deltaTime = unscaled * scale;
 			now += deltaTime;
 		}
-		internal static void Reset() { now = real = 0; deltaTime = unscaledDeltaTime = 0f; frameCount = 0; scale = 1f; }
+		internal static void Reset() { now = 0; clock.Restart(); deltaTime = unscaledDeltaTime = 0f; frameCount = 0; scale = 1f; }
 	}
 
 	public struct Touch

@@ -1,7 +1,8 @@
-// Stand-in for the Unity engine: WWW, a real HTTP GET (HttpClient, honouring http_proxy) started at construction.
+// Stand-in for the Unity engine: WWW, a real HTTP GET (HttpClient, through the http_proxy of the moment) started at construction.
 using System;
 using System.Buffers.Binary;
 using System.IO;
+using System.Net;
 using System.Net.Http;
 using System.Threading.Tasks;
 
@@ -9,7 +10,6 @@ namespace UnityEngine
 {
 	public sealed class WWW
 	{
-		static readonly HttpClient http = new HttpClient();
 		readonly Task fetch;
 		byte[] data;
 		string err;
@@ -21,6 +21,9 @@ namespace UnityEngine
 			{
 				var uri = new Uri(url);
 				if (uri.IsFile) { data = await File.ReadAllBytesAsync(uri.LocalPath).ConfigureAwait(false); return; }
+				// the proxy is read at each request (HttpClient's default proxy is read once per process)
+				string proxy = Environment.GetEnvironmentVariable("http_proxy") ?? Environment.GetEnvironmentVariable("HTTP_PROXY");
+				using var http = new HttpClient(new HttpClientHandler { UseProxy = !string.IsNullOrEmpty(proxy), Proxy = string.IsNullOrEmpty(proxy) ? null : new WebProxy(proxy) });
 				using HttpResponseMessage r = await http.GetAsync(uri).ConfigureAwait(false);
 				data = await r.Content.ReadAsByteArrayAsync().ConfigureAwait(false);
 				if (!r.IsSuccessStatusCode) err = (int)r.StatusCode + " " + r.ReasonPhrase;

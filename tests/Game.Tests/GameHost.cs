@@ -16,12 +16,13 @@ public static class GameHost
 		return path;
 	}
 
-	// A new start of the game on that data folder; runs frames until the menu is up
-	public static void Boot(string dataFolder, SystemLanguage systemLanguage = SystemLanguage.English)
+	// A new start of the game on that data folder, the store holding these purchases; runs frames until the menu is up
+	public static void Boot(string dataFolder, SystemLanguage systemLanguage = SystemLanguage.English, params string[] purchases)
 	{
 		Host.Reset();
 		Host.ClearRegistrations();
 		Prime31.GoogleIABStandIn.Reset();
+		foreach (string sku in purchases) Prime31.GoogleIABStandIn.GrantPurchase(sku);
 		// a new process would start without the configuration singleton
 		typeof(VD_ConfigurationManager).GetField("mInstance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
 		Host.SetPersistentDataPath(dataFolder);

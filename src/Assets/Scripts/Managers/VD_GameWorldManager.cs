@@ -22,6 +22,7 @@ public class VD_GameWorldManager : VD_Manager
 	private VD_ProfileManager profileManager;
 	private VD_MenuManager menuManager;
 	private VD_AudioManager audioManager;
+	private VD_Profiler profiler;
 	private string levelUniqueId;
 	private bool isTutorialLevel;
 	private LevelTemperature levelTemperature;
@@ -49,22 +50,45 @@ public class VD_GameWorldManager : VD_Manager
 		profileManager = VD_ProfileManager.Instance;
 		menuManager = VD_MenuManager.Instance;
 		audioManager = VD_AudioManager.Instance;
+		profiler = VD_Profiler.Instance;
 		hasNextLevelStartingGameState = false;
 		born = null;
+		InitializeInternetAdLoader();
 	}
 
-	// The game loop: a new scene starts its level, the profile is written when something asked for it
+	// The house ad starts downloading with the game
+	void InitializeInternetAdLoader()
+	{
+		internetAdLoader = new VD_InternetAdLoader();
+		internetAdLoader.Initialize(this, profileManager);
+	}
+
+	// The game loop: a new scene starts its level, the house ad downloads, the profile is written when something
+	// asked for it; the profiler measures each section and counts the frame
 	void Update()
 	{
 		if (!canStartUpdating)
 		{
 			return;
 		}
+		profiler.StartSection("StartLevel");
 		if (levelPending)
 		{
 			StartLevel();
 		}
+		profiler.EndSection("StartLevel");
+		UpdateInternetAdLoader();
+		profiler.StartSection("SaveIfNeeded");
 		profileManager.SaveIfNeeded();
+		profiler.EndSection("SaveIfNeeded");
+		profiler.UpdateProfiler();
+	}
+
+	void UpdateInternetAdLoader()
+	{
+		profiler.StartSection("InternetAdLoader");
+		internetAdLoader.Update();
+		profiler.EndSection("InternetAdLoader");
 	}
 
 	// The scene's logic objects are initialized (with their physics and graphics), then reset together
@@ -200,9 +224,11 @@ public class VD_GameWorldManager : VD_Manager
 		return nextLevelStartingGameState;
 	}
 
+	// The screen the game camera shows, counted along the level from the first one (at the origin)
 	public int GetCurrentScreenNumber()
 	{
-		throw new System.NotImplementedException();
+		VD_Screen screen = VD_ScreenManager.Instance.CalculateScreenByPosition(VD_GameCamera.Instance.transform.position, false);
+		return Mathf.RoundToInt(screen.quad.center.x / screen.quad.width);
 	}
 
 	public void SetCameraMode(CameraMode mode, bool b)

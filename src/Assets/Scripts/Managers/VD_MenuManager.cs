@@ -78,7 +78,11 @@ public class VD_MenuManager : VD_Manager
 		{
 			foreach (string element in newHud.hudElements)
 			{
-				hudManager.AddHudElement(element);
+				// the full version is offered only in the demo
+				if (element != "FullVersionButton" || VD_GameWorldManager.Instance.isDemo)
+				{
+					hudManager.AddHudElement(element);
+				}
 			}
 			if (!string.IsNullOrEmpty(newHud.focusedElement))
 			{

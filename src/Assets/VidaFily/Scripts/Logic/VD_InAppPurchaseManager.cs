@@ -84,7 +84,8 @@ public class VD_InAppPurchaseManager : VD_Manager
 	
 	public void StartPurchaseProcess()
 	{
-		EnableFullVersionActions(true);
+		inputManager.SetInputEnabled(false);
+		GoogleIAB.purchaseProduct(fullVersionSKU);
 	}
 	
 

@@ -48,10 +48,12 @@ public class VD_HudElementTextured : VD_HudElement
 		SetClickQuad();
 	}
 
-	// Takes the current scale as the initial one
+	// Takes the current scale as the initial one and the current position as the offsets from the alignment point
 	public void RecalculateInitialTransform()
 	{
 		initialScale = transform.localScale;
+		positionOffsetX = transform.position.x;
+		positionOffsetY = transform.position.y;
 		meshDimensions = CalculateMeshDimensions();
 		RecalculateHudQuad();
 	}
