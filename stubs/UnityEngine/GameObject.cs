@@ -76,6 +76,20 @@ namespace UnityEngine
 			return c;
 		}
 
+		// Self, then children depth-first; active objects only
+		public T[] GetComponentsInChildren<T>()
+		{
+			var list = new List<T>();
+			Collect(list);
+			return list.ToArray();
+		}
+		void Collect<T>(List<T> list)
+		{
+			if (!activeInHierarchy) return;
+			list.AddRange(components.OfType<T>());
+			foreach (Transform t in transform.children) t.go.Collect(list);
+		}
+
 		// Calls methodName on every MonoBehaviour of this (active) object
 		public void SendMessage(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
 		{

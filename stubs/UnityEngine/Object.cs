@@ -144,6 +144,7 @@ namespace UnityEngine
 		public Component[] GetComponents(Type type) => go.GetComponents(type);
 		public T GetComponentInChildren<T>() => go.GetComponentInChildren<T>();
 		public Component GetComponentInChildren(Type t) => go.GetComponentInChildren(t);
+		public T[] GetComponentsInChildren<T>() => go.GetComponentsInChildren<T>();
 
 		public void SendMessage(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver) => go.SendMessage(methodName, value, options);
 		public void SendMessage(string methodName, SendMessageOptions options) => go.SendMessage(methodName, null, options);

@@ -156,18 +156,30 @@ namespace UnityEngine
 		public int height => h;
 	}
 
-	// No pixel is ever written (nothing draws), so every pixel is the blank placeholder: transparent white
+	// Pixels start as the blank placeholder (transparent white) until the host sets them
 	public sealed class Texture2D : Texture
 	{
-		public Texture2D(int width, int height) { w = width; h = height; }
-		public Color[] GetPixels(int x, int y, int blockWidth, int blockHeight)
+		Color[] pixels;
+		public Texture2D(int width, int height) { w = width; h = height; pixels = new Color[w * h]; Array.Fill(pixels, new Color(1f, 1f, 1f, 0f)); }
+		void Check(int x, int y, int blockWidth, int blockHeight)
 		{
 			if (x < 0 || y < 0 || blockWidth < 0 || blockHeight < 0 || x + blockWidth > w || y + blockHeight > h)
 				throw new ArgumentException("Texture rectangle is out of bounds (" + x + "," + y + " " + blockWidth + "x" + blockHeight + " in " + w + "x" + h + ")");
-			var pixels = new Color[blockWidth * blockHeight];
-			Array.Fill(pixels, new Color(1f, 1f, 1f, 0f));
-			return pixels;
 		}
+		// Rows from the bottom, as Unity gives them
+		public Color[] GetPixels(int x, int y, int blockWidth, int blockHeight)
+		{
+			Check(x, y, blockWidth, blockHeight);
+			var block = new Color[blockWidth * blockHeight];
+			for (int j = 0; j < blockHeight; j++) Array.Copy(pixels, (y + j) * w + x, block, j * blockWidth, blockWidth);
+			return block;
+		}
+		public void SetPixels(Color[] colors)
+		{
+			if (colors == null || colors.Length != pixels.Length) throw new ArgumentException("SetPixels: the array must hold " + pixels.Length + " colours");
+			Array.Copy(colors, pixels, pixels.Length);
+		}
+		public void SetPixel(int x, int y, Color color) { if (x >= 0 && y >= 0 && x < w && y < h) pixels[y * w + x] = color; }
 	}
 
 	// Renders nothing; an orthographic camera maps the screen to the world for real

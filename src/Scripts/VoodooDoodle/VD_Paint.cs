@@ -113,7 +113,7 @@ public class VD_Paint : MonoBehaviour
 
 	public bool QuadOverlapsBounds(VD_Quad quadToTest, float marginX, float marginY)
 	{
-		return quadToTest.Overlaps(m.sharedMesh.bounds, marginX, 0);
+		return quadToTest.Overlaps(m.sharedMesh.bounds, marginX, marginY);
 	}
 
 	public bool QuadOverlapsBounds(VD_Quad quadToTest)
@@ -391,8 +391,8 @@ public class VD_Paint : MonoBehaviour
 
     private bool IsQuadInsideRadium(Vector3 circumferenceCenter, float radium, int i)
     {
-        return Vector3.Distance(circumferenceCenter, new Vector3(verticesList[trianglesList[i + 1]].x * 0.5f + verticesList[trianglesList[i + 5]].x * 0.5f,
-                                                                 verticesList[trianglesList[i + 1]].y * 0.5f + verticesList[trianglesList[i + 5]].y * 0.5f, 
+        return Vector3.Distance(circumferenceCenter, new Vector3(verticesList[trianglesList[i + 2]].x * 0.5f + verticesList[trianglesList[i + 5]].x * 0.5f,
+                                                                 verticesList[trianglesList[i + 2]].y * 0.5f + verticesList[trianglesList[i + 5]].y * 0.5f, 
                                                                  0)) < radium;
     }
 
@@ -472,15 +472,15 @@ public class VD_Paint : MonoBehaviour
 
                     if (addBrushManagerRemovingPaints)
                     {
-                        brushManager.AddRemovingQuad(new Vector3(0.5f * verticesList[trianglesList[i + 1]].x + 0.5f * verticesList[trianglesList[i + 5]].x, 
-                                                                 0.5f * verticesList[trianglesList[i + 1]].y + 0.5f * verticesList[trianglesList[i + 5]].y,
+                        brushManager.AddRemovingQuad(new Vector3(0.5f * verticesList[trianglesList[i + 2]].x + 0.5f * verticesList[trianglesList[i + 5]].x, 
+                                                                 0.5f * verticesList[trianglesList[i + 2]].y + 0.5f * verticesList[trianglesList[i + 5]].y,
                                                                  brushManager.removingPaintingsZ), color);
                     }
 
                     if (logicToRemovePaints != null)
                     {
-                        Vector3 pos = new Vector3(0.5f * verticesList[trianglesList[i + 1]].x + 0.5f * verticesList[trianglesList[i + 5]].x,
-                                                  0.5f * verticesList[trianglesList[i + 1]].y + 0.5f * verticesList[trianglesList[i + 5]].y,
+                        Vector3 pos = new Vector3(0.5f * verticesList[trianglesList[i + 2]].x + 0.5f * verticesList[trianglesList[i + 5]].x,
+                                                  0.5f * verticesList[trianglesList[i + 2]].y + 0.5f * verticesList[trianglesList[i + 5]].y,
                                                   quadZ);
                         Vector3 particlePos = new Vector3(pos.x, pos.y, pos.z - 0.05f);
 
@@ -558,15 +558,15 @@ public class VD_Paint : MonoBehaviour
 
                     if (addBrushManagerRemovingPaints)
                     {
-                        brushManager.AddRemovingQuad(new Vector3(0.5f * verticesList[trianglesList[i + 1]].x + 0.5f * verticesList[trianglesList[i + 5]].x,
-                                                                 0.5f * verticesList[trianglesList[i + 1]].y + 0.5f * verticesList[trianglesList[i + 5]].y,
+                        brushManager.AddRemovingQuad(new Vector3(0.5f * verticesList[trianglesList[i + 2]].x + 0.5f * verticesList[trianglesList[i + 5]].x,
+                                                                 0.5f * verticesList[trianglesList[i + 2]].y + 0.5f * verticesList[trianglesList[i + 5]].y,
                                                                  brushManager.removingPaintingsZ), color);
                     }
 
                     if (logicToRemovePaints != null)
                     {
-                        Vector3 pos = new Vector3(0.5f * verticesList[trianglesList[i + 1]].x + 0.5f * verticesList[trianglesList[i + 5]].x,
-                                                  0.5f * verticesList[trianglesList[i + 1]].y + 0.5f * verticesList[trianglesList[i + 5]].y,
+                        Vector3 pos = new Vector3(0.5f * verticesList[trianglesList[i + 2]].x + 0.5f * verticesList[trianglesList[i + 5]].x,
+                                                  0.5f * verticesList[trianglesList[i + 2]].y + 0.5f * verticesList[trianglesList[i + 5]].y,
                                                   brushManager.removingPaintingsZ);
                         Vector3 particlePos = new Vector3(pos.x, pos.y, pos.z - 0.05f);
 

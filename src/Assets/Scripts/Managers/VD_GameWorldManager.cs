@@ -37,6 +37,11 @@ public class VD_GameWorldManager : VD_Manager
 	private List<VD_Logic> logicObjects = new List<VD_Logic>();
 	private bool levelPending;
 	private bool paused;
+	// a play level (GameState.Playing): terrains, brushes and particles
+	private bool playLevel;
+	private VD_BrushManager brushManager;
+	private VD_PhysicsManager physicsManager;
+	private List<VD_LogicParticle> particles = new List<VD_LogicParticle>();
 
 	void Awake()
 	{
@@ -49,6 +54,8 @@ public class VD_GameWorldManager : VD_Manager
 		profileManager = VD_ProfileManager.Instance;
 		menuManager = VD_MenuManager.Instance;
 		audioManager = VD_AudioManager.Instance;
+		brushManager = VD_BrushManager.Instance;
+		physicsManager = VD_PhysicsManager.Instance;
 		hasNextLevelStartingGameState = false;
 		born = null;
 	}
@@ -64,6 +71,7 @@ public class VD_GameWorldManager : VD_Manager
 		{
 			StartLevel();
 		}
+		UpdatePlayLevel();
 		profileManager.SaveIfNeeded();
 	}
 
@@ -71,6 +79,7 @@ public class VD_GameWorldManager : VD_Manager
 	void StartLevel()
 	{
 		levelPending = false;
+		StartPlayLevel();
 		foreach (Object found in FindObjectsOfType(typeof(VD_Logic)))
 		{
 			VD_Logic logic = (VD_Logic)found;
@@ -85,6 +94,7 @@ public class VD_GameWorldManager : VD_Manager
 	// Every logic object back to its checkpoint: PreReset, Reset, then LateReset once all are reset
 	void ResetLogicObjects()
 	{
+		ResetPlayLevel();
 		VD_Logic[] objects = logicObjects.ToArray();
 		foreach (VD_Logic logic in objects)
 		{
@@ -142,10 +152,58 @@ public class VD_GameWorldManager : VD_Manager
 		base.StartUpdating();
 	}
 
+	// Play levels: the terrains are read and the brushes set for the level's world, then reset with the level
+
+	void StartPlayLevel()
+	{
+		particles.Clear();
+		playLevel = menuManager.GetGameState() == GameState.Playing;
+		if (playLevel)
+		{
+			physicsManager.InitializeLevel();
+			brushManager.InitializeLevel(menuManager.GetCurrentLevelNumber());
+		}
+	}
+
+	void ResetPlayLevel()
+	{
+		if (playLevel)
+		{
+			brushManager.Reset();
+			physicsManager.Reset();
+		}
+	}
+
+	// The brush's cursor and paint particles follow the pointer while the level runs
+	void UpdatePlayLevel()
+	{
+		if (playLevel && IsUpdatingLogic())
+		{
+			brushManager.UpdateMouse();
+		}
+	}
+
+	void EndPlayLevel()
+	{
+		if (playLevel)
+		{
+			playLevel = false;
+			brushManager.EndLevel();
+			foreach (VD_LogicParticle particle in particles)
+			{
+				if (particle != null)
+				{
+					particle.EndLevel();
+				}
+			}
+		}
+	}
+
 	// Levels
 
 	public void LoadLevel(string levelName, bool changeSong)
 	{
+		EndPlayLevel();
 		if (changeSong)
 		{
 			FadeOutSong();
@@ -174,9 +232,18 @@ public class VD_GameWorldManager : VD_Manager
 		levelPending = true;
 	}
 
+	// Debugging forces the flags; otherwise challenge mode, then after the eraser tutorial, then normal
 	public LevelFlags GetCurrentLevelFlags()
 	{
-		throw new System.NotImplementedException();
+		if (debugging)
+		{
+			return debuggingLevelFlags;
+		}
+		if (IsChallengeModeActivated())
+		{
+			return LevelFlags.Challenge;
+		}
+		return EventHappened(GameEvent.HasDoneEraserTutorial) ? LevelFlags.AfterTutorial : LevelFlags.Normal;
 	}
 
 	public void SetIsTutorialLevel(bool b)
@@ -210,9 +277,17 @@ public class VD_GameWorldManager : VD_Manager
 		VD_GameCamera.Instance.SetCameraMode(mode, b);
 	}
 
+	// The level's backgrounds are shown again once a reset hid them
 	public void UpdateBackGorunds()
 	{
-		throw new System.NotImplementedException();
+		foreach (VD_Logic logic in logicObjects)
+		{
+			VD_MenuBackground background = logic as VD_MenuBackground;
+			if (background != null && !background.IsVisible())
+			{
+				background.SetVisible();
+			}
+		}
 	}
 
 	public bool IsPaused()
@@ -271,9 +346,16 @@ public class VD_GameWorldManager : VD_Manager
 		}
 	}
 
+	// A new object in the running level: its logic objects are initialized and reset into it
 	public GameObject CreateGameObject(Object prefab, Vector3 position, Quaternion rotation)
 	{
-		throw new System.NotImplementedException();
+		GameObject go = (GameObject)Instantiate(prefab, position, rotation);
+		foreach (VD_Logic logic in go.GetComponentsInChildren<VD_Logic>())
+		{
+			logic.SendMessage("Initialize", SendMessageOptions.DontRequireReceiver);
+			ResetLogicObject(logic);
+		}
+		return go;
 	}
 
 	public void RecycleGameObject(GameObject go, Vector3 position, Quaternion rotation)
@@ -281,14 +363,28 @@ public class VD_GameWorldManager : VD_Manager
 		throw new System.NotImplementedException();
 	}
 
+	// A particle of the world's paint particle prefab, free from the pool or new, playing its animation at the position
+	// (centred), size times its own size
 	public VD_LogicParticle InitParticle(ParticleType type, TextAnchor anchor, Vector3 position, Quaternion rotation, float size, string animation)
 	{
-		throw new System.NotImplementedException();
+		VD_LogicParticle particle = particles.Find(p => p != null && !p.IsActive());
+		if (particle == null)
+		{
+			particle = CreateGameObject(brushManager.GetPaintParticlePrefab(), position, rotation).GetComponent<VD_LogicParticle>();
+			particle.InitializeLevel();
+			particles.Add(particle);
+		}
+		particle.transform.position = position;
+		particle.transform.rotation = rotation;
+		particle.transform.localScale = particle.initScale * size;
+		particle.particleAnimation = animation;
+		particle.StartParticle();
+		return particle;
 	}
 
 	public Material GetWorldPaintParticleMaterial()
 	{
-		throw new System.NotImplementedException();
+		return ((GameObject)brushManager.GetPaintParticlePrefab()).GetComponent<Renderer>().sharedMaterial;
 	}
 
 	public Color GetBurningColor(float perc)
@@ -296,9 +392,21 @@ public class VD_GameWorldManager : VD_Manager
 		throw new System.NotImplementedException();
 	}
 
+	// The level's auto paints (logic objects answering SetFlashing) flash or stop
 	public void SetAllAutoPaintsFlashing(bool b)
 	{
-		throw new System.NotImplementedException();
+		foreach (VD_Logic logic in logicObjects.ToArray())
+		{
+			if (logic != null)
+			{
+				logic.SendMessage("SetFlashing", b, SendMessageOptions.DontRequireReceiver);
+			}
+		}
+	}
+
+	public TerrainColor GetPaintedOnMagentaSpriteColor()
+	{
+		return paintedOnMagentaSpriteColor;
 	}
 
 	public void SetHasPaintedOnMagentaSpriteColor(TerrainColor c)
@@ -335,7 +443,7 @@ public class VD_GameWorldManager : VD_Manager
 
 	public bool IsPlayFXEnabled()
 	{
-		throw new System.NotImplementedException();
+		return audioManager.GetFXVolume() > 0f;
 	}
 
 	public void PreventFxFromPausing(string name, GameObject go)

@@ -215,6 +215,11 @@ public class VD_MenuManager : VD_Manager
 		currentLevelNumber = level;
 	}
 
+	public int GetCurrentLevelNumber()
+	{
+		return currentLevelNumber;
+	}
+
 	public void SetCurrentInputProfileSlot(int slot)
 	{
 		currentInputProfileSlot = slot;

@@ -1,27 +1,52 @@
 using UnityEngine;
 
+// A sprite that plays named animations (frames at a frame rate) on a quad of its dimensions; blank art: the frames
+// are counted, not drawn
 public class VD_GraphicsSprite : VD_GraphicsComponent
 {
+	[System.Serializable]
+	public class SpriteAnimation
+	{
+		public string name;
+		public int frames = 1;
+		public bool loop;
+	}
+
 	public bool pauseSpriteOnPause;
+	public SpriteAnimation[] animations = new SpriteAnimation[0];
+	public float frameRate = 15f;
+	// the quad's size in the world
+	public float width = 1f;
+	public float height = 1f;
+
+	private SpriteAnimation currentAnimation;
+	private float animationTime;
+	private bool paused;
 
 	public void Initialize()
 	{
-		throw new System.NotImplementedException();
+		StopAnimation();
+		paused = false;
 	}
 
 	public void SetAnimation(string name)
 	{
-		throw new System.NotImplementedException();
+		SetAnimation(name, true, false);
 	}
 
 	public void SetAnimation(string name, bool lookingRight)
 	{
-		throw new System.NotImplementedException();
+		SetAnimation(name, lookingRight, false);
 	}
 
 	public void SetAnimation(string name, bool lookingRight, bool reverse)
 	{
-		throw new System.NotImplementedException();
+		currentAnimation = System.Array.Find(animations, a => a.name == name);
+		if (currentAnimation == null)
+		{
+			Debug.LogError(gameObject.name + " has no sprite animation " + name);
+		}
+		animationTime = 0f;
 	}
 
 	public void SetNextAnimation()
@@ -31,17 +56,18 @@ public class VD_GraphicsSprite : VD_GraphicsComponent
 
 	public string GetCurrentAnimation()
 	{
-		throw new System.NotImplementedException();
+		return currentAnimation != null ? currentAnimation.name : string.Empty;
 	}
 
 	public bool IsAnimationDone()
 	{
-		throw new System.NotImplementedException();
+		return currentAnimation == null || (!currentAnimation.loop && animationTime * frameRate >= currentAnimation.frames);
 	}
 
 	public void StopAnimation()
 	{
-		throw new System.NotImplementedException();
+		currentAnimation = null;
+		animationTime = 0f;
 	}
 
 	public void SetRandomFrame()
@@ -51,12 +77,12 @@ public class VD_GraphicsSprite : VD_GraphicsComponent
 
 	public void Pause()
 	{
-		throw new System.NotImplementedException();
+		paused = true;
 	}
 
 	public void Unpause()
 	{
-		throw new System.NotImplementedException();
+		paused = false;
 	}
 
 	public void Enable()
@@ -71,21 +97,31 @@ public class VD_GraphicsSprite : VD_GraphicsComponent
 
 	public float GetWidth()
 	{
-		throw new System.NotImplementedException();
+		return width;
 	}
 
 	public float GetHeight()
 	{
-		throw new System.NotImplementedException();
+		return height;
 	}
 
 	public void ResetToDefaultDimensions()
 	{
-		throw new System.NotImplementedException();
+		GetComponent<MeshFilter>().mesh.vertices = new Vector3[] {
+			new Vector3(-width * 0.5f, -height * 0.5f, 0f), new Vector3(width * 0.5f, -height * 0.5f, 0f),
+			new Vector3(-width * 0.5f, height * 0.5f, 0f), new Vector3(width * 0.5f, height * 0.5f, 0f) };
 	}
 
 	public void SetColor(Color c)
 	{
 		throw new System.NotImplementedException();
+	}
+
+	void Update()
+	{
+		if (!paused)
+		{
+			animationTime += Time.deltaTime;
+		}
 	}
 }

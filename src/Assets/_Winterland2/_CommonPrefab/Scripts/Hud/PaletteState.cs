@@ -1,4 +1,5 @@
 public enum PaletteState
 {
 	Idle,
+	Unfolded,
 }

@@ -1,28 +1,74 @@
 using System.Collections.Generic;
 using UnityEngine;
 
+// The brush colours: a click unfolds the palette with the colours the profile has unlocked, a click on one of them
+// (by its place along the palette) chooses it and folds the palette. It shows the paint left on the colour bar.
 public class VD_HudPalette : VD_HudElement
 {
 	public static VD_HudPalette Instance;
 
 	public TerrainColor choosenColor;
+	// the palette's tint while there is no paint left
+	public Color noMorePaintingsColor = new Color(1f, 0.4f, 0.4f, 1f);
 
+	// the colours in the palette, in order, when unlocked
+	private static readonly TerrainColor[] paletteColors = { TerrainColor.Blue, TerrainColor.Red, TerrainColor.Yellow, TerrainColor.Green, TerrainColor.Brown, TerrainColor.Black };
 	// colours the palette got during this level (shown as new until reset)
 	private List<TerrainColor> addedColors = new List<TerrainColor>();
+	private PaletteState paletteState = PaletteState.Idle;
+	private bool showingNoMorePaintings;
+	private VD_BrushManager brushManager;
 
 	void Awake()
 	{
 		Instance = this;
 	}
 
+	public override void Initialize()
+	{
+		brushManager = VD_BrushManager.Instance;
+		base.Initialize();
+	}
+
+	public override void Reset()
+	{
+		base.Reset();
+		paletteState = PaletteState.Idle;
+		ShowNoMorePaintingsLeft(false, true);
+	}
+
 	public PaletteState GetPaletteState()
 	{
-		throw new System.NotImplementedException();
+		return paletteState;
 	}
 
 	public void AutoFoldPalette()
 	{
-		throw new System.NotImplementedException();
+		paletteState = PaletteState.Idle;
+	}
+
+	// The unlocked colours, in palette order
+	List<TerrainColor> GetPaletteColors()
+	{
+		return new List<TerrainColor>(System.Array.FindAll(paletteColors, brushManager.HasBrushColor));
+	}
+
+	public override void ApplyHudElementEffects()
+	{
+		if (isElementPressUpAndFingerReleased())
+		{
+			List<TerrainColor> colors = GetPaletteColors();
+			if (paletteState == PaletteState.Idle)
+			{
+				paletteState = PaletteState.Unfolded;
+			}
+			else if (colors.Count > 0)
+			{
+				brushManager.SetSelectedBrushColor(colors[Mathf.Clamp((int)(relativeClickPosition.x * colors.Count), 0, colors.Count - 1)]);
+				paletteState = PaletteState.Idle;
+			}
+		}
+		choosenColor = brushManager.GetSelectedBrushTerrainColor();
 	}
 
 	public void ResetAddedPaletteColors()
@@ -32,11 +78,15 @@ public class VD_HudPalette : VD_HudElement
 
 	public void SetRemainingPainting(float perc)
 	{
-		throw new System.NotImplementedException();
+		VD_HudColorBarCounter.Instance.SetRemaining(perc);
 	}
 
 	public void ShowNoMorePaintingsLeft(bool show, bool force)
 	{
-		throw new System.NotImplementedException();
+		if (show != showingNoMorePaintings || force)
+		{
+			showingNoMorePaintings = show;
+			GetComponent<Renderer>().material.color = show ? noMorePaintingsColor : Color.white;
+		}
 	}
 }

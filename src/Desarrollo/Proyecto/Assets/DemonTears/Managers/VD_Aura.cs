@@ -1,14 +1,27 @@
 using UnityEngine;
 
+// The Born's aura: its colour goes over to the colour of the brush
 public class VD_Aura : MonoBehaviour
 {
+	public float colorChangeSpeed = 4f;
+
+	private Color targetColor;
+	private Color currentColor;
+
 	public void SetColor(TerrainColor color)
 	{
-		throw new System.NotImplementedException();
+		targetColor = VD_Brush.GetColor(color);
 	}
 
 	public void ForceToTargetColor()
 	{
-		throw new System.NotImplementedException();
+		currentColor = targetColor;
+		GetComponent<Renderer>().material.color = currentColor;
+	}
+
+	void Update()
+	{
+		currentColor = Color.Lerp(currentColor, targetColor, colorChangeSpeed * Time.deltaTime);
+		GetComponent<Renderer>().material.color = currentColor;
 	}
 }

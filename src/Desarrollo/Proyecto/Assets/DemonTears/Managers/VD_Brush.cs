@@ -5,6 +5,10 @@ public class VD_Brush : MonoBehaviour
 	public TerrainColor paintColor;
 
 	private Material material;
+	// the alpha of the level's brush texture, rows from the bottom
+	private Color[] alphaMask;
+	private int maskWidth;
+	private int maskHeight;
 
 	public void Initialize()
 	{
@@ -18,19 +22,28 @@ public class VD_Brush : MonoBehaviour
 		return material;
 	}
 
+	// The brush texture's alpha at (u, v), both 0..1
 	public float GetAlphaMaskValue(float u, float v)
 	{
-		throw new System.NotImplementedException();
+		int x = Mathf.Clamp((int)(u * (maskWidth - 1)), 0, maskWidth - 1);
+		int y = Mathf.Clamp((int)(v * (maskHeight - 1)), 0, maskHeight - 1);
+		return alphaMask[y * maskWidth + x].a;
 	}
 
+	// The level lets go of its brush texture
 	public void ReleaseBrushMaterial()
 	{
-		throw new System.NotImplementedException();
+		material.mainTexture = null;
 	}
 
+	// The level's world draws the brushes with its own texture
 	public void SetLevelBrushTexture(VD_LevelBrushes levelBrushes)
 	{
-		throw new System.NotImplementedException();
+		Texture2D texture = levelBrushes.brushTexture;
+		material.mainTexture = texture;
+		maskWidth = texture.width;
+		maskHeight = texture.height;
+		alphaMask = texture.GetPixels(0, 0, maskWidth, maskHeight);
 	}
 
 	// The colour each paint is drawn with

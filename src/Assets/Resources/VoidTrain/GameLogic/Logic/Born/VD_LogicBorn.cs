@@ -9,7 +9,7 @@ public class VD_LogicBorn : VD_Logic
 
 	public VD_Aura GetAura()
 	{
-		throw new System.NotImplementedException();
+		return GetComponentInChildren<VD_Aura>();
 	}
 
 	public void Move(MoveDirection direction)
