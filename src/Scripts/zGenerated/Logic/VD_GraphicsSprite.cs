@@ -10,12 +10,16 @@ public class VD_GraphicsSprite : VD_GraphicsComponent
 
 	public void StopAnimation()
 	{
-		throw new System.NotImplementedException();
+		current = null;
+		elapsed = 0f;
 	}
 
+	// The quad back to the sprite's width and height
 	public void ResetToDefaultDimensions()
 	{
-		throw new System.NotImplementedException();
+		GetComponent<MeshFilter>().mesh.vertices = new Vector3[] {
+			new Vector3(-width * 0.5f, -height * 0.5f, 0f), new Vector3(width * 0.5f, -height * 0.5f, 0f),
+			new Vector3(-width * 0.5f, height * 0.5f, 0f), new Vector3(width * 0.5f, height * 0.5f, 0f) };
 	}
 
 	public void SetColor(Color c)
