@@ -58,6 +58,7 @@ public class VD_HudButtonResetLevel : VD_HudText
 		
 		if (this.hasBeenActivated && this.hudLoading.IsOpaque())
 		{
+			this.hasBeenActivated = false;
 			this.menuManager.SetGameStateBeforePause();
 			this.gameWorldManager.Unpause();
 			this.gameWorldManager.ResetAndReturnToLastCheckPoint(true);

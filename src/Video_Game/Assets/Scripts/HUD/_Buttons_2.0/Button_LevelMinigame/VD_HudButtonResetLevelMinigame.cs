@@ -56,6 +56,7 @@ public class VD_HudButtonResetLevelMinigame : VD_HudButton
 
         if (hasBeenActivated && hudLoading.IsOpaque())
         {
+            hasBeenActivated = false;
             menuManager.SetGameStateBeforePause();
             gameWorldManager.Unpause();
             gameWorldManager.ResetAndReturnToLastCheckPoint(true);
