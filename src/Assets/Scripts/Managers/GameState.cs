@@ -21,5 +21,11 @@ public enum GameState
 	SelectLanguagePause,
 	Minigame,
 	MinigameFinish,
-	PauseMinigameSettingsMenu
+	PauseMinigameSettingsMenu,
+	// the select-level screen of each chapter (levels 101-109, 201-208, ...)
+	SelectLevelWorld1,
+	SelectLevelWorld2,
+	SelectLevelWorld3,
+	SelectLevelWorld4,
+	SelectLevelWorld5
 }

@@ -37,6 +37,9 @@ public class VD_GameWorldManager : VD_Manager
 	private List<VD_Logic> logicObjects = new List<VD_Logic>();
 	private bool levelPending;
 	private bool paused;
+	// the sounds a pause holds back, and those that go on playing through it (the pause menu's clicks)
+	private List<VD_AudioManager.PlayingSound> pausedSounds = new List<VD_AudioManager.PlayingSound>();
+	private List<KeyValuePair<string, GameObject>> fxNotPausing = new List<KeyValuePair<string, GameObject>>();
 
 	void Awake()
 	{
@@ -122,6 +125,7 @@ public class VD_GameWorldManager : VD_Manager
 	public void Pause()
 	{
 		paused = true;
+		PauseSounds();
 		foreach (VD_Logic logic in logicObjects.ToArray())
 		{
 			if (logic != null)
@@ -160,9 +164,14 @@ public class VD_GameWorldManager : VD_Manager
 		LoadLevel(levelName, changeSong);
 	}
 
-	public void ResetAndReturnToLastCheckPoint(bool b)
+	// hideLoading: the loading screen that covered the reset fades out
+	public void ResetAndReturnToLastCheckPoint(bool hideLoading)
 	{
 		ResetLogicObjects();
+		if (hideLoading)
+		{
+			VD_HudLoading.Instance.Hide();
+		}
 	}
 
 	public void SetLevelUNIQUEID(string id)
@@ -176,7 +185,11 @@ public class VD_GameWorldManager : VD_Manager
 
 	public LevelFlags GetCurrentLevelFlags()
 	{
-		throw new System.NotImplementedException();
+		if (debugging)
+		{
+			return debuggingLevelFlags;
+		}
+		return challengeModeActivated ? LevelFlags.Challenge : LevelFlags.Normal;
 	}
 
 	public void SetIsTutorialLevel(bool b)
@@ -223,6 +236,7 @@ public class VD_GameWorldManager : VD_Manager
 	public void Unpause()
 	{
 		paused = false;
+		UnpauseSounds();
 		foreach (VD_Logic logic in logicObjects.ToArray())
 		{
 			if (logic != null)
@@ -333,14 +347,39 @@ public class VD_GameWorldManager : VD_Manager
 		return audioManager.IsPlaying(name, go);
 	}
 
+	// FX play unless their volume is off
 	public bool IsPlayFXEnabled()
 	{
-		throw new System.NotImplementedException();
+		return audioManager.GetFXVolume() > 0f;
 	}
 
 	public void PreventFxFromPausing(string name, GameObject go)
 	{
-		throw new System.NotImplementedException();
+		KeyValuePair<string, GameObject> fx = new KeyValuePair<string, GameObject>(name, go);
+		if (!fxNotPausing.Contains(fx))
+		{
+			fxNotPausing.Add(fx);
+		}
+	}
+
+	// A pause holds back the sounds that play, but those prevented from pausing
+	void PauseSounds()
+	{
+		List<VD_AudioManager.PlayingSound> sounds = audioManager.GetPlayingSounds();
+		foreach (VD_AudioManager.PlayingSound sound in sounds.ToArray())
+		{
+			if (!fxNotPausing.Contains(new KeyValuePair<string, GameObject>(sound.name, sound.source)))
+			{
+				sounds.Remove(sound);
+				pausedSounds.Add(sound);
+			}
+		}
+	}
+
+	void UnpauseSounds()
+	{
+		audioManager.GetPlayingSounds().AddRange(pausedSounds);
+		pausedSounds.Clear();
 	}
 
 	public void FadeOutSong()

@@ -13,18 +13,24 @@ public class VD_MenuManager : VD_Manager
 		public GameState state;
 		public string[] hudElements = new string[0];
 		public string focusedElement;
+		// the state's back button: Escape clicks it
+		public string backElement;
 	}
 
 	public GameStateHud[] hudElementsByState = new GameStateHud[0];
+	// the scene a new game starts in
+	public string firstLevel;
 
 	private GameState gameState = GameState.LoadingMenuMode;
 	private GameState gameStateBeforePause = GameState.Playing;
 	private int currentLevelNumber;
 	private int currentInputProfileSlot;
 	private int profileSlotToDelete;
+	private bool loadingFirstLevel;
 
 	private VD_HudManager hudManager;
 	private VD_HudLoading hudLoading;
+	private VD_GameWorldManager gameWorldManager;
 
 	void Awake()
 	{
@@ -36,7 +42,19 @@ public class VD_MenuManager : VD_Manager
 		base.Initialize();
 		hudManager = VD_HudManager.Instance;
 		hudLoading = VD_HudLoading.Instance;
+		gameWorldManager = VD_GameWorldManager.Instance;
 		gameState = GameState.LoadingMenuMode;
+		loadingFirstLevel = false;
+	}
+
+	// The first level loads once the screen is black
+	void Update()
+	{
+		if (loadingFirstLevel && hudLoading.IsOpaque())
+		{
+			loadingFirstLevel = false;
+			gameWorldManager.LoadLevel(firstLevel, true);
+		}
 	}
 
 	public GameState GetGameState()
@@ -86,17 +104,22 @@ public class VD_MenuManager : VD_Manager
 			}
 		}
 
-		// time stops while paused and goes on when the game leaves the pause
+		// time and the level's logic objects stop while paused and go on when the game leaves the pause
 		if (IsPauseGameState(state))
 		{
 			if (!IsPauseGameState(oldState))
 			{
 				gameStateBeforePause = oldState;
+				gameWorldManager.Pause();
 			}
 			Time.timeScale = 0f;
 		}
 		else
 		{
+			if (IsPauseGameState(oldState))
+			{
+				gameWorldManager.Unpause();
+			}
 			Time.timeScale = 1f;
 		}
 
@@ -117,9 +140,15 @@ public class VD_MenuManager : VD_Manager
 		SetGameState(gameStateBeforePause);
 	}
 
+	// The select-level screen of the current level's chapter (level 305: the third); before any level, the main menu
 	public GameState GetDefaultSelectLevelState()
 	{
-		throw new System.NotImplementedException();
+		int world = currentLevelNumber / 100;
+		if (world < 1 || world > 5)
+		{
+			return GameState.MainMenu;
+		}
+		return GameState.SelectLevelWorld1 + (world - 1);
 	}
 
 	bool IsLoadingState(GameState state)
@@ -141,6 +170,11 @@ public class VD_MenuManager : VD_Manager
 		case GameState.SettingsMenu:
 		case GameState.QualityOptions:
 		case GameState.ExtrasMenu:
+		case GameState.SelectLevelWorld1:
+		case GameState.SelectLevelWorld2:
+		case GameState.SelectLevelWorld3:
+		case GameState.SelectLevelWorld4:
+		case GameState.SelectLevelWorld5:
 			return true;
 		default:
 			return false;
@@ -172,9 +206,26 @@ public class VD_MenuManager : VD_Manager
 		return IsLoadingState(gameState) || hudLoading.isAddedToHudManager;
 	}
 
+	// Escape: a pause goes back to the state before it, playing pauses, a menu goes back as its back button does
 	public void OnESCAction()
 	{
-		throw new System.NotImplementedException();
+		GameStateHud stateHud = GetStateHud(gameState);
+		if (IsPauseGameState(gameState))
+		{
+			SetGameStateBeforePause();
+		}
+		else if (gameState == GameState.Playing)
+		{
+			SetGameState(GameState.PauseMainMenu);
+		}
+		else if (gameState == GameState.Minigame)
+		{
+			SetGameState(GameState.PauseMinigameSettingsMenu);
+		}
+		else if (stateHud != null && !string.IsNullOrEmpty(stateHud.backElement))
+		{
+			hudManager.GetHudElement(stateHud.backElement).DoClick(1);
+		}
 	}
 
 	// The menu's intro: from inside the void, zooming out to the menu
@@ -200,9 +251,12 @@ public class VD_MenuManager : VD_Manager
 		}
 	}
 
+	// A new game: the screen fades to black, then the first level loads
 	public void DoFadeOutAndLoadFirstLevel()
 	{
-		throw new System.NotImplementedException();
+		hudLoading.SetColor(LoadingColor.Black);
+		hudLoading.Show(true, true);
+		loadingFirstLevel = true;
 	}
 
 	public void InitializeMinigameController()

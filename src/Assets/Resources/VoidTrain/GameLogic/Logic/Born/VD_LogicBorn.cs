@@ -7,9 +7,10 @@ public class VD_LogicBorn : VD_Logic
 		throw new System.NotImplementedException();
 	}
 
+	// The glow the Born carries as a child
 	public VD_Aura GetAura()
 	{
-		throw new System.NotImplementedException();
+		return GetComponentInChildren<VD_Aura>();
 	}
 
 	public void Move(MoveDirection direction)
