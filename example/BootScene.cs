@@ -102,11 +102,18 @@ public static partial class BootScene
 	// The HUD elements (by GameObject name) a state shows; focus: the one the keyboard starts on, or null
 	internal static void ShowInState(GameState state, string focus, params string[] elements)
 	{
-		VD_MenuManager.GameStateHud stateHud = stateHuds.Find(h => h.state == state);
+		ShowInSceneState(null, state, focus, elements);
+	}
+
+	// The same, for a state in one scene only
+	internal static void ShowInSceneState(string scene, GameState state, string focus, params string[] elements)
+	{
+		VD_MenuManager.GameStateHud stateHud = stateHuds.Find(h => h.state == state && h.scene == scene);
 		if (stateHud == null)
 		{
 			stateHud = new VD_MenuManager.GameStateHud();
 			stateHud.state = state;
+			stateHud.scene = scene;
 			stateHuds.Add(stateHud);
 		}
 		List<string> names = new List<string>(stateHud.hudElements);

@@ -28,7 +28,7 @@ public static partial class BootScene
 	static partial void RegisterServices()
 	{
 		ShowInState(GameState.MainMenu, null, "FullVersionButton", "InternetAdButton", "ShareButton");
-		ShowInState(GameState.CutSceneStoryTelling, "FullVersionButton", "FullVersionButton", "NoThanksButton");
+		ShowInSceneState("EndDemoCutScene", GameState.CutSceneStoryTelling, "FullVersionButton", "FullVersionButton", "NoThanksButton");
 		// the demo's last scene: buy the full version or go back to the menu
 		Host.RegisterScene("EndDemoCutScene", delegate {
 			GameObject root = new GameObject("EndDemoCutScene");

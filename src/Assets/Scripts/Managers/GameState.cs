@@ -22,5 +22,11 @@ public enum GameState
 	Minigame,
 	MinigameFinish,
 	PauseMinigameSettingsMenu,
-	ArtGallery
+	ArtGallery,
+	// the select-level screen of each chapter (levels 101-109, 201-208, ...)
+	SelectLevelWorld1,
+	SelectLevelWorld2,
+	SelectLevelWorld3,
+	SelectLevelWorld4,
+	SelectLevelWorld5
 }

@@ -43,6 +43,9 @@ public class VD_GameWorldManager : VD_Manager
 	private VD_BrushManager brushManager;
 	private VD_PhysicsManager physicsManager;
 	private List<VD_LogicParticle> particles = new List<VD_LogicParticle>();
+	// the sounds a pause holds back, and those that go on playing through it (the pause menu's clicks)
+	private List<VD_AudioManager.PlayingSound> pausedSounds = new List<VD_AudioManager.PlayingSound>();
+	private List<KeyValuePair<string, GameObject>> fxNotPausing = new List<KeyValuePair<string, GameObject>>();
 
 	void Awake()
 	{
@@ -157,6 +160,7 @@ public class VD_GameWorldManager : VD_Manager
 	public void Pause()
 	{
 		paused = true;
+		PauseSounds();
 		foreach (VD_Logic logic in logicObjects.ToArray())
 		{
 			if (logic != null)
@@ -243,9 +247,14 @@ public class VD_GameWorldManager : VD_Manager
 		LoadLevel(levelName, changeSong);
 	}
 
-	public void ResetAndReturnToLastCheckPoint(bool b)
+	// hideLoading: the loading screen that covered the reset fades out
+	public void ResetAndReturnToLastCheckPoint(bool hideLoading)
 	{
 		ResetLogicObjects();
+		if (hideLoading)
+		{
+			VD_HudLoading.Instance.Hide();
+		}
 	}
 
 	public void SetLevelUNIQUEID(string id)
@@ -337,6 +346,7 @@ public class VD_GameWorldManager : VD_Manager
 	public void Unpause()
 	{
 		paused = false;
+		UnpauseSounds();
 		foreach (VD_Logic logic in logicObjects.ToArray())
 		{
 			if (logic != null)
@@ -480,14 +490,40 @@ public class VD_GameWorldManager : VD_Manager
 		return audioManager.IsPlaying(name, go);
 	}
 
+	// FX play unless their volume is off
 	public bool IsPlayFXEnabled()
 	{
 		return audioManager.GetFXVolume() > 0f;
 	}
 
-	// FX go on through a pause: nothing here pauses them (Pause stops the logic objects only), so none needs keeping
+	// A sound that goes on through a pause (the pause menu's clicks)
 	public void PreventFxFromPausing(string name, GameObject go)
 	{
+		KeyValuePair<string, GameObject> fx = new KeyValuePair<string, GameObject>(name, go);
+		if (!fxNotPausing.Contains(fx))
+		{
+			fxNotPausing.Add(fx);
+		}
+	}
+
+	// A pause holds back the sounds that play, but those prevented from pausing
+	void PauseSounds()
+	{
+		List<VD_AudioManager.PlayingSound> sounds = audioManager.GetPlayingSounds();
+		foreach (VD_AudioManager.PlayingSound sound in sounds.ToArray())
+		{
+			if (!fxNotPausing.Contains(new KeyValuePair<string, GameObject>(sound.name, sound.source)))
+			{
+				sounds.Remove(sound);
+				pausedSounds.Add(sound);
+			}
+		}
+	}
+
+	void UnpauseSounds()
+	{
+		audioManager.GetPlayingSounds().AddRange(pausedSounds);
+		pausedSounds.Clear();
 	}
 
 	public void FadeOutSong()

@@ -7,6 +7,7 @@ public class VD_LogicBorn : VD_Logic
 		throw new System.NotImplementedException();
 	}
 
+	// The glow the Born carries as a child
 	public VD_Aura GetAura()
 	{
 		return GetComponentInChildren<VD_Aura>();
