@@ -30,6 +30,7 @@ public static partial class BootScene
 	static partial void RegisterMinigames();
 	static partial void RegisterGallery();
 	static partial void RegisterServices();
+	static partial void RegisterProfiles();
 
 	// Builds the prefabs and registers the scenes ("Boot", "Menu") and resources the game loads
 	public static void Register()
@@ -70,6 +71,7 @@ public static partial class BootScene
 		RegisterMinigames();
 		RegisterGallery();
 		RegisterServices();
+		RegisterProfiles();
 		Host.EndAssets();
 		managers[3].GetComponent<VD_MenuManager>().hudElementsByState = stateHuds.ToArray();
 

@@ -65,6 +65,11 @@ public class VD_GameWorldManager : VD_Manager
 		{
 			StartLevel();
 		}
+		// the profile's time played counts while playing (not in menus nor in pause)
+		if (menuManager.IsPlayingGameState())
+		{
+			timePlayed += Time.deltaTime;
+		}
 		profileManager.SaveIfNeeded();
 	}
 
@@ -405,9 +410,14 @@ public class VD_GameWorldManager : VD_Manager
 		profileManager.SetGameEventHappened(e);
 	}
 
+	// The profile keeps the void chapters' achievements as game events (their sum is BEAT_VOID); there is no achievements service here
 	public void SetAchievement(Achievements a)
 	{
-		throw new System.NotImplementedException();
+		string unlockEvent = "UnlockAchievement_" + a;
+		if (System.Enum.IsDefined(typeof(GameEvent), unlockEvent))
+		{
+			SetGameEventHappened((GameEvent)System.Enum.Parse(typeof(GameEvent), unlockEvent));
+		}
 	}
 
 	public bool GetUnlockedOldSongs()

@@ -91,11 +91,12 @@ public class VD_HudManager : VD_Manager
 		{
 			addedElements.Add(element);
 			element.isAddedToHudManager = true;
+			// prepared for showing, then reset with what it shows (profile slots, minigame and gallery locks)
+			element.OnAddedToHudManager();
 			element.Reset();
 			// its Reset may take it off again (a locked button)
 			if (element.isAddedToHudManager)
 			{
-				element.OnAddedToHudManager();
 				element.SetHudMode(hudMode);
 			}
 		}

@@ -84,6 +84,12 @@ public class VD_InputManager : VD_Manager
 		return keyboardModeActive;
 	}
 
+	// The characters typed this frame while typing a name ("\b" erases, "\n" or "\r" is Return)
+	public string GetTypedText()
+	{
+		return keyboardModeActive ? Input.inputString : "";
+	}
+
 	// Whether the player controls the game (off during flashes and cut scenes)
 	public bool CanControl()
 	{

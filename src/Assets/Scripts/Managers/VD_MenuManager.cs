@@ -22,6 +22,8 @@ public class VD_MenuManager : VD_Manager
 	private int currentLevelNumber;
 	private int currentInputProfileSlot;
 	private int profileSlotToDelete;
+	// the name typed in the keyboard states for the chosen slot
+	private string inputProfileName = "";
 
 	private VD_HudManager hudManager;
 	private VD_HudLoading hudLoading;
@@ -106,6 +108,7 @@ public class VD_MenuManager : VD_Manager
 			hudLoading.Hide();
 		}
 		KeepLanguageChoice(oldState);
+		SetKeyboardForState(state);
 	}
 
 	// Leaving the language choice keeps the language in the selected profile and in the meta profile data
@@ -236,8 +239,95 @@ public class VD_MenuManager : VD_Manager
 		profileSlotToDelete = slot;
 	}
 
+	// Name entry
+
+	// The keyboard types a name the first time, or when an empty slot is chosen on the profile screen; elsewhere the keys are the HUD's
+	void SetKeyboardForState(GameState state)
+	{
+		VD_ProfileManager profileManager = VD_ProfileManager.Instance;
+		if (state == GameState.KeyboardInputProfileNameFirstTime || (state == GameState.KeyboardInputProfileName
+			&& profileManager.IsProfileEmpty(currentInputProfileSlot) && !profileManager.IsProfileCorrupted(currentInputProfileSlot)))
+		{
+			ShowKeyboard();
+		}
+		else
+		{
+			VD_InputManager.Instance.SetInputKeyboardModeActive(false);
+		}
+	}
+
+	// A new name for the chosen slot
 	public void ShowKeyboard()
 	{
-		throw new System.NotImplementedException();
+		inputProfileName = "";
+		VD_InputManager.Instance.SetInputKeyboardModeActive(true);
+		ShowInputProfileName();
+	}
+
+	void Update()
+	{
+		if (canStartUpdating)
+		{
+			UpdateKeyboardInput();
+		}
+	}
+
+	// In keyboard mode typed characters build the name up to the profile manager's limit, backspace erases, Return with a name creates the profile
+	void UpdateKeyboardInput()
+	{
+		string typed = VD_InputManager.Instance.GetTypedText();
+		if (typed.Length == 0)
+		{
+			return;
+		}
+		foreach (char c in typed)
+		{
+			if (c == '\b')
+			{
+				if (inputProfileName.Length > 0)
+				{
+					inputProfileName = inputProfileName.Substring(0, inputProfileName.Length - 1);
+				}
+			}
+			else if (c == '\n' || c == '\r')
+			{
+				if (inputProfileName.Length > 0)
+				{
+					CreateInputProfile();
+					return;
+				}
+			}
+			else if (inputProfileName.Length < VD_ProfileManager.Instance.maxProfileNameCharacters)
+			{
+				inputProfileName += c;
+			}
+		}
+		ShowInputProfileName();
+	}
+
+	// The chosen slot shows the name being typed
+	void ShowInputProfileName()
+	{
+		foreach (VD_HudButtonProfile slot in FindObjectsOfType(typeof(VD_HudButtonProfile)))
+		{
+			if (slot.profileSlotNumber == currentInputProfileSlot)
+			{
+				slot.SetText(inputProfileName);
+			}
+		}
+	}
+
+	// The new profile is selected; the first time the game goes on as Play does for a new profile, to the controls
+	void CreateInputProfile()
+	{
+		VD_ProfileManager.Instance.CreateProfile(inputProfileName, currentInputProfileSlot);
+		SetGameState(gameState == GameState.KeyboardInputProfileNameFirstTime ? GameState.SelectControlsFirstTime : GameState.MainMenu);
+	}
+
+	// Delete confirmation: yes deletes the slot chosen and goes back to the profile screen
+	public void ConfirmDeleteProfile()
+	{
+		VD_ProfileManager.Instance.DeleteProfile(profileSlotToDelete);
+		SetGameState(GameState.KeyboardInputProfileName);
 	}
 }

@@ -31,9 +31,7 @@ public class VD_MenuButtonSelectProfile : VD_HudButtonWithText
 	public override void Initialize()
 	{
 		menuManager = VD_MenuManager.Instance;
-		
-		base.Initialize();	
-		initialTextScale = textMesh.transform.localScale;
+		initialTextScale = base.transform.FindChild("AssociatedText").localScale;
 		
 		profileManager = VD_ProfileManager.Instance;
 		
@@ -43,6 +41,8 @@ public class VD_MenuButtonSelectProfile : VD_HudButtonWithText
 		yellowColorMesh = base.transform.FindChild("IconColorYellow").GetComponent<MeshRenderer>();
 		redColorMesh = base.transform.FindChild("IconColorRed").GetComponent<MeshRenderer>();
 		blackColorMesh = base.transform.FindChild("IconColorBlack").GetComponent<MeshRenderer>();
+		
+		base.Initialize();	
 		
 		HideProfileAchievements();
 	}
