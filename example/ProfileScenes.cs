@@ -40,6 +40,8 @@ public static partial class BootScene
 		ShowInState(GameState.KeyboardInputProfileName, slots[0], slots);
 		ShowInState(GameState.KeyboardInputProfileName, null, "DeleteProfile", "ProfileToPlayGame", "ProfileLabel");
 		ShowInState(GameState.DeleteProfileConfirmation, "DeleteProfileNo", "DeleteProfile", "DeleteProfileNo");
+		// after the controls are chosen the first time, play
+		ShowInState(GameState.SelectControlsFirstTime, null, "ProfileToPlayGame");
 	}
 
 	// A textured button (blank quad for every mesh) at an offset from the HUD centre; with a text id, a button with text

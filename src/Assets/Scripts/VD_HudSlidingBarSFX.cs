@@ -18,13 +18,13 @@ public class VD_HudSlidingBarSFX : VD_HudSlidingBar
     }
     public override void Initialize()
     {
-        base.Initialize();
-
         musicBar = VD_HudSlidingBarMusic.Instance;
         voiceBar = VD_HudSlidingBarVoice.Instance;
 
         VD_TextManager l_oTextManager = VD_TextManager.Instance;
         voiceTest = l_oTextManager.GetText("Menu", "voice");
+
+        base.Initialize();
     }
 
 
@@ -101,15 +101,15 @@ public class VD_HudSlidingBarSFX : VD_HudSlidingBar
             if (voiceTest.GetVoice() !=  null)
             {
                 audioManager.StopVoice(voiceTest.GetVoice().clipName, voiceTest.GetVoice().gameObject);
+            }
 
-                audioManager.StopFx("Born_Paint", this.gameObject);
+            audioManager.StopFx("Born_Paint", this.gameObject);
 
-                audioManager.StopFx("Born_Paint", this.gameObject.transform.GetChild(0).gameObject);
+            audioManager.StopFx("Born_Paint", this.gameObject.transform.GetChild(0).gameObject);
 
-                if (audioManager.IsSongPaused())
-                {
-                    audioManager.PauseSong();
-                }
+            if (audioManager.IsSongPaused())
+            {
+                audioManager.PauseSong();
             }
         }
         base.ApplyHudElementEffects();

@@ -109,6 +109,23 @@ public class VD_MenuManager : VD_Manager
 		}
 		KeepLanguageChoice(oldState);
 		SetKeyboardForState(state);
+		KeepSettings(oldState);
+	}
+
+	// Leaving a settings screen (or the first choice of controls) keeps the settings in the selected profile
+	void KeepSettings(GameState oldState)
+	{
+		switch (oldState)
+		{
+		case GameState.SettingsMenu:
+		case GameState.QualityOptions:
+		case GameState.PauseSettingsMenu:
+		case GameState.PauseQualityOptions:
+		case GameState.PauseMinigameSettingsMenu:
+		case GameState.SelectControlsFirstTime:
+			VD_ProfileManager.Instance.SaveGame();
+			break;
+		}
 	}
 
 	// Leaving the language choice keeps the language in the selected profile and in the meta profile data

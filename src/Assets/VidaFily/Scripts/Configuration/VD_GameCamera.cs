@@ -42,11 +42,12 @@ public class VD_GameCamera : MonoBehaviour
 		transform.position = new Vector3(target.x, target.y, transform.position.z);
 	}
 
+	// The camera sees the game and, on a screen of another aspect, the borders around it (black or not)
 	public void UpdateResolution()
 	{
 		if (gameCamera != null)
 		{
-			gameCamera.orthographicSize = VD_ConfigurationManager.GetInstance().GetGameSize().y * 0.5f;
+			gameCamera.orthographicSize = VD_ConfigurationManager.GetInstance().GetGamePlusBordersSize().y * 0.5f;
 		}
 	}
 
