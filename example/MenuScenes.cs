@@ -41,19 +41,16 @@ public static partial class BootScene
 		Child(background, "BackgroundMagentaDark1", typeof(MeshFilter), typeof(MeshRenderer), typeof(VD_MenuBackgroundMagenta));
 		Child(background, "BackgroundMagentaDark2", typeof(MeshFilter), typeof(MeshRenderer), typeof(VD_MenuBackgroundMagenta));
 		MenuElement<VD_HudButtonPlayGame>(root, "PlayButton", 40f, false, true);
-		MenuElement<VD_HudMenuButtonOnlyText>(root, "SettingsButton", 0f, false, true).gameStateWhenPressed = GameState.SettingsMenu;
 		MenuElement<VD_HudMenuButton>(root, "ExtrasButton", -40f, true, false).gameStateWhenPressed = GameState.ExtrasMenu;
 		MenuElement<VD_HudButtonChallengeMode>(root, "ChallengeModeButton", -80f, true, false);
-		MenuElement<VD_HudMenuSettingsBackToMainMenu>(root, "SettingsBackButton", -120f, true, false).gameStateWhenPressed = GameState.MainMenu;
 		MenuElement<VD_HudMenuButtonWithText>(root, "ExtrasBackButton", -120f, true, true).gameStateWhenPressed = GameState.MainMenu;
 	}
 
 	// The menus' states, the select-level screen, the intro and the play level
 	static partial void RegisterMenus()
 	{
-		ShowInState(GameState.MainMenu, "PlayButton", "PlayButton", "SettingsButton", "ExtrasButton", "ChallengeModeButton");
-		ShowInState(GameState.SettingsMenu, null, "SettingsBackButton");
-		BackInState(GameState.SettingsMenu, "SettingsBackButton");
+		ShowInState(GameState.MainMenu, "PlayButton", "PlayButton", "ExtrasButton", "ChallengeModeButton");
+		BackInState(GameState.SettingsMenu, "SettingsBackToMainMenu");
 		ShowInState(GameState.ExtrasMenu, null, "ExtrasBackButton");
 		BackInState(GameState.ExtrasMenu, "ExtrasBackButton");
 		ShowInState(GameState.Playing, null, "PauseButton");

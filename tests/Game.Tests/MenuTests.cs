@@ -79,14 +79,14 @@ public class MenuTests
 	{
 		GameHost.Boot(GameHost.NewDataFolder());
 		AssertAt("Menu", GameState.MainMenu);
-		AssertShown(true, "PlayButton", "SettingsButton", "ExtrasButton", "ChallengeModeButton");
-		AssertShown(false, "SettingsBackButton", "PauseButton", "ResumeButton");
+		AssertShown(true, "PlayButton", "Settings", "ExtrasButton", "ChallengeModeButton");
+		AssertShown(false, "SettingsBackToMainMenu", "PauseButton", "ResumeButton");
 
 		// a menu button goes to its state and the HUD shows that state's elements only; Escape goes back
-		Tap("SettingsButton");
+		Tap("Settings");
 		Assert.Equal(GameState.SettingsMenu, Menu.GetGameState());
-		AssertShown(true, "SettingsBackButton");
-		AssertShown(false, "PlayButton", "SettingsButton", "ExtrasButton");
+		AssertShown(true, "SettingsBackToMainMenu");
+		AssertShown(false, "PlayButton", "Settings", "ExtrasButton");
 		Press(KeyCode.Escape);
 		Assert.Equal(GameState.MainMenu, Menu.GetGameState());
 		AssertShown(true, "PlayButton");

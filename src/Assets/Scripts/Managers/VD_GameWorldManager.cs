@@ -88,6 +88,11 @@ public class VD_GameWorldManager : VD_Manager
 			StartLevel();
 		}
 		profiler.EndSection("StartLevel");
+		// the profile's time played counts while playing (not in menus nor in pause)
+		if (menuManager.IsPlayingGameState())
+		{
+			timePlayed += Time.deltaTime;
+		}
 		UpdatePlayLevel();
 		UpdateInternetAdLoader();
 		profiler.StartSection("SaveIfNeeded");

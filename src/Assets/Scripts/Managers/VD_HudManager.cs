@@ -37,23 +37,6 @@ public class VD_HudManager : VD_Manager
 		UpdateResolution();
 	}
 
-	// A loaded scene's HUD elements are made ready before their first frame
-	void OnLevelWasLoaded(int level)
-	{
-		if (!canStartUpdating)
-		{
-			return;
-		}
-		foreach (Object found in FindObjectsOfType(typeof(VD_HudElement)))
-		{
-			VD_HudElement element = (VD_HudElement)found;
-			if (!element.IsInitialized())
-			{
-				element.Initialize();
-			}
-		}
-	}
-
 	// The HUD covers the game size; the camera sees all of it
 	public void UpdateResolution()
 	{
