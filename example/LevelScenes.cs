@@ -30,10 +30,19 @@ public static partial class BootScene
 		resetLevel.normalMesh = resetLevel.GetComponent<MeshFilter>().sharedMesh;
 		resetLevel.gameStateWhenPressed = GameState.PauseMainMenu;
 		resetLevel.zOrder = -2f;
-		Child(hud, "HudSlider", typeof(MeshFilter), typeof(MeshRenderer), typeof(VD_HudSlider));
-		Child(hud, "HudJump", typeof(MeshFilter), typeof(MeshRenderer), typeof(VD_HudJump));
+		// the touch controls: the slider walks (its left or right half), the button jumps
+		VD_HudSlider slider = Child(hud, "HudSlider", typeof(MeshFilter), typeof(MeshRenderer), typeof(VD_HudSlider)).GetComponent<VD_HudSlider>();
+		slider.normalMeshIphone = slider.foilMeshIphone = slider.normalMeshIpad = slider.foilMeshIpad = slider.GetComponent<MeshFilter>().sharedMesh;
+		slider.transform.localScale = new Vector3(120f, 60f, 1f);
+		slider.alignment = HudAlignment.BottomLeft;
+		slider.zOrder = -1f;
+		VD_HudJump jump = Child(hud, "HudJump", typeof(MeshFilter), typeof(MeshRenderer), typeof(VD_HudJump)).GetComponent<VD_HudJump>();
+		jump.normalMesh = jump.foilMesh = jump.GetComponent<MeshFilter>().sharedMesh;
+		jump.transform.localScale = new Vector3(60f, 60f, 1f);
+		jump.alignment = HudAlignment.BottomRight;
+		jump.zOrder = -1f;
 		Child(hud, "HudPause", typeof(MeshFilter), typeof(MeshRenderer), typeof(VD_HudPause));
-		ShowInState(GameState.Playing, null, "HudTerrainPainter", "ColorBarCounter", "PaletteResetLevel");
+		ShowInState(GameState.Playing, null, "HudTerrainPainter", "ColorBarCounter", "PaletteResetLevel", "HudSlider", "HudJump");
 	}
 
 	static partial void RegisterLevels()
@@ -49,12 +58,27 @@ public static partial class BootScene
 		Host.RegisterResource("PaintParticleWorld01", Particle("PaintParticleWorld01", typeof(VD_LogicParticlePaint), "Blue", "Red", "Green", "Brown", "Yellow", "Black", "EraseWhite", "NonTraspasableNonPaintable"));
 		Host.RegisterResource("StickedFloorParticleWorld01", Particle("StickedFloorParticleWorld01", typeof(VD_LogicParticleSticked), "Idle"));
 		GameObject born = Prefab("bornPrefab", "Born", typeof(VD_LogicBorn));
+		VD_PhysicsMovable bornPhysics = born.GetComponent<VD_PhysicsMovable>();
+		bornPhysics.width = 24f;
+		bornPhysics.height = 40f;
+		bornPhysics.collisionLayer = CollisionLayer.Born;
+		bornPhysics.canActivateTriggers = true;
 		Child(born, "Aura", typeof(MeshFilter), typeof(MeshRenderer), typeof(VD_Aura));
 
-		// a level of one screen: a floor of paintable ground with a block of ground that takes no paint
+		// a level of one screen: a floor of paintable ground with a low block of ground that takes no paint
 		Host.RegisterScene("PaintLevel", delegate {
-			Terrain("Terrain", Vector3.zero, 480f, 320f, Texture(120, 80, (x, y) => y >= 20 ? Air : x >= 50 && x < 70 ? Grey : White));
+			Terrain("Terrain", Vector3.zero, 480f, 320f, Texture(120, 80, (x, y) => y >= 20 ? Air : x >= 50 && x < 70 && y < 10 ? Grey : White));
 			Level("LevelLoader", 101, born);
+		});
+		// two screens of floor: a wall at the left end, a gap in the second screen with a trigger in it
+		Host.RegisterScene("PlayLevel", delegate {
+			Terrain("Terrain", new Vector3(240f, 0f, 0f), 960f, 320f, Texture(240, 80, (x, y) => x < 5 && y < 40 || y < 10 && (x < 180 || x >= 200) ? White : Air));
+			VD_LogicTrigger trigger = new GameObject("GapTrigger", typeof(VD_LogicTrigger)).GetComponent<VD_LogicTrigger>();
+			trigger.transform.position = new Vector3(520f, -140f, 0f);
+			trigger.initialState = VD_Logic.LogicState.Disactivated;
+			trigger.GetComponent<VD_PhysicsTrigger>().width = 80f;
+			trigger.GetComponent<VD_PhysicsTrigger>().height = 40f;
+			Level("LevelLoader", 102, born);
 		});
 	}
 

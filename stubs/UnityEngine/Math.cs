@@ -28,6 +28,8 @@ namespace UnityEngine
 		public Vector3(float x, float y, float z) { this.x = x; this.y = y; this.z = z; }
 		public static Vector3 zero => new Vector3(0f, 0f, 0f);
 		public static Vector3 one => new Vector3(1f, 1f, 1f);
+		public static Vector3 right => new Vector3(1f, 0f, 0f);
+		public static Vector3 up => new Vector3(0f, 1f, 0f);
 		public float magnitude => (float)Math.Sqrt(x * x + y * y + z * z);
 		public Vector3 normalized { get { Vector3 v = this; v.Normalize(); return v; } }
 		// Unit length, or zero when too short to normalise
@@ -153,10 +155,13 @@ namespace UnityEngine
 		public static float Abs(float f) => Math.Abs(f);
 		public static float Min(float a, float b) => a < b ? a : b;
 		public static float Max(float a, float b) => a > b ? a : b;
+		public static int Min(int a, int b) => a < b ? a : b;
+		public static int Max(int a, int b) => a > b ? a : b;
 		public static float Clamp(float v, float min, float max) => v < min ? min : v > max ? max : v;
 		public static int Clamp(int v, int min, int max) => v < min ? min : v > max ? max : v;
 		public static float Lerp(float a, float b, float t) => a + (b - a) * Clamp01(t);
 		public static int FloorToInt(float f) => (int)Math.Floor(f);
+		public static int CeilToInt(float f) => (int)Math.Ceiling(f);
 		public static float Clamp01(float v) => v < 0f ? 0f : v > 1f ? 1f : v;
 		public static float Sin(float f) => (float)Math.Sin(f);
 		public static float Cos(float f) => (float)Math.Cos(f);

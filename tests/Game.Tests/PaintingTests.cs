@@ -71,22 +71,22 @@ public class PaintingTests
 		Assert.Equal(TerrainColor.Blue, VD_HudPalette.Instance.choosenColor);
 
 		// along the floor, across the ground that takes no paint
-		Drag(-200f, 100f, -142f);
-		Assert.Equal(TerrainColor.Blue, Pixel(terrain, -150f, -142f));
-		Assert.Equal(TerrainColor.Blue, Pixel(terrain, 80f, -142f));
+		Drag(-120f, 140f, -142f);
+		Assert.Equal(TerrainColor.Blue, Pixel(terrain, -100f, -142f));
+		Assert.Equal(TerrainColor.Blue, Pixel(terrain, 100f, -142f));
 		Assert.Equal(TerrainColor.NonTraspasableNonPaintable, Pixel(terrain, 0f, -142f));
-		Assert.Equal(TerrainColor.Empty, Pixel(terrain, -150f, -40f));
-		Assert.True(HasStrokeAt(-150f, -142f));
+		Assert.Equal(TerrainColor.Empty, Pixel(terrain, -100f, -40f));
+		Assert.True(HasStrokeAt(-104f, -142f));
 		Assert.False(HasStrokeAt(0f, -142f));
 		Assert.NotEmpty(Object.FindObjectsOfType(typeof(VD_LogicParticlePaint)));
-		Assert.InRange(brushes.remainingPainting, 1f, brushes.maxPainting - 200f);
+		Assert.InRange(brushes.remainingPainting, 1f, brushes.maxPainting - 180f);
 		Assert.True(VD_HudPaletteResetLevel.Instance.IsHidden());
 
 		// the paint runs out: a further drag paints nothing and the reset-level button shows
-		Drag(-200f, 200f, -102f);
+		Drag(-120f, 180f, -102f);
 		Assert.Equal(0f, brushes.remainingPainting);
-		Drag(-200f, -100f, -122f);
-		Assert.Equal(TerrainColor.White, Pixel(terrain, -150f, -122f));
+		Drag(-120f, -20f, -122f);
+		Assert.Equal(TerrainColor.White, Pixel(terrain, -100f, -122f));
 		GameHost.Frames(2);
 		Assert.False(VD_HudPaletteResetLevel.Instance.IsHidden());
 
@@ -95,10 +95,10 @@ public class PaintingTests
 		Assert.Equal(PaletteState.Unfolded, VD_HudPalette.Instance.GetPaletteState());
 		TapPalette(0.9f);
 		Assert.Equal(TerrainColor.Black, VD_HudPalette.Instance.choosenColor);
-		Drag(-220f, -122f, -142f);
-		Assert.Equal(TerrainColor.White, Pixel(terrain, -150f, -142f));
-		Assert.False(HasStrokeAt(-150f, -142f));
-		Assert.True(HasStrokeAt(80f, -142f));
+		Drag(-125f, -75f, -142f);
+		Assert.Equal(TerrainColor.White, Pixel(terrain, -100f, -142f));
+		Assert.False(HasStrokeAt(-104f, -142f));
+		Assert.True(HasStrokeAt(100f, -142f));
 		Assert.True(brushes.remainingPainting > 0f);
 		TapPalette(0.1f);
 		TapPalette(0.5f);
@@ -134,10 +134,10 @@ public class PaintingTests
 		VD_BrushManager brushes = VD_BrushManager.Instance;
 		float quad = brushes.brushWidth * brushes.brushSeparationFactor;
 		// a dab, then a quad every brush separation: 160 further is ten more
-		Drag(-200f, -40f, -142f);
+		Drag(-120f, 40f, -95f);
 		Assert.Equal(brushes.maxPainting - 11 * quad, brushes.remainingPainting, 3);
 		// off the terrain nothing is used
-		Drag(-200f, 0f, 100f);
+		Drag(-120f, 40f, 100f);
 		Assert.Equal(brushes.maxPainting - 11 * quad, brushes.remainingPainting, 3);
 		Assert.Empty(Host.LoggedErrors);
 	}

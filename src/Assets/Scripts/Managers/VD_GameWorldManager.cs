@@ -42,6 +42,9 @@ public class VD_GameWorldManager : VD_Manager
 	private VD_BrushManager brushManager;
 	private VD_PhysicsManager physicsManager;
 	private List<VD_LogicParticle> particles = new List<VD_LogicParticle>();
+	private bool godMode;
+	// the centre of the screen of the last checkpoint
+	private Vector3 checkpointScreen;
 
 	void Awake()
 	{
@@ -89,6 +92,7 @@ public class VD_GameWorldManager : VD_Manager
 			}
 		}
 		ResetLogicObjects();
+		StartCheckpoint();
 	}
 
 	// Every logic object back to its checkpoint: PreReset, Reset, then LateReset once all are reset
@@ -120,6 +124,10 @@ public class VD_GameWorldManager : VD_Manager
 	// A checkpoint: every logic object keeps what it is now as the state the level resets to
 	public void SaveCheckpoint()
 	{
+		if (playLevel)
+		{
+			physicsManager.SaveState();
+		}
 		foreach (VD_Logic logic in logicObjects.ToArray())
 		{
 			if (logic != null)
@@ -160,6 +168,7 @@ public class VD_GameWorldManager : VD_Manager
 		playLevel = menuManager.GetGameState() == GameState.Playing;
 		if (playLevel)
 		{
+			ApplyLevelFlags();
 			physicsManager.InitializeLevel();
 			brushManager.InitializeLevel(menuManager.GetCurrentLevelNumber());
 		}
@@ -174,12 +183,47 @@ public class VD_GameWorldManager : VD_Manager
 		}
 	}
 
-	// The brush's cursor and paint particles follow the pointer while the level runs
+	// Objects a level has only with some flags or events are gone without them
+	void ApplyLevelFlags()
+	{
+		LevelFlags flags = GetCurrentLevelFlags();
+		foreach (Object found in FindObjectsOfType(typeof(VD_GameObjectLevelFlags)))
+		{
+			VD_GameObjectLevelFlags levelFlags = (VD_GameObjectLevelFlags)found;
+			levelFlags.SendMessage("SetGameModeLayer");
+			bool disabled = levelFlags.disabledLevelFlags != null && System.Array.IndexOf(levelFlags.disabledLevelFlags, flags) >= 0;
+			disabled |= levelFlags.disabledUnlessEventHappened != null && System.Array.Exists(levelFlags.disabledUnlessEventHappened, e => !EventHappened(e));
+			disabled |= levelFlags.disabledIfEventHappened != null && System.Array.Exists(levelFlags.disabledIfEventHappened, EventHappened);
+			levelFlags.gameObject.SetActive(!disabled);
+		}
+	}
+
+	// The level's start is its first checkpoint
+	void StartCheckpoint()
+	{
+		if (playLevel && born != null)
+		{
+			checkpointScreen = VD_ScreenManager.Instance.CalculateScreenByPosition(born.transform.position, true).quad.center;
+			SaveCheckpoint();
+		}
+	}
+
+	// The brush's cursor and paint particles follow the pointer while the level runs; the Born standing in
+	// another screen is a checkpoint
 	void UpdatePlayLevel()
 	{
 		if (playLevel && IsUpdatingLogic())
 		{
 			brushManager.UpdateMouse();
+			if (born != null && born.GetCurrentState() != VD_Logic.LogicState.Die && !born.GetBornPhysics().IsOnAir())
+			{
+				Vector3 screen = VD_ScreenManager.Instance.CalculateScreenByPosition(born.transform.position, true).quad.center;
+				if (screen != checkpointScreen)
+				{
+					checkpointScreen = screen;
+					SaveCheckpoint();
+				}
+			}
 		}
 	}
 
@@ -350,6 +394,10 @@ public class VD_GameWorldManager : VD_Manager
 	public GameObject CreateGameObject(Object prefab, Vector3 position, Quaternion rotation)
 	{
 		GameObject go = (GameObject)Instantiate(prefab, position, rotation);
+		if (playLevel)
+		{
+			physicsManager.AddBodies(go);
+		}
 		foreach (VD_Logic logic in go.GetComponentsInChildren<VD_Logic>())
 		{
 			logic.SendMessage("Initialize", SendMessageOptions.DontRequireReceiver);
@@ -458,14 +506,15 @@ public class VD_GameWorldManager : VD_Manager
 
 	// Modes
 
+	// God mode: the Born jumps in the air too
 	public bool IsGodModeActivated()
 	{
-		throw new System.NotImplementedException();
+		return godMode;
 	}
 
 	public void SetGodMode(bool b)
 	{
-		throw new System.NotImplementedException();
+		godMode = b;
 	}
 
 	public bool IsChallengeModeActivated()

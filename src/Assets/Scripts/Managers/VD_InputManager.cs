@@ -131,6 +131,20 @@ public class VD_InputManager : VD_Manager
 		mouseSpeed = s;
 	}
 
+	// The keyboard's walk: arrows or A / D, while the player controls the game
+	public MoveDirection GetKeyboardMoveDirection()
+	{
+		bool left = Input.GetKey(KeyCode.LeftArrow) || Input.GetKey(KeyCode.A);
+		bool right = Input.GetKey(KeyCode.RightArrow) || Input.GetKey(KeyCode.D);
+		return !controlEnabled || left == right ? MoveDirection.Stop : left ? MoveDirection.Left : MoveDirection.Right;
+	}
+
+	// The keyboard's jump: Space, while the player controls the game
+	public bool IsJumpKeyDown()
+	{
+		return controlEnabled && Input.GetKeyDown(KeyCode.Space);
+	}
+
 	public Vector3 GetLastAccelerometerInput()
 	{
 		return lastAccelerometerInput;

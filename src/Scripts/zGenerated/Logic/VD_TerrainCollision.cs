@@ -1,4 +1,6 @@
 public class VD_TerrainCollision
 {
 	public bool hasCollided;
+	// the colour of the terrain hit
+	public TerrainColor color;
 }

@@ -10,4 +10,5 @@ public enum CollisionLayer
 	ProbeShot,
 	AntenaRay,
 	Vaccumore,
+	Born,
 }

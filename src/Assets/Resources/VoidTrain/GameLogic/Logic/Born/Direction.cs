@@ -2,5 +2,6 @@ public enum Direction
 {
 	Down,
 	Left,
-	Right
+	Right,
+	Up
 }
