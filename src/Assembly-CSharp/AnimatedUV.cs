@@ -8,8 +8,12 @@ public class AnimatedUV : MonoBehaviour
 	public float timeToFade;
 	public float timeToReach;
 
+	// The layer's transparency (fog, rain)
 	public void SetAlpha(float alpha)
 	{
-		throw new System.NotImplementedException();
+		Material material = GetComponent<Renderer>().material;
+		Color color = material.color;
+		color.a = alpha;
+		material.color = color;
 	}
 }

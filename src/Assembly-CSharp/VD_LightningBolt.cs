@@ -1,14 +1,15 @@
 using UnityEngine;
 
+// A weather's lightning: shown while the weather is there
 public class VD_LightningBolt : MonoBehaviour
 {
 	public void Enable()
 	{
-		throw new System.NotImplementedException();
+		GetComponent<Renderer>().enabled = true;
 	}
 
 	public void Disable()
 	{
-		throw new System.NotImplementedException();
+		GetComponent<Renderer>().enabled = false;
 	}
 }

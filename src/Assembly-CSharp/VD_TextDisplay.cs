@@ -1,14 +1,15 @@
 using UnityEngine;
 
+// A text of the level shown or hidden by what happens (a crate broken)
 public class VD_TextDisplay : MonoBehaviour
 {
 	public void ActivateTextEnabler()
 	{
-		throw new System.NotImplementedException();
+		GetComponent<Renderer>().enabled = true;
 	}
 
 	public void DisactivateTextEnabler()
 	{
-		throw new System.NotImplementedException();
+		GetComponent<Renderer>().enabled = false;
 	}
 }

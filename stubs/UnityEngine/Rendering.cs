@@ -212,6 +212,7 @@ namespace UnityEngine
 		public bool Play(string animation) { playing = animation; return true; }
 		public void Stop() => playing = null;
 		public bool isPlaying => playing != null;
+		public bool IsPlaying(string animation) => playing == animation;
 	}
 
 	public class TextAsset : Object

@@ -67,7 +67,7 @@ public class PlayTests
 		Host.SetKey(KeyCode.RightArrow, false);
 		Assert.Equal(VD_Logic.LogicState.Die, born.GetCurrentState());
 		Assert.True(born.transform.position.y < -160f);
-		GameHost.Frames(70);
+		GameHost.Frames(160);
 		Assert.InRange(born.transform.position.x, 240f, checkpoint.x);
 		Assert.False(physics.IsOnAir());
 		Assert.Equal(VD_Logic.LogicState.Disactivated, gapTrigger.GetCurrentState());

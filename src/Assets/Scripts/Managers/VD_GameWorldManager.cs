@@ -15,6 +15,11 @@ public class VD_GameWorldManager : VD_Manager
 	public bool allowCheats;
 	public LevelFlags debuggingLevelFlags;
 
+	// seconds the camera rumbles, by RambleType (Connect, Fire, Long, Piston, Rocks, Rocks2)
+	public float[] rambleTimes = { 0.3f, 1f, 2f, 0.5f, 1f, 1.5f };
+	// a burnt object's tint
+	public Color burningColor = new Color(0.3f, 0.1f, 0f, 1f);
+
 	// Shared resources
 	public GameObject paintElectricityPrefab;
 	public VD_InternetAdLoader internetAdLoader;
@@ -43,6 +48,8 @@ public class VD_GameWorldManager : VD_Manager
 	private VD_PhysicsManager physicsManager;
 	private List<VD_LogicParticle> particles = new List<VD_LogicParticle>();
 	private bool godMode;
+	// rumbles to come: when, which
+	private List<KeyValuePair<float, RambleType>> rambles = new List<KeyValuePair<float, RambleType>>();
 	// the centre of the screen of the last checkpoint
 	private Vector3 checkpointScreen;
 
@@ -75,6 +82,7 @@ public class VD_GameWorldManager : VD_Manager
 			StartLevel();
 		}
 		UpdatePlayLevel();
+		UpdateRambles();
 		profileManager.SaveIfNeeded();
 	}
 
@@ -435,9 +443,10 @@ public class VD_GameWorldManager : VD_Manager
 		return ((GameObject)brushManager.GetPaintParticlePrefab()).GetComponent<Renderer>().sharedMaterial;
 	}
 
+	// From the object's own colour (white) to burnt, by how burnt it is (0..1)
 	public Color GetBurningColor(float perc)
 	{
-		throw new System.NotImplementedException();
+		return Color.Lerp(Color.white, burningColor, perc);
 	}
 
 	// The level's auto paints (logic objects answering SetFlashing) flash or stop
@@ -462,9 +471,22 @@ public class VD_GameWorldManager : VD_Manager
 		paintedOnMagentaSpriteColor = c;
 	}
 
+	// The camera rumbles (its VD_ShakeCamera) after the delay, as long as the type lasts
 	public void ActivateRamble(RambleType type, bool a, bool b, float delay = 0)
 	{
-		throw new System.NotImplementedException();
+		rambles.Add(new KeyValuePair<float, RambleType>(Time.time + delay, type));
+	}
+
+	void UpdateRambles()
+	{
+		foreach (KeyValuePair<float, RambleType> ramble in rambles.ToArray())
+		{
+			if (ramble.Key <= Time.time)
+			{
+				rambles.Remove(ramble);
+				VD_GameCamera.Instance.GetComponent<VD_ShakeCamera>().ShakeCamera(rambleTimes[(int)ramble.Value]);
+			}
+		}
 	}
 
 	// Sound

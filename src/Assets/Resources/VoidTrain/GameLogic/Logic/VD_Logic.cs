@@ -129,9 +129,9 @@ public class VD_Logic : MonoBehaviour
 		paused = false;
 	}
 
+	// Killed (sent up from what hit it): an object that can die overrides it, the others are not hurt
 	public virtual void KillIt(Dying wayToDie)
 	{
-		ChangeState(LogicState.Die);
 	}
 
 	// The object FX sounds are played on

@@ -71,6 +71,18 @@ public class VD_HudPalette : VD_HudElement
 		choosenColor = brushManager.GetSelectedBrushTerrainColor();
 	}
 
+	// A colour the Born got: unlocked in the profile (its Get...Color event), new in the palette and chosen
+	public void AddColor(TerrainColor color)
+	{
+		GameEvent[] events = { GameEvent.GetBlueColor, GameEvent.GetRedColor, GameEvent.GetYellowColor, GameEvent.GetGreenColor, GameEvent.GetBrownColor, GameEvent.GetEraserColor };
+		VD_GameWorldManager.Instance.SetGameEventHappened(events[System.Array.IndexOf(paletteColors, color)]);
+		if (!addedColors.Contains(color))
+		{
+			addedColors.Add(color);
+		}
+		brushManager.SetSelectedBrushColor(color);
+	}
+
 	public void ResetAddedPaletteColors()
 	{
 		addedColors.Clear();

@@ -5,12 +5,19 @@ public class VD_Aura : MonoBehaviour
 {
 	public float colorChangeSpeed = 4f;
 
+	private TerrainColor color;
 	private Color targetColor;
 	private Color currentColor;
 
 	public void SetColor(TerrainColor color)
 	{
+		this.color = color;
 		targetColor = VD_Brush.GetColor(color);
+	}
+
+	public TerrainColor GetColor()
+	{
+		return color;
 	}
 
 	public void ForceToTargetColor()

@@ -1,7 +1,8 @@
 using UnityEngine;
 
 // The player: walks by the touch slider (Move) or the keyboard (arrows or A/D), jumps from the floor (Jump, Space),
-// stops while getting a colour; killed, it dies and the level goes back to the last checkpoint
+// stops while getting a colour (the one its aura takes goes to the palette); killed, it dies and the level goes
+// back to the last checkpoint
 [RequireComponent(typeof(VD_PhysicsMovable))]
 public class VD_LogicBorn : VD_Logic
 {
@@ -14,6 +15,7 @@ public class VD_LogicBorn : VD_Logic
 	private VD_InputManager inputManager;
 	private MoveDirection moveDirection = MoveDirection.Stop;
 	private bool getColorState;
+	private bool hasGotColor;
 	private float dyingElapsed;
 
 	public override void Initialize()
@@ -63,13 +65,14 @@ public class VD_LogicBorn : VD_Logic
 	public void SetGetColorState(bool value)
 	{
 		getColorState = value;
+		hasGotColor = false;
 	}
 
 	public override void KillIt(Dying wayToDie)
 	{
 		if (currentState != LogicState.Die)
 		{
-			base.KillIt(wayToDie);
+			ChangeState(LogicState.Die);
 		}
 	}
 
@@ -96,6 +99,11 @@ public class VD_LogicBorn : VD_Logic
 		if (getColorState)
 		{
 			direction = MoveDirection.Stop;
+			if (!hasGotColor)
+			{
+				hasGotColor = true;
+				VD_HudPalette.Instance.AddColor(GetAura().GetColor());
+			}
 		}
 		physics.SetVelocity(new Vector3(direction == MoveDirection.Left ? -walkSpeed : direction == MoveDirection.Right ? walkSpeed : 0f, physics.GetVelocity().y, 0f));
 		if (inputManager.IsJumpKeyDown())

@@ -50,7 +50,6 @@ public class VD_LogicBornTriggerAnimation : VD_LogicBornTrigger {
 			if(!activatedOneTime)
 			{
 				packeds[i].gameObject.GetComponent<Animation>().Play(animationToPlay);
-				activatedOneTime = true;
 				if(gameWorldManager.PlayFx(soundToPlay, GetFxGameObject(), ignorePositionForPlayingSound))
 				{
 					if(doRumble)
@@ -69,6 +68,7 @@ public class VD_LogicBornTriggerAnimation : VD_LogicBornTrigger {
 				}
 			}
 		}
+		activatedOneTime = true;
 	}
 	public override void OnDisactivated ()
 	{

@@ -123,7 +123,7 @@ public class VD_PistonTrap : VD_LogicActivableByTriggers {
 				int x = (int)terrainPixel.x - (int)(phys.GetWidth()*0.5f*terrain.worldToTerrainPixelFactor.x);
 				int y = (int)terrainPixel.y + (int)(phys.GetHeight()*0.5f*terrain.worldToTerrainPixelFactor.y);
 				
-				tc = terrain.terrainReader.GetTerrainColor(terrain.terrainReader.CorrectX(x),terrain.terrainReader.CorrectX(y));
+				tc = terrain.terrainReader.GetTerrainColor(terrain.terrainReader.CorrectX(x),terrain.terrainReader.CorrectY(y));
 			}
 			else
 			{

@@ -55,8 +55,8 @@ public class VD_RandomMove : MonoBehaviour
 
 			if(transform.position.x > initPos.x + maxHeightDifference ||
 				transform.position.x < initPos.x - maxHeightDifference ||
-				transform.position.y > initPos.y + maxHeightDifference ||
-				transform.position.y < initPos.y - maxHeightDifference)
+				transform.position.y > initPos.y + maxLateralDifference ||
+				transform.position.y < initPos.y - maxLateralDifference)
 			{
 				TakeNewDir ();
 			}

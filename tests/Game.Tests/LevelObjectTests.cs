@@ -1,0 +1,169 @@
+using UnityEngine;
+using Xunit;
+
+public class LevelObjectTests
+{
+	static VD_LogicBorn StartLevel(string level, params GameEvent[] events)
+	{
+		GameHost.Boot(GameHost.NewDataFolder());
+		foreach (GameEvent e in events)
+		{
+			VD_GameWorldManager.Instance.SetGameEventHappened(e);
+		}
+		VD_GameWorldManager.Instance.LoadLevel(level, false, GameState.Playing);
+		GameHost.Frames(40);
+		return VD_GameWorldManager.Instance.GetBorn();
+	}
+
+	static T Find<T>(string name)
+	{
+		return GameObject.Find(name).GetComponent<T>();
+	}
+
+	// Holds a key until the condition holds (at most some frames)
+	static void WalkUntil(KeyCode key, System.Func<bool> done, int frames = 400)
+	{
+		Host.SetKey(key, true);
+		for (int i = 0; i < frames && !done(); i++)
+		{
+			Host.Frame();
+		}
+		Host.SetKey(key, false);
+		Host.Frame();
+	}
+
+	static void Drag(float fromX, float toX, float y)
+	{
+		Camera camera = VD_GameCamera.Instance.GetComponent<Camera>();
+		for (int i = 0; i <= 10; i++)
+		{
+			Vector3 screen = camera.WorldToScreenPoint(new Vector3(fromX + (toX - fromX) * i / 10f, y, 0f));
+			Host.SetTouches(new Touch { fingerId = 0, position = new Vector2(screen.x, screen.y), phase = i == 0 ? TouchPhase.Began : TouchPhase.Moved });
+			Host.Frame();
+		}
+		Host.SetTouches(new Touch { fingerId = 0, position = Vector2.zero, phase = TouchPhase.Ended });
+		Host.Frame();
+	}
+
+	[Fact]
+	public void TheBornGetsTheFlowersColourAndGoesToItsTutorial()
+	{
+		VD_LogicBorn born = StartLevel("FlowerLevel");
+		VD_Flower flower = Find<VD_Flower>("Flower");
+		Assert.False(VD_GameWorldManager.Instance.EventHappened(GameEvent.GetRedColor));
+		WalkUntil(KeyCode.D, () => flower.GetCurrentState() != VD_Logic.LogicState.Idle);
+		GameHost.Frames(2);
+		// the colour is the Born's: unlocked in the profile (and saved), chosen in the palette, on its aura
+		Assert.True(VD_GameWorldManager.Instance.EventHappened(GameEvent.GetRedColor));
+		Assert.Equal(TerrainColor.Red, VD_BrushManager.Instance.GetSelectedBrushTerrainColor());
+		Assert.Equal(TerrainColor.Red, born.GetAura().GetColor());
+		Assert.False(VD_InputManager.Instance.CanControl());
+		// after a while a white flash and the flower's tutorial level
+		GameHost.Frames(400);
+		Assert.Equal("PaintLevel", Application.loadedLevelName);
+		Assert.True(VD_InputManager.Instance.CanControl());
+		Assert.Empty(Host.LoggedErrors);
+	}
+
+	[Fact]
+	public void TheBornPushesACrateOffTheLedgeIntoTheZoneBelowThatBreaksIt()
+	{
+		StartLevel("CrateLevel");
+		VD_LogicBox crate = Find<VD_LogicBox>("Crate");
+		VD_PhysicsMovable physics = crate.GetComponentInChildren<VD_PhysicsMovable>();
+		Vector3 start = physics.transform.position;
+		// pushed right off the ledge it falls to the floor below, into the zone
+		WalkUntil(KeyCode.D, () => crate.GetCurrentState() == VD_Logic.LogicState.Crash);
+		Assert.Equal(VD_Logic.LogicState.Crash, crate.GetCurrentState());
+		Assert.True(physics.transform.position.x > 80f && physics.transform.position.y < -60f);
+		// broken, it is back where it was
+		GameHost.Frames(30);
+		Assert.Equal(VD_Logic.LogicState.Idle, crate.GetCurrentState());
+		Assert.Equal(start, physics.transform.position);
+		Assert.Empty(Host.LoggedErrors);
+	}
+
+	[Fact]
+	public void AFallingCrateCrushesWhatIsUnderIt()
+	{
+		VD_LogicBorn born = StartLevel("CrushLevel");
+		// it died where it stood, on the floor, under the crate
+		Assert.Equal(VD_Logic.LogicState.Die, born.GetCurrentState());
+		Assert.Equal(-100f, born.transform.position.y, 0);
+		Assert.Empty(Host.LoggedErrors);
+	}
+
+	[Fact]
+	public void WeightOnEveryPlateMovesThePistonWhichCrushesAndStopsAtTheFloor()
+	{
+		VD_LogicBorn born = StartLevel("PistonLevel");
+		VD_PistonTrap piston = Find<VD_PistonTrap>("Piston");
+		// the crate on the first plate alone does not move it
+		Assert.Equal(VD_Logic.LogicState.Activated, Find<VD_LogicTrigger>("PlateA").GetCurrentState());
+		Assert.Equal(-20f, piston.transform.position.y, 0);
+		// the Born on the second: down it comes, onto the Born, to the floor
+		WalkUntil(KeyCode.D, () => born.transform.position.x >= 120f);
+		Assert.Equal(VD_Logic.LogicState.Activated, Find<VD_LogicTrigger>("PlateB").GetCurrentState());
+		for (int i = 0; i < 300 && piston.GetCurrentState() != VD_Logic.LogicState.Idle; i++)
+		{
+			Host.Frame();
+		}
+		Assert.Equal(VD_Logic.LogicState.Die, born.GetCurrentState());
+		Assert.Equal(VD_Logic.LogicState.Idle, piston.GetCurrentState());
+		Assert.InRange(piston.transform.position.y - 16f, -122f, -118f);
+		// a side piston looks for its limit beside its middle, inside the terrain's rows even above its top
+		Assert.True(Find<VD_PistonTrap>("SidePiston").transform.position.x < 198f);
+		Assert.Empty(Host.LoggedErrors);
+	}
+
+	[Fact]
+	public void YellowPaintConnectsTheReceiverToTheGeneratorAndErasingCutsIt()
+	{
+		StartLevel("ElectricLevel", GameEvent.GetYellowColor, GameEvent.GetEraserColor);
+		VD_EnergyReciever reciever = Find<VD_EnergyReciever>("Reciever");
+		VD_BrushManager.Instance.SetSelectedBrushColor(TerrainColor.Yellow);
+		Drag(-100f, 0f, -126f);
+		Assert.False(reciever.IsConnected());
+		Drag(0f, 100f, -126f);
+		Assert.True(reciever.IsConnected(0));
+		VD_BrushManager.Instance.SetSelectedBrushColor(TerrainColor.Black);
+		Drag(0f, 0f, -126f);
+		Assert.False(reciever.IsConnected());
+		Assert.Empty(Host.LoggedErrors);
+	}
+
+	[Fact]
+	public void WalkingIntoTheWeatherZoneFadesTheWeatherAndMakesTheRocksFall()
+	{
+		StartLevel("WeatherLevel");
+		GameObject fog = GameObject.Find("Fog");
+		Renderer lightning = Find<Renderer>("Lightning");
+		Assert.Equal(1f, fog.GetComponent<Renderer>().material.color.a);
+		WalkUntil(KeyCode.D, () => VD_GameWorldManager.Instance.GetBorn().transform.position.x >= 140f);
+		// every rock falls, and the camera rumbles
+		Assert.True(Find<Animation>("Rock1").IsPlaying("Fall") && Find<Animation>("Rock2").IsPlaying("Fall"));
+		Assert.NotEqual(0f, VD_GameCamera.Instance.transform.position.x);
+		GameHost.Frames(90);
+		Assert.Equal(0f, fog.GetComponent<Renderer>().material.color.a);
+		Assert.False(fog.activeSelf);
+		Assert.False(lightning.enabled);
+		Assert.Empty(Host.LoggedErrors);
+	}
+
+	[Fact]
+	public void ARandomMoveTurnsBackWhenItLeavesItsRangeInEitherDirection()
+	{
+		GameHost.Boot(GameHost.NewDataFolder());
+		VD_RandomMove move = new GameObject("Drifter").AddComponent<VD_RandomMove>();
+		move.maxHeightDifference = 100;
+		move.maxLateralDifference = 0;
+		move.Spd = 10;
+		Host.Frame();
+		move.Activate();
+		// 50 above its place is inside the x range but outside the y range: it heads back down
+		move.transform.position = new Vector3(0f, 50f, 0f);
+		Host.Frame();
+		Assert.True(move.GetMoveDirection().y < 0f);
+		Assert.Empty(Host.LoggedErrors);
+	}
+}
