@@ -5,7 +5,6 @@ using UnityEngine;
 // the intro cutscene a new game starts with and a small play level, "Level101"
 public static partial class BootScene
 {
-	static GameObject menusBornPrefab;
 
 	// In the HUD prefab: the pause button, the pause menu, the cutscene's skip button and the tutorials' focus point
 	static partial void BuildHudMenus(GameObject hud)
@@ -86,13 +85,10 @@ public static partial class BootScene
 			Loader("LevelLoader", GameState.CutSceneStoryTelling);
 		});
 
-		menusBornPrefab = new GameObject("Born");
-		menusBornPrefab.AddComponent<VD_LogicBorn>();
-		Child(menusBornPrefab, "Aura", typeof(MeshFilter), typeof(MeshRenderer), typeof(VD_Aura));
+		// a floor to stand on, the play levels' Born
 		Host.RegisterScene("Level101", delegate {
-			VD_LevelLoader loader = Loader("LevelLoader", GameState.Playing);
-			loader.levelNumber = 101;
-			loader.bornPrefab = menusBornPrefab;
+			Terrain("Terrain", Vector3.zero, 480f, 320f, Texture(120, 80, (x, y) => y < 20 ? White : Air));
+			Level("LevelLoader", 101, levelBornPrefab);
 			VD_LogicChangeLevel exit = new GameObject("LevelExit").AddComponent<VD_LogicChangeLevel>();
 			exit.transform.position = new Vector3(400f, 0f, 0f);
 			exit.size = new Vector2(40f, 320f);

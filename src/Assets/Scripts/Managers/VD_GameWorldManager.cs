@@ -15,6 +15,11 @@ public class VD_GameWorldManager : VD_Manager
 	public bool allowCheats;
 	public LevelFlags debuggingLevelFlags;
 
+	// seconds the camera rumbles, by RambleType (Connect, Fire, Long, Piston, Rocks, Rocks2)
+	public float[] rambleTimes = { 0.3f, 1f, 2f, 0.5f, 1f, 1.5f };
+	// a burnt object's tint
+	public Color burningColor = new Color(0.3f, 0.1f, 0f, 1f);
+
 	// Shared resources
 	public GameObject paintElectricityPrefab;
 	public VD_InternetAdLoader internetAdLoader;
@@ -46,6 +51,11 @@ public class VD_GameWorldManager : VD_Manager
 	// the sounds a pause holds back, and those that go on playing through it (the pause menu's clicks)
 	private List<VD_AudioManager.PlayingSound> pausedSounds = new List<VD_AudioManager.PlayingSound>();
 	private List<KeyValuePair<string, GameObject>> fxNotPausing = new List<KeyValuePair<string, GameObject>>();
+	private bool godMode;
+	// rumbles to come: when, which
+	private List<KeyValuePair<float, RambleType>> rambles = new List<KeyValuePair<float, RambleType>>();
+	// the centre of the screen of the last checkpoint
+	private Vector3 checkpointScreen;
 
 	void Awake()
 	{
@@ -94,6 +104,7 @@ public class VD_GameWorldManager : VD_Manager
 			timePlayed += Time.deltaTime;
 		}
 		UpdatePlayLevel();
+		UpdateRambles();
 		UpdateInternetAdLoader();
 		profiler.StartSection("SaveIfNeeded");
 		profileManager.SaveIfNeeded();
@@ -122,6 +133,7 @@ public class VD_GameWorldManager : VD_Manager
 			}
 		}
 		ResetLogicObjects();
+		StartCheckpoint();
 	}
 
 	// Every logic object back to its checkpoint: PreReset, Reset, then LateReset once all are reset
@@ -153,6 +165,10 @@ public class VD_GameWorldManager : VD_Manager
 	// A checkpoint: every logic object keeps what it is now as the state the level resets to
 	public void SaveCheckpoint()
 	{
+		if (playLevel)
+		{
+			physicsManager.SaveState();
+		}
 		foreach (VD_Logic logic in logicObjects.ToArray())
 		{
 			if (logic != null)
@@ -194,6 +210,7 @@ public class VD_GameWorldManager : VD_Manager
 		playLevel = menuManager.GetGameState() == GameState.Playing;
 		if (playLevel)
 		{
+			ApplyLevelFlags();
 			physicsManager.InitializeLevel();
 			brushManager.InitializeLevel(menuManager.GetCurrentLevelNumber());
 		}
@@ -208,12 +225,47 @@ public class VD_GameWorldManager : VD_Manager
 		}
 	}
 
-	// The brush's cursor and paint particles follow the pointer while the level runs
+	// Objects a level has only with some flags or events are gone without them
+	void ApplyLevelFlags()
+	{
+		LevelFlags flags = GetCurrentLevelFlags();
+		foreach (Object found in FindObjectsOfType(typeof(VD_GameObjectLevelFlags)))
+		{
+			VD_GameObjectLevelFlags levelFlags = (VD_GameObjectLevelFlags)found;
+			levelFlags.SendMessage("SetGameModeLayer");
+			bool disabled = levelFlags.disabledLevelFlags != null && System.Array.IndexOf(levelFlags.disabledLevelFlags, flags) >= 0;
+			disabled |= levelFlags.disabledUnlessEventHappened != null && System.Array.Exists(levelFlags.disabledUnlessEventHappened, e => !EventHappened(e));
+			disabled |= levelFlags.disabledIfEventHappened != null && System.Array.Exists(levelFlags.disabledIfEventHappened, EventHappened);
+			levelFlags.gameObject.SetActive(!disabled);
+		}
+	}
+
+	// The level's start is its first checkpoint
+	void StartCheckpoint()
+	{
+		if (playLevel && born != null)
+		{
+			checkpointScreen = VD_ScreenManager.Instance.CalculateScreenByPosition(born.transform.position, true).quad.center;
+			SaveCheckpoint();
+		}
+	}
+
+	// The brush's cursor and paint particles follow the pointer while the level runs; the Born standing in
+	// another screen is a checkpoint
 	void UpdatePlayLevel()
 	{
 		if (playLevel && IsUpdatingLogic())
 		{
 			brushManager.UpdateMouse();
+			if (born != null && born.GetCurrentState() != VD_Logic.LogicState.Die && !born.GetBornPhysics().IsOnAir())
+			{
+				Vector3 screen = VD_ScreenManager.Instance.CalculateScreenByPosition(born.transform.position, true).quad.center;
+				if (screen != checkpointScreen)
+				{
+					checkpointScreen = screen;
+					SaveCheckpoint();
+				}
+			}
 		}
 	}
 
@@ -404,6 +456,10 @@ public class VD_GameWorldManager : VD_Manager
 	public GameObject CreateGameObject(Object prefab, Vector3 position, Quaternion rotation)
 	{
 		GameObject go = (GameObject)Instantiate(prefab, position, rotation);
+		if (playLevel)
+		{
+			physicsManager.AddBodies(go);
+		}
 		foreach (VD_Logic logic in go.GetComponentsInChildren<VD_Logic>())
 		{
 			logic.SendMessage("Initialize", SendMessageOptions.DontRequireReceiver);
@@ -441,9 +497,10 @@ public class VD_GameWorldManager : VD_Manager
 		return ((GameObject)brushManager.GetPaintParticlePrefab()).GetComponent<Renderer>().sharedMaterial;
 	}
 
+	// From the object's own colour (white) to burnt, by how burnt it is (0..1)
 	public Color GetBurningColor(float perc)
 	{
-		throw new System.NotImplementedException();
+		return Color.Lerp(Color.white, burningColor, perc);
 	}
 
 	// The level's auto paints (logic objects answering SetFlashing) flash or stop
@@ -468,9 +525,22 @@ public class VD_GameWorldManager : VD_Manager
 		paintedOnMagentaSpriteColor = c;
 	}
 
+	// The camera rumbles (its VD_ShakeCamera) after the delay, as long as the type lasts
 	public void ActivateRamble(RambleType type, bool a, bool b, float delay = 0)
 	{
-		throw new System.NotImplementedException();
+		rambles.Add(new KeyValuePair<float, RambleType>(Time.time + delay, type));
+	}
+
+	void UpdateRambles()
+	{
+		foreach (KeyValuePair<float, RambleType> ramble in rambles.ToArray())
+		{
+			if (ramble.Key <= Time.time)
+			{
+				rambles.Remove(ramble);
+				VD_GameCamera.Instance.GetComponent<VD_ShakeCamera>().ShakeCamera(rambleTimes[(int)ramble.Value]);
+			}
+		}
 	}
 
 	// Sound
@@ -538,14 +608,15 @@ public class VD_GameWorldManager : VD_Manager
 
 	// Modes
 
+	// God mode: the Born jumps in the air too
 	public bool IsGodModeActivated()
 	{
-		throw new System.NotImplementedException();
+		return godMode;
 	}
 
 	public void SetGodMode(bool b)
 	{
-		throw new System.NotImplementedException();
+		godMode = b;
 	}
 
 	public bool IsChallengeModeActivated()
