@@ -23,6 +23,7 @@ public static partial class BootScene
 	static partial void BuildMenuSceneSettings(GameObject root);
 	static partial void BuildMenuSceneExtras(GameObject root);
 	static partial void BuildMenuScenePurchase(GameObject root);
+	static partial void BuildSelectLevelSceneMinigames(GameObject root);
 	// other scenes, prefabs and resources (inside BeginAssets / EndAssets)
 	static partial void RegisterMenus();
 	static partial void RegisterLanguages();

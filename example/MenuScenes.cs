@@ -77,6 +77,7 @@ public static partial class BootScene
 			VD_HudMenuButtonOnlyTextLoadLevel toMenu = MenuElement<VD_HudMenuButtonOnlyTextLoadLevel>(root, "SelectLevelBackButton", -120f, false, true);
 			toMenu.LevelToLoad = "Menu";
 			toMenu.mStateToLoad = GameState.MainMenu;
+			BuildSelectLevelSceneMinigames(root);
 			Loader("LevelLoader", GameState.SelectLevelWorld1);
 		});
 

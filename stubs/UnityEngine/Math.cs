@@ -170,6 +170,8 @@ namespace UnityEngine
 		// Halves round to even, as Unity does
 		public static float Round(float f) => (float)Math.Round(f, MidpointRounding.ToEven);
 		public static int RoundToInt(float f) => (int)Math.Round(f, MidpointRounding.ToEven);
+		// The angle in radians of the point (x, y) from the x axis
+		public static float Atan2(float y, float x) => (float)Math.Atan2(y, x);
 	}
 
 	public static class Random

@@ -45,6 +45,8 @@ public class VD_GameWorldManager : VD_Manager
 	private bool paused;
 	// a play level (GameState.Playing): terrains, brushes and particles
 	private bool playLevel;
+	// a minigame (GameState.Minigame): its bodies move as a play level's do
+	private bool minigameLevel;
 	private VD_BrushManager brushManager;
 	private VD_PhysicsManager physicsManager;
 	private List<VD_LogicParticle> particles = new List<VD_LogicParticle>();
@@ -153,6 +155,18 @@ public class VD_GameWorldManager : VD_Manager
 		{
 			if (logic != null) logic.SendMessage("LateReset", SendMessageOptions.DontRequireReceiver);
 		}
+		ResetMinigameController();
+	}
+
+	// A minigame's controller is reset after the level's objects, then gets its LateReset
+	void ResetMinigameController()
+	{
+		VD_MiniGameController controller = menuManager.GetMinigameController();
+		if (controller)
+		{
+			controller.Reset();
+			controller.SendMessage("LateReset", SendMessageOptions.DontRequireReceiver);
+		}
 	}
 
 	void ResetLogicObject(VD_Logic logic)
@@ -213,6 +227,17 @@ public class VD_GameWorldManager : VD_Manager
 			ApplyLevelFlags();
 			physicsManager.InitializeLevel();
 			brushManager.InitializeLevel(menuManager.GetCurrentLevelNumber());
+		}
+		StartMinigameBodies();
+	}
+
+	// A minigame has no terrains; the objects it creates later bring their bodies too
+	void StartMinigameBodies()
+	{
+		minigameLevel = menuManager.GetGameState() == GameState.Minigame;
+		if (minigameLevel)
+		{
+			physicsManager.InitializeLevel();
 		}
 	}
 
@@ -456,7 +481,7 @@ public class VD_GameWorldManager : VD_Manager
 	public GameObject CreateGameObject(Object prefab, Vector3 position, Quaternion rotation)
 	{
 		GameObject go = (GameObject)Instantiate(prefab, position, rotation);
-		if (playLevel)
+		if (playLevel || minigameLevel)
 		{
 			physicsManager.AddBodies(go);
 		}

@@ -342,7 +342,18 @@ public class VD_HudManager : VD_Manager
 				focusedElement.DoClick(1);
 			}
 		}
-		if (Input.GetKeyDown(KeyCode.Escape))
+		UpdateEscapeOrMinigameKeys();
+	}
+
+	// Escape is the menu's back / pause; while a minigame is played its controller reads the keys (its Escape pauses)
+	void UpdateEscapeOrMinigameKeys()
+	{
+		VD_MiniGameController minigame = VD_MenuManager.Instance.GetMinigameController();
+		if (minigame && VD_MenuManager.Instance.GetGameState() == GameState.Minigame)
+		{
+			minigame.ProcessKeyboardInput();
+		}
+		else if (Input.GetKeyDown(KeyCode.Escape))
 		{
 			VD_MenuManager.Instance.OnESCAction();
 		}

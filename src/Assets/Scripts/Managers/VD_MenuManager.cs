@@ -35,6 +35,7 @@ public class VD_MenuManager : VD_Manager
 	private VD_HudManager hudManager;
 	private VD_HudLoading hudLoading;
 	private VD_GameWorldManager gameWorldManager;
+	private VD_MiniGameController minigameController;
 
 	void Awake()
 	{
@@ -122,6 +123,7 @@ public class VD_MenuManager : VD_Manager
 			}
 		}
 		StartArtGallery(state);
+		StartOrResumeMinigame(oldState, state);
 
 		// time and the level's logic objects stop while paused and go on when the game leaves the pause
 		if (IsPauseGameState(state))
@@ -323,9 +325,33 @@ public class VD_MenuManager : VD_Manager
 		loadingFirstLevel = true;
 	}
 
+	// A minigame scene starts from its loading: its controller is found and initialized (it calls back
+	// InitializeMinigameController); back from the pause, the controller takes the game again
+	void StartOrResumeMinigame(GameState oldState, GameState state)
+	{
+		if (state != GameState.Minigame)
+		{
+			return;
+		}
+		if (IsLoadingState(oldState))
+		{
+			((VD_MiniGameController)FindObjectOfType(typeof(VD_MiniGameController))).Initialize();
+		}
+		else if (IsPauseGameState(oldState) && minigameController)
+		{
+			minigameController.SendMessage("Unpause", SendMessageOptions.DontRequireReceiver);
+		}
+	}
+
+	// The scene's minigame controller: the level's reset resets it, and it reads the keys while the minigame is played
 	public void InitializeMinigameController()
 	{
-		throw new System.NotImplementedException();
+		minigameController = VD_MiniGameController.Instance;
+	}
+
+	public VD_MiniGameController GetMinigameController()
+	{
+		return minigameController;
 	}
 
 	public void SetCurrentLevelNumber(int level)

@@ -114,7 +114,7 @@ public class VD_MinigameVaccumoreObjectManager : VD_Logic
 
     public string  GenerateOneAliment()
     {
-        string alimento = mPossibleAliments[Random.Range(0, mPossibleAliments.Count - 1)];
+        string alimento = mPossibleAliments[Random.Range(0, mPossibleAliments.Count)];
         mSpawnList.Add(GetAliment(alimento));
         mSpawnList.Shuffle();
         return alimento;

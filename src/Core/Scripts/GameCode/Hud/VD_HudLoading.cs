@@ -8,9 +8,13 @@ public class VD_HudLoading : VD_HudBackgroundTexture
 
 	private bool disabledInput;
 
+	// the game's loading screen, not a flash made from it (VD_HudBackgroundTextureMinigame)
 	void Awake()
 	{
-		Instance = this;
+		if (GetType() == typeof(VD_HudLoading))
+		{
+			Instance = this;
+		}
 	}
 
 	public void SetColor(LoadingColor color)
