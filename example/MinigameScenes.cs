@@ -3,11 +3,12 @@ using UnityEngine;
 
 // Minigames: the Extras on the "SelectLevel" screen (its button, greyed in the demo; the minigames' buttons with their
 // trophies, the arcade screen and the best score), the minigames' pause and end screens, and the minigame scenes
-// "Vaccumore" and "Shyphonith". Art is blank.
+// "Vaccumore", "Shyphonith", "Custodiss" and "Crawlaggar". Art is blank.
 public static partial class BootScene
 {
-	static readonly string[] minigames = { "Vaccumore", "Shyphonith" };
+	static readonly string[] minigames = { "Vaccumore", "Shyphonith", "Custodiss", "Crawlaggar" };
 	static GameObject minigameCursor, vaccumoreBonus, shyphonithTarget, shyphonithBonus, shyphonithBomb;
+	static GameObject custodissTarget, custodissFriend, crawlaggarBox, crawlaggarSpikes, crawlaggarCoin;
 	static GameObject[] vaccumoreAliments;
 
 	static partial void RegisterMinigames()
@@ -51,6 +52,17 @@ public static partial class BootScene
 		shyphonithBonus = LaunchedElement("Bonus", VD_LogicLaunchedShyphonith.ElementType.Bonus);
 		shyphonithBomb = LaunchedElement("Bomb", VD_LogicLaunchedShyphonith.ElementType.Bomb);
 		Host.RegisterScene("Shyphonith", BuildShyphonithScene);
+		custodissTarget = Body("CustodissTarget", typeof(VD_PhysicsMovable), typeof(VD_LogicObjectCustodiss));
+		custodissFriend = Body("CustodissFriend", typeof(VD_PhysicsMovable), typeof(VD_LogicObjectCustodiss));
+		custodissFriend.GetComponent<VD_LogicObjectCustodiss>().friend = true;
+		Host.RegisterScene("Custodiss", BuildCustodissScene);
+		crawlaggarBox = Body("Box", typeof(VD_PhysicsSolidMovable), typeof(VD_LogicBoxCrawlaggar));
+		crawlaggarBox.GetComponent<VD_PhysicsMovable>().affectedByGravity = false;
+		crawlaggarSpikes = Body("Spikes", typeof(VD_PhysicsTrigger), typeof(VD_LogicItemCrawlaggar));
+		crawlaggarSpikes.GetComponent<VD_Physics>().height = 12f;
+		crawlaggarCoin = Body("Coin", typeof(VD_PhysicsTrigger), typeof(VD_LogicItemCrawlaggar));
+		crawlaggarCoin.GetComponent<VD_LogicItemCrawlaggar>().coin = true;
+		Host.RegisterScene("Crawlaggar", BuildCrawlaggarScene);
 	}
 
 	// The select-level screen's button to the Extras, and the Extras: the arcade screen, the best score, and a button and
@@ -232,11 +244,7 @@ public static partial class BootScene
 	// HUD's buttons and texts) to drag it
 	static GameObject VaccumoreFood(string name, Type logic)
 	{
-		GameObject food = new GameObject(name, typeof(MeshFilter), typeof(MeshRenderer), typeof(VD_PhysicsMovable), logic);
-		Blank(food);
-		VD_PhysicsMovable body = food.GetComponent<VD_PhysicsMovable>();
-		body.width = body.height = 24f;
-		body.doNotCollisionWith.Add(CollisionLayer.Standard);
+		GameObject food = Body(name, typeof(VD_PhysicsMovable), logic);
 		food.GetComponent<VD_Logic>().initialState = VD_Logic.LogicState.Die;
 		VD_HudElement drag = Child(food, "Drag", typeof(VD_HudElementDragable)).GetComponent<VD_HudElement>();
 		drag.clickQuadOffsetLeft = drag.clickQuadOffsetRight = drag.clickQuadOffsetTop = drag.clickQuadOffsetBottom = 16f;
@@ -282,6 +290,122 @@ public static partial class BootScene
 		Sprite(Child(player, "Sprite", typeof(MeshFilter), typeof(MeshRenderer), typeof(VD_GraphicsSpriteWithMultipleAtlas)), "Idle", "AttackStart", "AttackIdle", "AttackShoot");
 		Child(player, "Shoot", typeof(MeshFilter), typeof(MeshRenderer), typeof(VD_LogicShyphonithShoot)).GetComponent<VD_Logic>().initialState = VD_Logic.LogicState.Disactivated;
 		Loader("LevelLoader", GameState.Minigame);
+	}
+
+	// Custodiss: the targets and friends walk on the floor before the Custodiss, whose arms strike on their sides and head
+	// in the middle; between rounds the steel blinds close over the round's results
+	static void BuildCustodissScene()
+	{
+		GameObject root = new GameObject("Custodiss");
+		VD_MiniGameCustodissLogic game = MinigameScene<VD_MiniGameCustodissLogic>(root, 1000f, 3000f, 6000f);
+		game.mPuntuacionPorTarget = 100;
+		game.mPuntuacionPorRonda = 500;
+		game.mPuntuacionPorTimer = 1000;
+		game.mPuntuacionPorAccuracy = 300f;
+		game.mMinVelocity = 40f;
+		game.mSumRandomVelocity = 40f;
+		Terrain("Floor", new Vector3(0f, -160f, 0f), 1200f, 96f, Texture(120, 10, (x, y) => White));
+		GameObject head = Sprite(Child(root, "CustodissMinigame", typeof(MeshFilter), typeof(MeshRenderer), typeof(VD_LogicCustodissHeadCustodiss)), "Alert", "AttackStart", "AttackEnd");
+		head.transform.position = new Vector3(0f, -100f, -4.55f);
+		head.GetComponent<VD_Logic>().initialState = VD_Logic.LogicState.Alert;
+		Zone(head, 80f);
+		head.GetComponent<VD_GraphicsComponent>().animations[1].frames = 8;
+		foreach (string side in new[] { "Left", "Right" })
+		{
+			GameObject arm = Child(head, "Arm " + side);
+			arm.transform.localPosition = new Vector3(side == "Left" ? -140f : 140f, 0f, 0f);
+			GameObject top = Sprite(Child(arm, "Arm " + side + " Top", typeof(MeshFilter), typeof(MeshRenderer), typeof(VD_LogicCustodissArmCustodiss)), "Idle", "Alert", "Attack");
+			top.transform.localPosition = Vector3.zero;
+			top.GetComponent<VD_Logic>().initialState = VD_Logic.LogicState.Alert;
+			Zone(top, 120f);
+		}
+		Child(head, "Eye", typeof(MeshFilter), typeof(MeshRenderer), typeof(VD_LogicCustodissEyeCustodiss)).transform.localPosition = new Vector3(0f, 40f, -0.1f);
+		VD_MiniGameCustodissObjectManager objects = Child(root, "ObjectManager", typeof(VD_MiniGameCustodissObjectManager)).GetComponent<VD_MiniGameCustodissObjectManager>();
+		objects.target = custodissTarget;
+		objects.friend = custodissFriend;
+		foreach (string quad in new[] { "SteelBlindUp", "SteelBlindDown", "RecountQuad" })
+		{
+			Child(root, quad, typeof(MeshFilter), typeof(MeshRenderer));
+		}
+		foreach (string tutorial in new[] { "Down", "Left", "Right" })
+		{
+			Child(root, "TutorialMinigame" + tutorial, typeof(MeshFilter), typeof(MeshRenderer), typeof(VD_LogicTutorialCrawlaggar));
+		}
+		// the round's HUD: its time and number; the results: kills, time, accuracy and points, and the next round's button
+		MinigameText<VD_HudRoundCounter>(root, "RoundCounter", HudAlignment.TopLeft, 60f, 20f, null).isTouchable = false;
+		MinigameText<VD_HudRoundsCounter>(root, "RoundsCounter", HudAlignment.TopLeft, 60f, 50f, null).isTouchable = false;
+		HudQuad<VD_HudElementTextured>(root, "TimeRoundLogo", HudAlignment.TopLeft, 20f, 20f, 16f, 16f);
+		MinigameText<VD_HudRoundsCounter>(root, "RoundsBetweenRoundCounter", HudAlignment.Center, 0f, 80f, null).isTouchable = false;
+		MinigameText<VD_HudKillCounter>(root, "KillsCounter", HudAlignment.Center, 40f, 40f, null).isTouchable = false;
+		MinigameText<VD_HudTimeCounter>(root, "TimeCounter", HudAlignment.Center, 40f, 10f, null).isTouchable = false;
+		MinigameText<VD_HudAccuracyCounter>(root, "AccuracyCounter", HudAlignment.Center, 40f, -20f, null).isTouchable = false;
+		MinigameText<VD_HudPointsInRound>(root, "TotalCounter", HudAlignment.Center, 40f, -50f, null).isTouchable = false;
+		string[] logos = { "KillsLogo", "TimeCounterLogo", "AccuracyLogo", "TotalCounterLogo" };
+		for (int i = 0; i < logos.Length; i++)
+		{
+			HudQuad<VD_HudElementTextured>(root, logos[i], HudAlignment.Center, -40f, 40f - 30f * i, 40f, 16f);
+		}
+		VD_HudButtonNextRound next = HudQuad<VD_HudButtonNextRound>(root, "ButtonNextRound", HudAlignment.Center, 0f, -80f, 80f, 24f);
+		next.isTouchable = true;
+		next.normalMesh = next.touchedMesh = next.selectedMesh = next.GetComponent<MeshFilter>().sharedMesh;
+		Loader("LevelLoader", GameState.Minigame);
+	}
+
+	// An object's trigger: a zone this wide on the floor around it
+	static void Zone(GameObject go, float width)
+	{
+		VD_PhysicsTrigger zone = go.GetComponent<VD_PhysicsTrigger>();
+		zone.width = width;
+		zone.height = 40f;
+		zone.collisionLayer = CollisionLayer.Static;
+	}
+
+	// Crawlaggar: it runs on the floor while the screens, clouds and mountains go by with the boxes, spikes and coins
+	static void BuildCrawlaggarScene()
+	{
+		GameObject root = new GameObject("Crawlaggar");
+		MinigameScene<VD_MiniGameCrawlaggarLogic>(root, 2000f, 5000f, 10000f);
+		Terrain("Floor", new Vector3(0f, -120f, 0f), 1200f, 94f, Texture(120, 10, (x, y) => White));
+		GameObject player = Child(root, "CrawlaggarMinigame", typeof(MeshFilter), typeof(MeshRenderer), typeof(VD_PhysicsMovable));
+		player.transform.position = new Vector3(-150f, -57f, -6.5f);
+		foreach (string screens in new[] { "Screens", "ScreenWithTerrain" })
+		{
+			GameObject parent = Child(root, screens);
+			for (int i = 0; i < 3; i++)
+			{
+				Child(parent, screens + i, typeof(MeshFilter), typeof(MeshRenderer)).transform.position = new Vector3(0f, screens == "Screens" ? 0f : -100f, 1f);
+			}
+		}
+		for (int i = 0; i < 2; i++)
+		{
+			Child(root, "Cloud" + i, typeof(MeshFilter), typeof(MeshRenderer)).tag = "MinigameCrawlaggarNube";
+			Child(root, "Mountain" + i, typeof(MeshFilter), typeof(MeshRenderer)).tag = "MinigameCrawlaggarMountain";
+		}
+		VD_MiniGameCrawLaggarScreensManager screensManager = Child(root, "ScreensManager", typeof(VD_MiniGameCrawLaggarScreensManager)).GetComponent<VD_MiniGameCrawLaggarScreensManager>();
+		screensManager.mBox = crawlaggarBox;
+		screensManager.mSpikes = crawlaggarSpikes;
+		screensManager.mCoins = crawlaggarCoin;
+		Loader("LevelLoader", GameState.Minigame);
+	}
+
+	// A prefab of a body (24 x 24; a moving one goes through the others, a trigger is met by them) with its logic, out of
+	// play at first
+	static GameObject Body(string name, Type body, Type logic)
+	{
+		GameObject go = new GameObject(name, typeof(MeshFilter), typeof(MeshRenderer), body, logic);
+		Blank(go);
+		VD_Physics physics = go.GetComponent<VD_Physics>();
+		physics.width = physics.height = 24f;
+		if (physics is VD_PhysicsTrigger)
+		{
+			physics.collisionLayer = CollisionLayer.Static;
+		}
+		else
+		{
+			physics.doNotCollisionWith.Add(CollisionLayer.Standard);
+		}
+		go.GetComponent<VD_Logic>().initialState = VD_Logic.LogicState.Disactivated;
+		return go;
 	}
 
 	// A launched element's prefab: its flight, its click area (behind the HUD's buttons and texts)

@@ -38,7 +38,7 @@ namespace UnityEngine
 		}
 		public Vector3 lossyScale => parentT == null ? localScale : Vector3.Scale(parentT.lossyScale, localScale);
 
-		internal Transform root => parentT == null ? this : parentT.root;
+		public Transform root => parentT == null ? this : parentT.root;
 		public Transform parent { get => parentT; set => SetParent(value, true); }
 		public void SetParent(Transform p) => SetParent(p, true);
 		public void SetParent(Transform p, bool worldPositionStays)

@@ -8,31 +8,31 @@ using Xunit;
 // controllers, and the rules of the points, the medals and the menus
 public class MinigameTests
 {
-	static VD_HudElement Hud(string name) => VD_HudManager.Instance.GetHudElement(name);
-	static bool Shown(string name) => VD_HudManager.Instance.HasHudElement(name);
-	static bool Badge(string name) => Hud(name).transform.FindChild("NewContent").GetComponent<Renderer>().enabled;
-	static VD_MiniGameController Game => VD_MiniGameController.Instance;
-	static GameState State => VD_MenuManager.Instance.GetGameState();
-	static int Lives => Enumerable.Range(1, 5).Count(i => Hud("MinigameLife" + i).GetComponent<Renderer>().enabled);
+	internal static VD_HudElement Hud(string name) => VD_HudManager.Instance.GetHudElement(name);
+	internal static bool Shown(string name) => VD_HudManager.Instance.HasHudElement(name);
+	internal static bool Badge(string name) => Hud(name).transform.FindChild("NewContent").GetComponent<Renderer>().enabled;
+	internal static VD_MiniGameController Game => VD_MiniGameController.Instance;
+	internal static GameState State => VD_MenuManager.Instance.GetGameState();
+	internal static int Lives => Enumerable.Range(1, 5).Count(i => Hud("MinigameLife" + i).GetComponent<Renderer>().enabled);
 
 	// A HUD place on the screen, and a world place (as the game camera shows it) on the HUD
-	static Vector2 ScreenOf(Vector3 hud) => new Vector2(VD_HudManager.Instance.HudToScreenClickX(hud.x), VD_HudManager.Instance.HudToScreenClickY(hud.y));
-	static Vector3 HudOf(Vector3 world) => world - VD_GameCamera.Instance.transform.position + (Vector3)VD_HudManager.Instance.halfHudSize;
+	internal static Vector2 ScreenOf(Vector3 hud) => new Vector2(VD_HudManager.Instance.HudToScreenClickX(hud.x), VD_HudManager.Instance.HudToScreenClickY(hud.y));
+	internal static Vector3 HudOf(Vector3 world) => world - VD_GameCamera.Instance.transform.position + (Vector3)VD_HudManager.Instance.halfHudSize;
 
-	static void Touch(Vector2 at, TouchPhase phase)
+	internal static void Touch(Vector2 at, TouchPhase phase)
 	{
 		Host.SetTouches(new Touch { fingerId = 0, position = at, phase = phase });
 		Host.Frame();
 	}
 
-	static void Tap(string name)
+	internal static void Tap(string name)
 	{
 		Vector2 at = ScreenOf(Hud(name).quad.center);
 		Touch(at, TouchPhase.Began);
 		Touch(at, TouchPhase.Ended);
 	}
 
-	static void Press(KeyCode key)
+	internal static void Press(KeyCode key)
 	{
 		Host.SetKey(key, true);
 		Host.Frame();
@@ -41,7 +41,7 @@ public class MinigameTests
 	}
 
 	// Frames until it holds, a minute of game at most
-	static void Until(Func<bool> condition)
+	internal static void Until(Func<bool> condition)
 	{
 		for (int i = 0; i < 3600 && !condition(); i++)
 		{
@@ -51,7 +51,7 @@ public class MinigameTests
 	}
 
 	// A profile that has played the first level and has these minigames unlocked and new, in the full game or the demo
-	static void Boot(string data, bool demo, params UnlockedMinigames[] unlocked)
+	internal static void Boot(string data, bool demo, params UnlockedMinigames[] unlocked)
 	{
 		GameHost.Boot(data);
 		VD_ProfileManager profiles = VD_ProfileManager.Instance;
@@ -67,7 +67,7 @@ public class MinigameTests
 	}
 
 	// From the main menu to the select-level screen, then its Extras
-	static void OpenExtras()
+	internal static void OpenExtras()
 	{
 		Tap("PlayButton");
 		GameHost.Frames(60);
@@ -77,7 +77,7 @@ public class MinigameTests
 	}
 
 	// From the Extras into a minigame, up to the end of its intro
-	static void Play(string minigame)
+	internal static void Play(string minigame)
 	{
 		Tap(minigame + "Button");
 		GameHost.Frames(60);
@@ -88,13 +88,13 @@ public class MinigameTests
 	}
 
 	// The medal a score earns: bronze, silver or gold from their points up, or none ("A")
-	static string Medal(float score)
+	internal static string Medal(float score)
 	{
 		return score >= Game.mGoldMedalPoints ? "oro" : score >= Game.mSilverMedalPoints ? "plata" : score >= Game.mBronzeMedalPoints ? "bronce" : "A";
 	}
 
 	// Points as the Extras write them: 1.250
-	static string Points(float score) => ((int)score).ToString("#,0", new System.Globalization.CultureInfo("de-DE"));
+	internal static string Points(float score) => ((int)score).ToString("#,0", new System.Globalization.CultureInfo("de-DE"));
 
 	// Shyphonith: the launched elements flying, and those of a type on the screen away from the others
 	static List<VD_LogicLaunchedShyphonith> Flying() =>
@@ -148,11 +148,12 @@ public class MinigameTests
 		for (int lives = 4; lives >= 0; lives--)
 		{
 			Until(() => !Shown("HudFlash") || ((VD_HudElementTextured)Hud("HudFlash")).IsHidden());
+			Until(() => Flying(VD_LogicLaunchedShyphonith.ElementType.Bomb).Count > 0);
 			List<VD_LogicLaunchedShyphonith> targets = Flying().FindAll(e => e.type == VD_LogicLaunchedShyphonith.ElementType.Target);
 			Shoot(VD_LogicLaunchedShyphonith.ElementType.Bomb);
 			Assert.True(((VD_HudLoading)Hud("HudFlash")).IsOpaque());
 			Assert.Equal(lives, Lives);
-			Assert.DoesNotContain(targets, t => t.GetCurrentState() == VD_Logic.LogicState.Idle);
+			Assert.All(targets, t => Assert.Equal(VD_Logic.LogicState.Walk, t.GetComponentInChildren<VD_LogicTrophyAnimation>().GetCurrentState()));
 		}
 		Until(() => State == GameState.MinigameFinish);
 		Assert.True(Shown("ScoreLabel"));

@@ -274,7 +274,7 @@ public class VD_MiniGameCustodissLogic : VD_MiniGameController
 		mHudManager.AddHudElement("ButtonNextRound");
 		
 		bool lAumenta = true;
-		while(!mGenerateNewRound)
+		while(!mGenerateNewRound && !mUpdateRoundTimer)
 		{
 			float lConst = 0.5f*Time.deltaTime;
 			

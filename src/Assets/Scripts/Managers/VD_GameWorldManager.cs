@@ -493,9 +493,11 @@ public class VD_GameWorldManager : VD_Manager
 		return go;
 	}
 
+	// An object of a pool (made by CreateGameObject) used again: it goes to its new place
 	public void RecycleGameObject(GameObject go, Vector3 position, Quaternion rotation)
 	{
-		throw new System.NotImplementedException();
+		go.transform.position = position;
+		go.transform.rotation = rotation;
 	}
 
 	// A particle of the world's paint particle prefab, free from the pool or new, playing its animation at the position

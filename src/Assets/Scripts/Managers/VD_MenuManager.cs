@@ -325,8 +325,9 @@ public class VD_MenuManager : VD_Manager
 		loadingFirstLevel = true;
 	}
 
-	// A minigame scene starts from its loading: its controller is found and initialized (it calls back
-	// InitializeMinigameController); back from the pause, the controller takes the game again
+	// A minigame scene starts from its loading: its HUD elements are made ready (the controller sets them up), then its
+	// controller is found and initialized (it calls back InitializeMinigameController); back from the pause, the
+	// controller takes the game again
 	void StartOrResumeMinigame(GameState oldState, GameState state)
 	{
 		if (state != GameState.Minigame)
@@ -335,6 +336,14 @@ public class VD_MenuManager : VD_Manager
 		}
 		if (IsLoadingState(oldState))
 		{
+			foreach (Object found in FindObjectsOfType(typeof(VD_HudElement)))
+			{
+				VD_HudElement element = (VD_HudElement)found;
+				if (!element.IsInitialized() && element.transform.root != hudManager.transform.root)
+				{
+					element.Initialize();
+				}
+			}
 			((VD_MiniGameController)FindObjectOfType(typeof(VD_MiniGameController))).Initialize();
 		}
 		else if (IsPauseGameState(oldState) && minigameController)

@@ -1,5 +1,6 @@
 using UnityEngine;
 
+// Klimeth, the player of its minigame: the intro (VD_LogicIntroKlimeth) coming in puts it on the alert
 public class VD_LogicPlayerKlimeth : VD_Logic
 {
 	public static VD_LogicPlayerKlimeth Instance;
@@ -11,6 +12,6 @@ public class VD_LogicPlayerKlimeth : VD_Logic
 
 	public void ActivateAlertState()
 	{
-		throw new System.NotImplementedException();
+		ChangeState(LogicState.Alert);
 	}
 }
