@@ -186,6 +186,14 @@ public static partial class BootScene
 			Logic("Reciever", new Vector3(100f, -122f, 0f), 8f, 8f, typeof(VD_EnergyReciever));
 			Level("LevelLoader", 107, born);
 		});
+		// an easter egg hidden at the end of the floor: two pictures of the gallery and its achievement
+		Host.RegisterScene("EasterEggLevel", delegate {
+			Terrain("Terrain", Vector3.zero, 480f, 320f, floor);
+			VD_LogicUnlockEasterEgg egg = Zone(Logic("EasterEgg", new Vector3(140f, -100f, 0f), 40f, 40f, typeof(VD_LogicUnlockEasterEgg)), 40f, 40f).GetComponent<VD_LogicUnlockEasterEgg>();
+			egg.extrasUnlockedEventstoAddWhenLevelIsCleared = new[] { UnlockedArtGallery.Page8Image4, UnlockedArtGallery.Page8Image5 };
+			egg.extrasUnviewedArtGalleryEventsToAddWhenLevelIsCleared = new[] { ExtrasUnviewedArtGalleryEvents.Page8Image4, ExtrasUnviewedArtGalleryEvents.Page8Image5 };
+			Level("LevelLoader", 109, born);
+		});
 		// a fog with lightning that fades out while the Born is in its zone
 		Host.RegisterScene("WeatherLevel", delegate {
 			Terrain("Terrain", Vector3.zero, 480f, 320f, floor);

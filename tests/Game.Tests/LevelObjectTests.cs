@@ -166,4 +166,18 @@ public class LevelObjectTests
 		Assert.True(move.GetMoveDirection().y < 0f);
 		Assert.Empty(Host.LoggedErrors);
 	}
+
+	[Fact]
+	public void TheEasterEggUnlocksItsPicturesAsNewAndItsAchievementOnce()
+	{
+		StartLevel("EasterEggLevel");
+		VD_GameWorldManager world = VD_GameWorldManager.Instance;
+		WalkUntil(KeyCode.D, () => world.UnlockedArtGalleryHappened(UnlockedArtGallery.Page8Image5));
+		GameHost.Frames(30);
+		Assert.True(world.UnlockedArtGalleryHappened(UnlockedArtGallery.Page8Image4));
+		Assert.True(world.UnviewedArtGalleryHappened(ExtrasUnviewedArtGalleryEvents.Page8Image5));
+		Assert.True(world.EventHappened(GameEvent.UnlockAchievement_EASTER_EGG));
+		Assert.Single(VD_SocialNetworkManager.Instance.reportedAchievements.FindAll(a => a == Achievements.EASTER_EGG));
+		Assert.Empty(Host.LoggedErrors);
+	}
 }
