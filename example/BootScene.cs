@@ -15,10 +15,10 @@ public static partial class BootScene
 	static partial void BuildHudMenus(GameObject hud);
 	static partial void BuildHudLevel(GameObject hud);
 	static partial void BuildHudSettings(GameObject hud);
+	static partial void BuildHudLanguages(GameObject hud);
 	static partial void BuildHudPurchase(GameObject hud);
 	// HUD elements and objects of the "Menu" scene
 	static partial void BuildMenuSceneMenus(GameObject root);
-	static partial void BuildMenuSceneLanguages(GameObject root);
 	static partial void BuildMenuSceneProfiles(GameObject root);
 	static partial void BuildMenuSceneSettings(GameObject root);
 	static partial void BuildMenuSceneExtras(GameObject root);
@@ -65,6 +65,7 @@ public static partial class BootScene
 		BuildHudMenus(hudPrefab);
 		BuildHudLevel(hudPrefab);
 		BuildHudSettings(hudPrefab);
+		BuildHudLanguages(hudPrefab);
 		BuildHudPurchase(hudPrefab);
 		RegisterMenus();
 		RegisterLanguages();
@@ -82,7 +83,6 @@ public static partial class BootScene
 		Host.RegisterScene("Menu", delegate {
 			GameObject root = new GameObject("Menu");
 			BuildMenuSceneMenus(root);
-			BuildMenuSceneLanguages(root);
 			BuildMenuSceneProfiles(root);
 			BuildMenuSceneSettings(root);
 			BuildMenuSceneExtras(root);

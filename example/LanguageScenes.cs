@@ -1,6 +1,7 @@
 using UnityEngine;
 
-// Languages: the font prefabs of the languages with fonts of their own, and the language choice in the "Menu" scene
+// Languages: the font prefabs of the languages with fonts of their own, and the language choice on the HUD (the
+// settings of the menu and of the pause)
 public static partial class BootScene
 {
 	static partial void RegisterLanguages()
@@ -18,7 +19,8 @@ public static partial class BootScene
 			Host.RegisterResource(prefab.name, prefab);
 		}
 		ShowInState(GameState.SettingsMenu, null, "LanguageButton");
-		foreach (GameState state in new[] { GameState.SelectLanguageFirstTime, GameState.SelectLanguage })
+		ShowInState(GameState.PauseSettingsMenu, null, "LanguageButton");
+		foreach (GameState state in new[] { GameState.SelectLanguageFirstTime, GameState.SelectLanguage, GameState.SelectLanguagePause })
 		{
 			ShowInState(state, "LanguageEnglish", "LanguageTitle");
 			for (Language language = Language.English; language < Language.Error; language++)
@@ -28,13 +30,15 @@ public static partial class BootScene
 		}
 	}
 
-	static partial void BuildMenuSceneLanguages(GameObject root)
+	static partial void BuildHudLanguages(GameObject root)
 	{
 		// settings: the button to the language choice, with the selected language's flag
 		VD_HudSelectLanguageButton button = Child(root, "LanguageButton", typeof(MeshFilter), typeof(MeshRenderer), typeof(VD_HudSelectLanguageButton)).GetComponent<VD_HudSelectLanguageButton>();
 		button.transform.localScale = new Vector3(120f, 30f, 1f);
 		button.positionOffsetY = -100f;
 		button.textID = "language";
+		button.useCustomTextPack = true;
+		button.textPackID = "Menu";
 		Child(button.gameObject, "AssociatedText", typeof(TextMesh));
 		Child(root, "LanguageFlag", typeof(MeshFilter), typeof(MeshRenderer), typeof(VD_HudElementTextured));
 
@@ -42,6 +46,8 @@ public static partial class BootScene
 		VD_HudText title = Child(root, "LanguageTitle", typeof(VD_HudText)).GetComponent<VD_HudText>();
 		title.positionOffsetY = 100f;
 		title.textID = "selectlanguage";
+		title.useCustomTextPack = true;
+		title.textPackID = "Menu";
 		Child(title.gameObject, "AssociatedText", typeof(TextMesh));
 		VD_HudButtonSelectLanguage previous = null;
 		for (Language language = Language.English; language < Language.Error; language++)

@@ -52,6 +52,16 @@ public class LanguageTests
 		AssertTextsOnScreenFollow(VD_TextManager.Instance);
 		VD_MenuManager.Instance.SetGameState(GameState.SettingsMenu);
 		Assert.Equal("Idioma", TextOf("LanguageButton").text);
+
+		// the same choice from the pause of a level
+		VD_GameWorldManager.Instance.LoadLevel("Level101", false, GameState.Playing);
+		GameHost.Frames(40);
+		VD_MenuManager.Instance.SetGameState(GameState.PauseSettingsMenu);
+		Click("LanguageButton");
+		Assert.Equal(GameState.SelectLanguagePause, VD_MenuManager.Instance.GetGameState());
+		Click("LanguageEnglish");
+		Assert.Equal(GameState.PauseSettingsMenu, VD_MenuManager.Instance.GetGameState());
+		Assert.Equal("Language", TextOf("LanguageButton").text);
 		Assert.Empty(Host.LoggedErrors);
 	}
 
