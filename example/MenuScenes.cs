@@ -39,6 +39,12 @@ public static partial class BootScene
 		background.GetComponent<BackgroundMoving>().speed = new Vector3(-2f, 0f, 0f);
 		Child(background, "BackgroundMagentaDark1", typeof(MeshFilter), typeof(MeshRenderer), typeof(VD_MenuBackgroundMagenta));
 		Child(background, "BackgroundMagentaDark2", typeof(MeshFilter), typeof(MeshRenderer), typeof(VD_MenuBackgroundMagenta));
+		// the big Born of the main menu, as far as the profile has got
+		GameObject born = Child(root, "BornMainMenu", typeof(VD_LogicBornMainMenu));
+		Child(born, "BornSprite", typeof(MeshFilter), typeof(MeshRenderer), typeof(VD_GraphicsSpriteWithMultipleAtlas)).GetComponent<VD_GraphicsSpriteWithMultipleAtlas>().animations = new[] {
+			new VD_GraphicsComponent.SpriteAnimation { name = "Idle", loop = true },
+			new VD_GraphicsComponent.SpriteAnimation { name = "IdleBabyBorn", loop = true },
+			new VD_GraphicsComponent.SpriteAnimation { name = "IdleAwesome", loop = true } };
 		MenuElement<VD_HudButtonPlayGame>(root, "PlayButton", 40f, false, true);
 		MenuElement<VD_HudMenuButton>(root, "ExtrasButton", -40f, true, false).gameStateWhenPressed = GameState.ExtrasMenu;
 		MenuElement<VD_HudButtonChallengeMode>(root, "ChallengeModeButton", -80f, true, false);

@@ -65,12 +65,9 @@ public class MenuTests
 	}
 
 	// The selected profile has reached and last played a level, as a saved game selected at boot has
-	// (UpdateSelectedProfileLevel would also report the chapter's achievement, which is another issue's)
 	static void GiveProgress(int level)
 	{
-		VD_Profile[] profiles = (VD_Profile[])typeof(VD_ProfileManager).GetField("profiles", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(VD_ProfileManager.Instance);
-		VD_Profile profile = profiles[VD_ProfileManager.Instance.GetSelectedProfileNumber()];
-		profile.level = profile.lastLevelPlayed = level;
+		VD_ProfileManager.Instance.UpdateSelectedProfileLevel(level, true);
 		Menu.SetCurrentLevelNumber(level);
 	}
 
@@ -81,6 +78,8 @@ public class MenuTests
 		AssertAt("Menu", GameState.MainMenu);
 		AssertShown(true, "PlayButton", "Settings", "ExtrasButton", "ChallengeModeButton");
 		AssertShown(false, "SettingsBackToMainMenu", "PauseButton", "ResumeButton");
+		// no saved game: no big Born on the main menu
+		Assert.False(GameObject.Find("BornSprite").GetComponent<Renderer>().enabled);
 
 		// a menu button goes to its state and the HUD shows that state's elements only; Escape goes back
 		Tap("Settings");
