@@ -209,6 +209,14 @@ public static partial class BootScene
 			VD_LogicBornTriggerAnimation rocks = Zone(Logic("Rocks", new Vector3(140f, -100f, 0f), 80f, 80f, typeof(VD_LogicBornTriggerAnimation)), 80f, 80f).GetComponent<VD_LogicBornTriggerAnimation>();
 			rocks.packeds = new List<Animation> { new GameObject("Rock1", typeof(Animation)).GetComponent<Animation>(), new GameObject("Rock2", typeof(Animation)).GetComponent<Animation>() };
 			rocks.animationToPlay = "Fall";
+			// a mist that comes while the Born is in it and goes when it leaves
+			GameObject mist = new GameObject("Mist", typeof(MeshFilter), typeof(MeshRenderer), typeof(AnimatedUV));
+			Blank(mist);
+			GameObject mistZone = Zone(Logic("MistZone", new Vector3(60f, -100f, 0f), 40f, 80f, typeof(MeshFilter), typeof(MeshRenderer), typeof(VD_LogicGiveEliminateAlphaTrigger)), 40f, 80f);
+			Blank(mistZone);
+			VD_LogicGiveEliminateAlphaTrigger mistTrigger = mistZone.GetComponent<VD_LogicGiveEliminateAlphaTrigger>();
+			mistTrigger.aUV = mist.GetComponent<AnimatedUV>();
+			mistTrigger.normalMat = mistTrigger.accelerometerMat = mistZone.GetComponent<Renderer>().sharedMaterial;
 			Level("LevelLoader", 108, born);
 		});
 	}

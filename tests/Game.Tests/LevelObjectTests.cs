@@ -143,7 +143,12 @@ public class LevelObjectTests
 		// every rock falls, and the camera rumbles
 		Assert.True(Find<Animation>("Rock1").IsPlaying("Fall") && Find<Animation>("Rock2").IsPlaying("Fall"));
 		Assert.NotEqual(0f, VD_GameCamera.Instance.transform.position.x);
+		// the mist came while the Born went through it and goes now it has left
+		AnimatedUV mist = Find<AnimatedUV>("Mist");
+		float mistAlpha = mist.GetComponent<Renderer>().material.color.a;
+		Assert.True(mist.ELIMINATEALPHA && mistAlpha > 0f);
 		GameHost.Frames(90);
+		Assert.True(mist.GetComponent<Renderer>().material.color.a < mistAlpha);
 		Assert.Equal(0f, fog.GetComponent<Renderer>().material.color.a);
 		Assert.False(fog.activeSelf);
 		Assert.False(lightning.enabled);
