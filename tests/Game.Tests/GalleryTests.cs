@@ -10,24 +10,9 @@ public class GalleryTests
 	static Mesh Preview() => Hud("ImageLow").GetComponent<MeshFilter>().sharedMesh;
 	static VD_HudButtonArtGalleryLowResolution Low => VD_HudButtonArtGalleryLowResolution.Instance;
 
-	// A touch down and up on the middle of a HUD element
-	static void Tap(string name)
-	{
-		VD_Quad quad = Hud(name).quad;
-		Vector2 at = new Vector2(VD_HudManager.Instance.HudToScreenClickX(quad.center.x), VD_HudManager.Instance.HudToScreenClickY(quad.center.y));
-		Host.SetTouches(new Touch { fingerId = 0, position = at, phase = TouchPhase.Began });
-		Host.Frame();
-		Host.SetTouches(new Touch { fingerId = 0, position = at, phase = TouchPhase.Ended });
-		GameHost.Frames(2);
-	}
+	static void Tap(string name) => PlayerInput.Tap(name);
 
-	static void Key(KeyCode key)
-	{
-		Host.SetKey(key, true);
-		Host.Frame();
-		Host.SetKey(key, false);
-		Host.Frame();
-	}
+	static void Key(KeyCode key) => PlayerInput.Press(key);
 
 	// A profile with three paintings unlocked, two of them new, in the Extras menu of the demo or of the full game
 	static VD_GameWorldManager BootWithProfile(string data, bool demo)

@@ -149,19 +149,7 @@ public class LanguageTests
 		}
 	}
 
-	// A touch pressed and released on the element, then a frame without touches
-	static void Click(string element)
-	{
-		VD_HudManager hud = VD_HudManager.Instance;
-		VD_Quad quad = hud.GetHudElement(element).quad;
-		Vector2 position = new Vector2(hud.HudToScreenClickX(quad.center.x), hud.HudToScreenClickY(quad.center.y));
-		Host.SetTouches(new Touch { position = position, phase = TouchPhase.Began });
-		GameHost.Frames(1);
-		Host.SetTouches(new Touch { position = position, phase = TouchPhase.Ended });
-		GameHost.Frames(1);
-		Host.SetTouches();
-		GameHost.Frames(1);
-	}
+	static void Click(string element) => PlayerInput.Tap(element);
 
 	static string Decrypted(string data, string file)
 	{

@@ -15,25 +15,9 @@ public class MenuTests
 	static VD_MenuManager Menu => VD_MenuManager.Instance;
 	static VD_GameWorldManager World => VD_GameWorldManager.Instance;
 
-	// A touch down and up on a HUD element
-	static void Tap(string name)
-	{
-		VD_HudManager hud = VD_HudManager.Instance;
-		VD_Quad quad = hud.GetHudElement(name).quad;
-		Vector2 p = new Vector2(hud.HudToScreenClickX(quad.center.x), hud.HudToScreenClickY(quad.center.y));
-		Host.SetTouches(new Touch { fingerId = 0, position = p, phase = TouchPhase.Began });
-		Host.Frame();
-		Host.SetTouches(new Touch { fingerId = 0, position = p, phase = TouchPhase.Ended });
-		Host.Frame();
-	}
+	static void Tap(string name) => PlayerInput.Tap(name);
 
-	static void Press(KeyCode key)
-	{
-		Host.SetKey(key, true);
-		Host.Frame();
-		Host.SetKey(key, false);
-		Host.Frame();
-	}
+	static void Press(KeyCode key) => PlayerInput.Press(key);
 
 	static void AssertShown(bool shown, params string[] names)
 	{

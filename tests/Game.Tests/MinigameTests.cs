@@ -32,13 +32,7 @@ public class MinigameTests
 		Touch(at, TouchPhase.Ended);
 	}
 
-	static void Press(KeyCode key)
-	{
-		Host.SetKey(key, true);
-		Host.Frame();
-		Host.SetKey(key, false);
-		Host.Frame();
-	}
+	static void Press(KeyCode key) => PlayerInput.Press(key);
 
 	// Frames until it holds, a minute of game at most
 	static void Until(Func<bool> condition)

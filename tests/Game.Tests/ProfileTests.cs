@@ -3,39 +3,6 @@ using System.Xml;
 using UnityEngine;
 using Xunit;
 
-// Touches and keys on the HUD, as the player gives them
-public static class PlayerInput
-{
-	// A tap on a HUD element that is on screen (a touch at the centre of its click quad, then released)
-	public static void Tap(string element)
-	{
-		VD_HudElement e = VD_HudManager.Instance.GetHudElement(element);
-		Assert.True(e != null && e.isAddedToHudManager, element + " is not on screen");
-		Vector2 p = ScreenPoint(e.quad.center);
-		Host.SetTouches(new Touch { fingerId = 0, position = p, phase = TouchPhase.Began });
-		Host.Frame();
-		Host.SetTouches(new Touch { fingerId = 0, position = p, phase = TouchPhase.Ended });
-		GameHost.Frames(2);
-	}
-
-	public static Vector2 ScreenPoint(Vector3 hud)
-	{
-		return new Vector2(VD_HudManager.Instance.HudToScreenClickX(hud.x), VD_HudManager.Instance.HudToScreenClickY(hud.y));
-	}
-
-	// Typed text, then Return (the key and its character)
-	public static void TypeLine(string text)
-	{
-		Host.TypeText(text);
-		Host.Frame();
-		Host.SetKey(KeyCode.Return, true);
-		Host.TypeText("\n");
-		Host.Frame();
-		Host.SetKey(KeyCode.Return, false);
-		GameHost.Frames(2);
-	}
-}
-
 public class ProfileTests
 {
 	static VD_ProfileManager Profiles => VD_ProfileManager.Instance;

@@ -8,17 +8,7 @@ public class PurchaseTests
 {
 	const string FullVersion = "fullversion";
 
-	// A touch pressed and released on the middle of a HUD element
-	internal static void Tap(string name)
-	{
-		VD_HudManager hud = VD_HudManager.Instance;
-		VD_HudElement element = hud.GetHudElement(name);
-		Vector2 at = new Vector2(hud.HudToScreenClickX(element.quad.center.x), hud.HudToScreenClickY(element.quad.center.y));
-		Host.SetTouches(new Touch { fingerId = 1, position = at, phase = TouchPhase.Began });
-		Host.Frame();
-		Host.SetTouches(new Touch { fingerId = 1, position = at, phase = TouchPhase.Ended });
-		Host.Frame();
-	}
+	internal static void Tap(string name) => PlayerInput.Tap(name);
 
 	[Fact]
 	public void BuyingWithoutPayingShowsTheErrorAndTheGameStaysADemo()

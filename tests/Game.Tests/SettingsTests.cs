@@ -24,13 +24,7 @@ public class SettingsTests
 		GameHost.Frames(2);
 	}
 
-	static void Press(KeyCode key)
-	{
-		Host.SetKey(key, true);
-		Host.Frame();
-		Host.SetKey(key, false);
-		Host.Frame();
-	}
+	static void Press(KeyCode key) => PlayerInput.Press(key);
 
 	static string Label => VD_HudManager.Instance.GetHudElement("DisplayLabel").GetComponentInChildren<TextMesh>().text;
 
