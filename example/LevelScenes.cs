@@ -186,6 +186,14 @@ public static partial class BootScene
 			Logic("Reciever", new Vector3(100f, -122f, 0f), 8f, 8f, typeof(VD_EnergyReciever));
 			Level("LevelLoader", 107, born);
 		});
+		// an easter egg hidden at the end of the floor: two pictures of the gallery and its achievement
+		Host.RegisterScene("EasterEggLevel", delegate {
+			Terrain("Terrain", Vector3.zero, 480f, 320f, floor);
+			VD_LogicUnlockEasterEgg egg = Zone(Logic("EasterEgg", new Vector3(140f, -100f, 0f), 40f, 40f, typeof(VD_LogicUnlockEasterEgg)), 40f, 40f).GetComponent<VD_LogicUnlockEasterEgg>();
+			egg.extrasUnlockedEventstoAddWhenLevelIsCleared = new[] { UnlockedArtGallery.Page8Image4, UnlockedArtGallery.Page8Image5 };
+			egg.extrasUnviewedArtGalleryEventsToAddWhenLevelIsCleared = new[] { ExtrasUnviewedArtGalleryEvents.Page8Image4, ExtrasUnviewedArtGalleryEvents.Page8Image5 };
+			Level("LevelLoader", 109, born);
+		});
 		// a fog with lightning that fades out while the Born is in its zone
 		Host.RegisterScene("WeatherLevel", delegate {
 			Terrain("Terrain", Vector3.zero, 480f, 320f, floor);
@@ -201,6 +209,14 @@ public static partial class BootScene
 			VD_LogicBornTriggerAnimation rocks = Zone(Logic("Rocks", new Vector3(140f, -100f, 0f), 80f, 80f, typeof(VD_LogicBornTriggerAnimation)), 80f, 80f).GetComponent<VD_LogicBornTriggerAnimation>();
 			rocks.packeds = new List<Animation> { new GameObject("Rock1", typeof(Animation)).GetComponent<Animation>(), new GameObject("Rock2", typeof(Animation)).GetComponent<Animation>() };
 			rocks.animationToPlay = "Fall";
+			// a mist that comes while the Born is in it and goes when it leaves
+			GameObject mist = new GameObject("Mist", typeof(MeshFilter), typeof(MeshRenderer), typeof(AnimatedUV));
+			Blank(mist);
+			GameObject mistZone = Zone(Logic("MistZone", new Vector3(60f, -100f, 0f), 40f, 80f, typeof(MeshFilter), typeof(MeshRenderer), typeof(VD_LogicGiveEliminateAlphaTrigger)), 40f, 80f);
+			Blank(mistZone);
+			VD_LogicGiveEliminateAlphaTrigger mistTrigger = mistZone.GetComponent<VD_LogicGiveEliminateAlphaTrigger>();
+			mistTrigger.aUV = mist.GetComponent<AnimatedUV>();
+			mistTrigger.normalMat = mistTrigger.accelerometerMat = mistZone.GetComponent<Renderer>().sharedMaterial;
 			Level("LevelLoader", 108, born);
 		});
 	}

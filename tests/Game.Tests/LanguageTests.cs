@@ -52,6 +52,16 @@ public class LanguageTests
 		AssertTextsOnScreenFollow(VD_TextManager.Instance);
 		VD_MenuManager.Instance.SetGameState(GameState.SettingsMenu);
 		Assert.Equal("Idioma", TextOf("LanguageButton").text);
+
+		// the same choice from the pause of a level
+		VD_GameWorldManager.Instance.LoadLevel("Level101", false, GameState.Playing);
+		GameHost.Frames(40);
+		VD_MenuManager.Instance.SetGameState(GameState.PauseSettingsMenu);
+		Click("LanguageButton");
+		Assert.Equal(GameState.SelectLanguagePause, VD_MenuManager.Instance.GetGameState());
+		Click("LanguageEnglish");
+		Assert.Equal(GameState.PauseSettingsMenu, VD_MenuManager.Instance.GetGameState());
+		Assert.Equal("Language", TextOf("LanguageButton").text);
 		Assert.Empty(Host.LoggedErrors);
 	}
 
@@ -139,19 +149,7 @@ public class LanguageTests
 		}
 	}
 
-	// A touch pressed and released on the element, then a frame without touches
-	static void Click(string element)
-	{
-		VD_HudManager hud = VD_HudManager.Instance;
-		VD_Quad quad = hud.GetHudElement(element).quad;
-		Vector2 position = new Vector2(hud.HudToScreenClickX(quad.center.x), hud.HudToScreenClickY(quad.center.y));
-		Host.SetTouches(new Touch { position = position, phase = TouchPhase.Began });
-		GameHost.Frames(1);
-		Host.SetTouches(new Touch { position = position, phase = TouchPhase.Ended });
-		GameHost.Frames(1);
-		Host.SetTouches();
-		GameHost.Frames(1);
-	}
+	static void Click(string element) => PlayerInput.Tap(element);
 
 	static string Decrypted(string data, string file)
 	{

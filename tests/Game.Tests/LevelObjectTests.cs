@@ -143,7 +143,12 @@ public class LevelObjectTests
 		// every rock falls, and the camera rumbles
 		Assert.True(Find<Animation>("Rock1").IsPlaying("Fall") && Find<Animation>("Rock2").IsPlaying("Fall"));
 		Assert.NotEqual(0f, VD_GameCamera.Instance.transform.position.x);
+		// the mist came while the Born went through it and goes now it has left
+		AnimatedUV mist = Find<AnimatedUV>("Mist");
+		float mistAlpha = mist.GetComponent<Renderer>().material.color.a;
+		Assert.True(mist.ELIMINATEALPHA && mistAlpha > 0f);
 		GameHost.Frames(90);
+		Assert.True(mist.GetComponent<Renderer>().material.color.a < mistAlpha);
 		Assert.Equal(0f, fog.GetComponent<Renderer>().material.color.a);
 		Assert.False(fog.activeSelf);
 		Assert.False(lightning.enabled);
@@ -164,6 +169,20 @@ public class LevelObjectTests
 		move.transform.position = new Vector3(0f, 50f, 0f);
 		Host.Frame();
 		Assert.True(move.GetMoveDirection().y < 0f);
+		Assert.Empty(Host.LoggedErrors);
+	}
+
+	[Fact]
+	public void TheEasterEggUnlocksItsPicturesAsNewAndItsAchievementOnce()
+	{
+		StartLevel("EasterEggLevel");
+		VD_GameWorldManager world = VD_GameWorldManager.Instance;
+		WalkUntil(KeyCode.D, () => world.UnlockedArtGalleryHappened(UnlockedArtGallery.Page8Image5));
+		GameHost.Frames(30);
+		Assert.True(world.UnlockedArtGalleryHappened(UnlockedArtGallery.Page8Image4));
+		Assert.True(world.UnviewedArtGalleryHappened(ExtrasUnviewedArtGalleryEvents.Page8Image5));
+		Assert.True(world.EventHappened(GameEvent.UnlockAchievement_EASTER_EGG));
+		Assert.Single(VD_SocialNetworkManager.Instance.reportedAchievements.FindAll(a => a == Achievements.EASTER_EGG));
 		Assert.Empty(Host.LoggedErrors);
 	}
 }

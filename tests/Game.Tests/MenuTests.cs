@@ -1,4 +1,3 @@
-using System.Reflection;
 using UnityEngine;
 using Xunit;
 
@@ -16,25 +15,9 @@ public class MenuTests
 	static VD_MenuManager Menu => VD_MenuManager.Instance;
 	static VD_GameWorldManager World => VD_GameWorldManager.Instance;
 
-	// A touch down and up on a HUD element
-	static void Tap(string name)
-	{
-		VD_HudManager hud = VD_HudManager.Instance;
-		VD_Quad quad = hud.GetHudElement(name).quad;
-		Vector2 p = new Vector2(hud.HudToScreenClickX(quad.center.x), hud.HudToScreenClickY(quad.center.y));
-		Host.SetTouches(new Touch { fingerId = 0, position = p, phase = TouchPhase.Began });
-		Host.Frame();
-		Host.SetTouches(new Touch { fingerId = 0, position = p, phase = TouchPhase.Ended });
-		Host.Frame();
-	}
+	static void Tap(string name) => PlayerInput.Tap(name);
 
-	static void Press(KeyCode key)
-	{
-		Host.SetKey(key, true);
-		Host.Frame();
-		Host.SetKey(key, false);
-		Host.Frame();
-	}
+	static void Press(KeyCode key) => PlayerInput.Press(key);
 
 	static void AssertShown(bool shown, params string[] names)
 	{
@@ -65,12 +48,9 @@ public class MenuTests
 	}
 
 	// The selected profile has reached and last played a level, as a saved game selected at boot has
-	// (UpdateSelectedProfileLevel would also report the chapter's achievement, which is another issue's)
 	static void GiveProgress(int level)
 	{
-		VD_Profile[] profiles = (VD_Profile[])typeof(VD_ProfileManager).GetField("profiles", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(VD_ProfileManager.Instance);
-		VD_Profile profile = profiles[VD_ProfileManager.Instance.GetSelectedProfileNumber()];
-		profile.level = profile.lastLevelPlayed = level;
+		VD_ProfileManager.Instance.UpdateSelectedProfileLevel(level, true);
 		Menu.SetCurrentLevelNumber(level);
 	}
 
@@ -81,6 +61,8 @@ public class MenuTests
 		AssertAt("Menu", GameState.MainMenu);
 		AssertShown(true, "PlayButton", "Settings", "ExtrasButton", "ChallengeModeButton");
 		AssertShown(false, "SettingsBackToMainMenu", "PauseButton", "ResumeButton");
+		// no saved game: no big Born on the main menu
+		Assert.False(GameObject.Find("BornSprite").GetComponent<Renderer>().enabled);
 
 		// a menu button goes to its state and the HUD shows that state's elements only; Escape goes back
 		Tap("Settings");

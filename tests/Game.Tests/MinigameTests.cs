@@ -32,13 +32,7 @@ public class MinigameTests
 		Touch(at, TouchPhase.Ended);
 	}
 
-	internal static void Press(KeyCode key)
-	{
-		Host.SetKey(key, true);
-		Host.Frame();
-		Host.SetKey(key, false);
-		Host.Frame();
-	}
+	internal static void Press(KeyCode key) => PlayerInput.Press(key);
 
 	// Frames until it holds, a minute of game at most
 	internal static void Until(Func<bool> condition)
