@@ -97,7 +97,7 @@ public static partial class BootScene
 			Terrain("Terrain", Vector3.zero, 480f, 320f, Texture(120, 80, (x, y) => y < 20 ? White : Air));
 			Level("LevelLoader", 101, levelBornPrefab);
 			VD_LogicChangeLevel exit = new GameObject("LevelExit").AddComponent<VD_LogicChangeLevel>();
-			exit.transform.position = new Vector3(400f, 0f, 0f);
+			exit.transform.position = new Vector3(200f, 0f, 0f);
 			exit.size = new Vector2(40f, 320f);
 			exit.nextLevel = "SelectLevel";
 		});

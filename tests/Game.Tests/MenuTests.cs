@@ -209,6 +209,44 @@ public class MenuTests
 		Assert.Empty(Host.LoggedErrors);
 	}
 
+	// The Born walks right with the keys until it reaches the level's exit
+	static void WalkToTheExit()
+	{
+		Host.SetKey(KeyCode.D, true);
+		for (int i = 0; i < 300 && !VD_HudLoading.Instance.isAddedToHudManager; i++)
+		{
+			Host.Frame();
+		}
+		Host.SetKey(KeyCode.D, false);
+		Assert.True(VD_HudLoading.Instance.isAddedToHudManager);
+	}
+
+	[Fact]
+	public void AStoryLevelPlayedIsKeptAsTheProfilesProgress()
+	{
+		string data = GameHost.NewDataFolder();
+		GameHost.Boot(data);
+		Tap("PlayButton");
+		PlayerInput.TypeLine("Ann");
+		Tap("ControlsButtonTwoFingers");
+		Tap("ProfileToPlayGame");
+		GameHost.Frames(60);
+		Tap("SkipCutSceneButton");
+		GameHost.Frames(60);
+		AssertAt("Level101", GameState.Playing);
+		Tap("PauseButton");
+		Tap("PauseBackToMenuButton");
+		GameHost.Frames(60);
+
+		// a new start: Play goes on in the chapter's select-level screen
+		GameHost.Boot(data);
+		Tap("PlayButton");
+		GameHost.Frames(60);
+		AssertAt("SelectLevel", GameState.SelectLevelWorld1);
+		Assert.Contains("<level>101</level>", ProfileTests.SaveContent(data, "00savegame.xml"));
+		Assert.Empty(Host.LoggedErrors);
+	}
+
 	[Fact]
 	public void ARestartCancelsTheLevelChangeInProgress()
 	{
@@ -216,10 +254,7 @@ public class MenuTests
 		VD_LogicBorn born = World.GetBorn();
 		Vector3 start = born.transform.position;
 		World.SaveCheckpoint();
-		VD_LogicChangeLevel exit = VD_LogicChangeLevel.Instance;
-		born.transform.position = exit.transform.position;
-		Host.Frame();
-		Assert.True(VD_HudLoading.Instance.isAddedToHudManager);
+		WalkToTheExit();
 		// the fade covers the screen's middle: the keys go through the pause menu
 		Press(KeyCode.Escape);
 		Press(KeyCode.DownArrow);
@@ -229,7 +264,7 @@ public class MenuTests
 		Assert.Equal(start, born.transform.position);
 
 		// the exit still works afterwards
-		born.transform.position = exit.transform.position;
+		WalkToTheExit();
 		GameHost.Frames(60);
 		AssertAt("SelectLevel", GameState.SelectLevelWorld1);
 		Assert.Empty(Host.LoggedErrors);

@@ -129,4 +129,30 @@ public class PlayTests
 		Assert.Equal(VD_Logic.LogicState.Disactivated, trigger.GetComponent<VD_LogicTrigger>().GetCurrentState());
 		Assert.Empty(Host.LoggedErrors);
 	}
+
+	[Fact]
+	public void ACheckpointIsSavedOnlyWhereTheBornStandsOnATerrain()
+	{
+		GameHost.Boot(GameHost.NewDataFolder());
+		VD_GameWorldManager.Instance.LoadLevel("PaintLevel", false, GameState.Playing);
+		GameHost.Frames(60);
+		VD_LogicBorn born = VD_GameWorldManager.Instance.GetBorn();
+		// walking right off the floor's end (x 240, the screen's edge) it dies, and comes back on the floor
+		Host.SetKey(KeyCode.D, true);
+		for (int i = 0; i < 300 && born.GetCurrentState() != VD_Logic.LogicState.Die; i++)
+		{
+			Host.Frame();
+		}
+		Host.SetKey(KeyCode.D, false);
+		Assert.Equal(VD_Logic.LogicState.Die, born.GetCurrentState());
+		GameHost.Frames(200);
+		Assert.True(born.transform.position.x <= 240f);
+		// with no input it stays alive there
+		for (int i = 0; i < 400; i++)
+		{
+			Host.Frame();
+			Assert.NotEqual(VD_Logic.LogicState.Die, born.GetCurrentState());
+		}
+		Assert.Empty(Host.LoggedErrors);
+	}
 }

@@ -8,7 +8,7 @@ public class ProfileTests
 	static VD_ProfileManager Profiles => VD_ProfileManager.Instance;
 	static GameState State => VD_MenuManager.Instance.GetGameState();
 
-	static string SaveContent(string data, string file)
+	internal static string SaveContent(string data, string file)
 	{
 		XmlDocument doc = new XmlDocument();
 		doc.Load(Path.Combine(data, file));

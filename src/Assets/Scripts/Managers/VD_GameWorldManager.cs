@@ -275,14 +275,14 @@ public class VD_GameWorldManager : VD_Manager
 		}
 	}
 
-	// The brush's cursor and paint particles follow the pointer while the level runs; the Born standing in
+	// The brush's cursor and paint particles follow the pointer while the level runs; the Born standing on a terrain in
 	// another screen is a checkpoint
 	void UpdatePlayLevel()
 	{
 		if (playLevel && IsUpdatingLogic())
 		{
 			brushManager.UpdateMouse();
-			if (born != null && born.GetCurrentState() != VD_Logic.LogicState.Die && !born.GetBornPhysics().IsOnAir())
+			if (born != null && born.GetCurrentState() != VD_Logic.LogicState.Die && !born.GetBornPhysics().IsOnAir() && !born.GetBornPhysics().IsNotOnTerrain())
 			{
 				Vector3 screen = VD_ScreenManager.Instance.CalculateScreenByPosition(born.transform.position, true).quad.center;
 				if (screen != checkpointScreen)

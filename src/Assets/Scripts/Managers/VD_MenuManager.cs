@@ -124,6 +124,11 @@ public class VD_MenuManager : VD_Manager
 		}
 		StartArtGallery(state);
 		StartOrResumeMinigame(oldState, state);
+		// a story level that starts is the selected profile's progress
+		if (state == GameState.Playing && oldState == GameState.LoadingPlayMode && System.Array.IndexOf(gameWorldManager.levelNumbers, currentLevelNumber) >= 0)
+		{
+			VD_ProfileManager.Instance.UpdateSelectedProfileLevel(currentLevelNumber, true);
+		}
 
 		// time and the level's logic objects stop while paused and go on when the game leaves the pause
 		if (IsPauseGameState(state))
