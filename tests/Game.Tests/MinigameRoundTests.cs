@@ -80,6 +80,21 @@ public class MinigameRoundTests
 		Assert.Empty(Host.LoggedErrors);
 	}
 
+	[Fact]
+	public void EscapeInCustodissPausesItAndResumeGoesBackToTheRound()
+	{
+		Boot(GameHost.NewDataFolder(), false, UnlockedMinigames.Custodiss);
+		OpenExtras();
+		Press(KeyCode.RightArrow);
+		Press(KeyCode.RightArrow);
+		Play("Custodiss");
+		Press(KeyCode.Escape);
+		Assert.Equal(GameState.PauseMinigameSettingsMenu, State);
+		Tap("MinigameResumeButton");
+		Assert.Equal(GameState.Minigame, State);
+		Assert.Empty(Host.LoggedErrors);
+	}
+
 	static GameObject Player => GameObject.Find("CrawlaggarMinigame");
 	static VD_Logic[] Obstacles => UnityEngine.Object.FindObjectsOfType(typeof(VD_Logic)).Cast<VD_Logic>()
 		.Where(o => (o is VD_LogicBoxCrawlaggar || o is VD_LogicItemCrawlaggar) && o.GetComponent<Renderer>().enabled).ToArray();

@@ -423,4 +423,26 @@ public class MinigameTests
 		Assert.Equal(4, Lives);
 		Assert.Empty(Host.LoggedErrors);
 	}
+
+	[Fact]
+	public void TheMinigamesCursorFollowsTheMouseByItsMinigamesOffset()
+	{
+		foreach (string minigame in new[] { "Vaccumore", "Shyphonith" })
+		{
+			Boot(GameHost.NewDataFolder(), false, UnlockedMinigames.Vaccumore, UnlockedMinigames.Shyphonith);
+			VD_BrushManager brushes = VD_BrushManager.Instance;
+			brushes.mouseDisplacementVaccumoreCursor = new Vector3(10f, -20f, 0f);
+			brushes.mouseDisplacementShyphonithCursor = new Vector3(-30f, 40f, 0f);
+			OpenExtras();
+			Play(minigame);
+			Host.SetMousePosition(new Vector3(300f, 200f, 0f));
+			Host.Frame();
+			Host.SetMousePosition(new Vector3(900f, 500f, 0f));
+			Host.Frame();
+			GameObject cursor = minigame == "Vaccumore" ? ((VD_MinigameVaccumoreLogic)Game).mMinigameCursor : ((VD_MiniGameShyphonithLogic)Game).mMinigameCursor;
+			Vector3 offset = minigame == "Vaccumore" ? brushes.mouseDisplacementVaccumoreCursor : brushes.mouseDisplacementShyphonithCursor;
+			Assert.Equal(VD_InputManager.Instance.GetWorldMousePosition() + offset, cursor.transform.position);
+			Assert.Empty(Host.LoggedErrors);
+		}
+	}
 }

@@ -231,21 +231,25 @@ public class VD_GameWorldManager : VD_Manager
 		StartMinigameBodies();
 	}
 
-	// A minigame has no terrains; the objects it creates later bring their bodies too
+	// A minigame has no terrains; the objects it creates later bring their bodies too. The brushes take its controller
 	void StartMinigameBodies()
 	{
 		minigameLevel = menuManager.GetGameState() == GameState.Minigame;
 		if (minigameLevel)
 		{
 			physicsManager.InitializeLevel();
+			brushManager.InitializeLevel(menuManager.GetCurrentLevelNumber());
 		}
 	}
 
 	void ResetPlayLevel()
 	{
-		if (playLevel)
+		if (playLevel || minigameLevel)
 		{
 			brushManager.Reset();
+		}
+		if (playLevel)
+		{
 			physicsManager.Reset();
 		}
 	}
@@ -275,11 +279,11 @@ public class VD_GameWorldManager : VD_Manager
 		}
 	}
 
-	// The brush's cursor and paint particles follow the pointer while the level runs; the Born standing on a terrain in
-	// another screen is a checkpoint
+	// The brush's cursor and paint particles follow the pointer while the level (or minigame) runs; the Born standing on
+	// a terrain in another screen is a checkpoint
 	void UpdatePlayLevel()
 	{
-		if (playLevel && IsUpdatingLogic())
+		if ((playLevel || minigameLevel) && IsUpdatingLogic())
 		{
 			brushManager.UpdateMouse();
 			if (born != null && born.GetCurrentState() != VD_Logic.LogicState.Die && !born.GetBornPhysics().IsOnAir() && !born.GetBornPhysics().IsNotOnTerrain())
