@@ -101,13 +101,15 @@ public static partial class BootScene
 		button.positionOffsetY = -110f;
 	}
 
-	// A text HUD element (its "AssociatedText" child) with a click area around its place
+	// A text HUD element (its "AssociatedText" child, a text of the Menu pack) with a click area around its place
 	static GameObject GalleryText(GameObject parent, string name, System.Type type, string textID, float x, float y)
 	{
 		GameObject go = Child(parent, name, type);
 		Child(go, "AssociatedText", typeof(TextMesh));
 		VD_HudText text = go.GetComponent<VD_HudText>();
 		text.textID = textID;
+		text.useCustomTextPack = true;
+		text.textPackID = "Menu";
 		text.positionOffsetX = x;
 		text.positionOffsetY = y;
 		text.clickQuadOffsetLeft = text.clickQuadOffsetRight = 50f;

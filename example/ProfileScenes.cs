@@ -43,7 +43,7 @@ public static partial class BootScene
 		ShowInState(GameState.SelectControlsFirstTime, null, "ProfileToPlayGame");
 	}
 
-	// A textured button (blank quad for every mesh) at an offset from the HUD centre; with a text id, a button with text
+	// A textured button (blank quad for every mesh) at an offset from the HUD centre; with a text id, a button with text of the Menu pack
 	internal static VD_HudButton Button(GameObject root, string name, System.Type type, float x, float y, string textID)
 	{
 		GameObject go = Child(root, name, typeof(MeshFilter), typeof(MeshRenderer), type);
@@ -51,7 +51,10 @@ public static partial class BootScene
 		if (textID != null)
 		{
 			Child(go, "AssociatedText", typeof(TextMesh));
-			((VD_HudButtonWithText)go.GetComponent(type)).textID = textID;
+			VD_HudButtonWithText text = (VD_HudButtonWithText)go.GetComponent(type);
+			text.textID = textID;
+			text.useCustomTextPack = true;
+			text.textPackID = "Menu";
 		}
 		VD_HudButton button = (VD_HudButton)go.GetComponent(type);
 		button.normalMesh = button.touchedMesh = button.selectedMesh = go.GetComponent<MeshFilter>().sharedMesh;

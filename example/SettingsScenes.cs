@@ -22,7 +22,9 @@ public static partial class BootScene
 		Button(hud, "QualitySettings", typeof(VD_HudQualitySettingsButton), 200f, -130f, "quality");
 		MenuButton(hud, "SettingsBackToMainMenu", typeof(VD_HudMenuSettingsBackToMainMenu), GameState.MainMenu);
 		MenuButton(hud, "PauseSettingsBackToPauseMainMenu", typeof(VD_HudMenuSettingsBackToMainMenu), GameState.PauseMainMenu);
-		Child(MenuButton(hud, "PauseSettings", typeof(VD_HudMenuButtonWithNewContent), GameState.PauseSettingsMenu).gameObject, "NewContent", typeof(MeshRenderer));
+		VD_HudMenuButtonWithNewContent pauseSettings = (VD_HudMenuButtonWithNewContent)MenuButton(hud, "PauseSettings", typeof(VD_HudMenuButtonWithNewContent), GameState.PauseSettingsMenu);
+		pauseSettings.Button = VD_HudMenuButtonWithNewContent.ButtonType.SETTINGS;
+		Child(pauseSettings.gameObject, "NewContent", typeof(MeshRenderer));
 
 		Button(hud, "ResolutionLeft", typeof(VD_HudScreenResolutionButton), -160f, 60f, null).GetComponent<VD_HudScreenResolutionButton>().Left = true;
 		Button(hud, "ResolutionRight", typeof(VD_HudScreenResolutionButton), 160f, 60f, null);

@@ -7,6 +7,7 @@ public class GalleryTests
 	static VD_HudElement Hud(string name) => VD_HudManager.Instance.GetHudElement(name);
 	static bool Shown(string name) => VD_HudManager.Instance.HasHudElement(name);
 	static bool Badge(string name) => Hud(name).transform.FindChild("NewContent").GetComponent<Renderer>().enabled;
+	static string Text(string name) => Hud(name).transform.FindChild("AssociatedText").GetComponent<TextMesh>().text;
 	static Mesh Preview() => Hud("ImageLow").GetComponent<MeshFilter>().sharedMesh;
 	static VD_HudButtonArtGalleryLowResolution Low => VD_HudButtonArtGalleryLowResolution.Instance;
 
@@ -15,9 +16,9 @@ public class GalleryTests
 	static void Key(KeyCode key) => PlayerInput.Press(key);
 
 	// A profile with three paintings unlocked, two of them new, in the Extras menu of the demo or of the full game
-	static VD_GameWorldManager BootWithProfile(string data, bool demo)
+	static VD_GameWorldManager BootWithProfile(string data, bool demo, SystemLanguage language = SystemLanguage.English)
 	{
-		GameHost.Boot(data);
+		GameHost.Boot(data, language);
 		VD_ProfileManager.Instance.CreateProfile("Ann", 0);
 		VD_GameWorldManager world = VD_GameWorldManager.Instance;
 		world.SetUnlockedArtGalleryHappened(UnlockedArtGallery.Page0Image1);
@@ -37,6 +38,7 @@ public class GalleryTests
 		string data = GameHost.NewDataFolder();
 		VD_GameWorldManager world = BootWithProfile(data, false);
 		Assert.True(Badge("ExtrasArtGallery"));
+		Assert.Equal("Art gallery", Text("ExtrasArtGallery"));
 		Tap("ExtrasArtGallery");
 		GameHost.Frames(90);
 		Assert.Equal("ArtGallery", Application.loadedLevelName);
@@ -51,6 +53,7 @@ public class GalleryTests
 		Assert.True(Badge("Page0Image3"));
 		Assert.Same(Low.GalleryPage0[1].LowResImage, Preview());
 		Assert.True(Shown("PageSelector0") && !Shown("PageSelector1"));
+		Assert.Equal(new[] { "Art gallery", "Back", "Locked", "Painting 1-2" }, new[] { "ExtrasLabel", "ExtrasBackToMainMenu", "Page0Image0", "Page0Image1" }.Select(Text));
 
 		// down skips the locked caption: the new painting is previewed and its badge goes
 		Key(KeyCode.DownArrow);
@@ -87,6 +90,13 @@ public class GalleryTests
 		Assert.Equal(0, VD_GameWorldManager.Instance.GetUnviewedArtGalleryCount());
 		Assert.Equal(3, VD_GameWorldManager.Instance.GetUnlockedArtGalleryCount());
 		Assert.Empty(Host.LoggedErrors);
+
+		// in Spanish
+		BootWithProfile(GameHost.NewDataFolder(), false, SystemLanguage.Spanish);
+		Assert.Equal("Galería de arte", Text("ExtrasArtGallery"));
+		Tap("ExtrasArtGallery");
+		GameHost.Frames(90);
+		Assert.Equal(new[] { "Galería de arte", "Volver", "Bloqueado", "Cuadro 1-2" }, new[] { "ExtrasLabel", "ExtrasBackToMainMenu", "Page0Image0", "Page0Image1" }.Select(Text));
 	}
 
 	[Fact]

@@ -56,7 +56,14 @@ public class LanguageTests
 		// the same choice from the pause of a level
 		VD_GameWorldManager.Instance.LoadLevel("Level101", false, GameState.Playing);
 		GameHost.Frames(40);
-		VD_MenuManager.Instance.SetGameState(GameState.PauseSettingsMenu);
+		PlayerInput.Press(KeyCode.Escape);
+		Click("PauseSettings");
+		Assert.Equal(GameState.PauseSettingsMenu, VD_MenuManager.Instance.GetGameState());
+		Assert.Equal("Calidad", TextOf("QualitySettings").text);
+		Click("QualitySettings");
+		Assert.Equal(GameState.PauseQualityOptions, VD_MenuManager.Instance.GetGameState());
+		Assert.Equal("Aplicar Cuadros", TextOf("ResolutionApply").text + " " + TextOf("RenderToTexturePaintings").text);
+		Click("PauseQualityOptionsBackToPauseSettings");
 		Click("LanguageButton");
 		Assert.Equal(GameState.SelectLanguagePause, VD_MenuManager.Instance.GetGameState());
 		Click("LanguageEnglish");
