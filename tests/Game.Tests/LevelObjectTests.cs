@@ -133,6 +133,25 @@ public class LevelObjectTests
 	}
 
 	[Fact]
+	public void CuttingOneOfTwoYellowPathsLeavesTheReceiverConnectedAlongTheOther()
+	{
+		StartLevel("ElectricLevel", GameEvent.GetYellowColor, GameEvent.GetEraserColor);
+		VD_EnergyReciever reciever = Find<VD_EnergyReciever>("Reciever");
+		VD_BrushManager.Instance.SetSelectedBrushColor(TerrainColor.Yellow);
+		Drag(-100f, 100f, -124f);
+		Drag(-100f, 100f, -156f);
+		VD_BrushManager.Instance.SetSelectedBrushColor(TerrainColor.Black);
+		// the eraser above the floor takes the upper band away, the lower one is left
+		Drag(0f, 0f, -96f);
+		Assert.True(reciever.IsConnected(0));
+		Mesh electricity = Find<MeshFilter>("PaintElectricity(Clone)").sharedMesh;
+		Assert.True(electricity.bounds.min.y < -130f);
+		Drag(0f, 0f, -150f);
+		Assert.False(reciever.IsConnected());
+		Assert.Empty(Host.LoggedErrors);
+	}
+
+	[Fact]
 	public void WalkingIntoTheWeatherZoneFadesTheWeatherAndMakesTheRocksFall()
 	{
 		StartLevel("WeatherLevel");
