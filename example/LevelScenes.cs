@@ -158,6 +158,10 @@ public static partial class BootScene
 			Terrain("Terrain", Vector3.zero, 480f, 320f, Texture(120, 80, (x, y) => y < 10 || y >= 25 && y < 30 && x < 80 ? White : Air));
 			Crate("Crate", new Vector3(40f, -24f, 0f));
 			Zone(Logic("BreakBoxes", new Vector3(110f, -100f, 0f), 60f, 40f, typeof(VD_LogicBreakBoxTrigger)), 60f, 40f).GetComponent<VD_LogicBreakBoxTrigger>().boxesToBreak = new VD_LogicBox[0];
+			// a sprite tester beside it, of three animations
+			GameObject testing = Logic("SpriteTesting", new Vector3(-100f, -100f, 0f), 0f, 0f, typeof(MeshFilter), typeof(MeshRenderer), typeof(VD_LogicSpriteTesting));
+			Blank(testing);
+			testing.GetComponent<VD_GraphicsSprite>().animations = new[] { new VD_GraphicsSprite.SpriteAnimation { name = "A" }, new VD_GraphicsSprite.SpriteAnimation { name = "B" }, new VD_GraphicsSprite.SpriteAnimation { name = "C" } };
 			Level("LevelLoader", 104, born);
 		});
 		// a crate over the Born's place

@@ -84,6 +84,23 @@ public class LevelObjectTests
 	}
 
 	[Fact]
+	public void ASpriteTesterGoesToItsNextAnimationEachTimeAskedAndABurningCrateTakesTheBurningColour()
+	{
+		StartLevel("CrateLevel");
+		VD_LogicSpriteTesting testing = Find<VD_LogicSpriteTesting>("SpriteTesting");
+		foreach (string next in new[] { "B", "C", "A" })
+		{
+			testing.SetNextAnimation();
+			GameHost.Frames(2);
+			Assert.Equal(next, testing.GetComponent<VD_GraphicsSprite>().GetCurrentAnimation());
+		}
+		VD_LogicBox crate = Find<VD_LogicBox>("Crate");
+		crate.Burning(0.5f);
+		Assert.Equal(VD_GameWorldManager.Instance.GetBurningColor(0.5f), crate.GetComponentInChildren<VD_GraphicsSprite>().GetComponent<Renderer>().material.color);
+		Assert.Empty(Host.LoggedErrors);
+	}
+
+	[Fact]
 	public void AFallingCrateCrushesWhatIsUnderIt()
 	{
 		VD_LogicBorn born = StartLevel("CrushLevel");

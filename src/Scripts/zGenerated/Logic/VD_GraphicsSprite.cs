@@ -3,9 +3,10 @@ using UnityEngine;
 // A sprite, its animations on the material's atlas
 public class VD_GraphicsSprite : VD_GraphicsComponent
 {
+	// The list's animation after the current one, the first after the last
 	public void SetNextAnimation()
 	{
-		throw new System.NotImplementedException();
+		SetAnimation(animations[(System.Array.IndexOf(animations, current) + 1) % animations.Length].name);
 	}
 
 	public void StopAnimation()
@@ -24,6 +25,6 @@ public class VD_GraphicsSprite : VD_GraphicsComponent
 
 	public void SetColor(Color c)
 	{
-		throw new System.NotImplementedException();
+		GetComponent<Renderer>().material.color = c;
 	}
 }
