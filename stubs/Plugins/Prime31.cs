@@ -73,8 +73,6 @@ namespace Prime31
 	{
 		internal static int alertTheme;
 		internal static string lastAlert;
-		// Theme of the next alerts
-		public static int AlertTheme => alertTheme;
 		// "[alert] title: message [button]" of the last alert shown, or null
 		public static string LastAlert => lastAlert;
 

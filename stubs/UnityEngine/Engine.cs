@@ -30,7 +30,7 @@ namespace UnityEngine
 			if (m.destroyed || m.go.isAsset || !m.go.activeInHierarchy) return;
 			if (building > 0) { if (!m.queued) { m.queued = true; pending.Add(m); } return; }
 			if (!m.awoken) { m.awoken = true; Call(m, "Awake"); }
-			if (m.isEnabled && !m.onEnableDone && !m.destroyed && m.go.activeInHierarchy) { m.onEnableDone = true; Call(m, "OnEnable"); }
+			if (!m.onEnableDone && !m.destroyed && m.go.activeInHierarchy) { m.onEnableDone = true; Call(m, "OnEnable"); }
 		}
 		internal static void EndBuild()
 		{
@@ -151,7 +151,7 @@ namespace UnityEngine
 			if (c is MonoBehaviour m) StopRoutines(m, null);
 		}
 
-		static bool Runs(MonoBehaviour m) => !m.destroyed && m.isEnabled && m.go.activeInHierarchy;
+		static bool Runs(MonoBehaviour m) => !m.destroyed && m.go.activeInHierarchy;
 
 		internal static void Frame(float delta)
 		{
@@ -255,7 +255,6 @@ namespace UnityEngine
 		public static void TypeText(string text) => Input.typed += text;
 
 		public static void SetPersistentDataPath(string path) => Application.dataPathOverride = path;
-		public static void SetPlatform(RuntimePlatform platform) => Application.platformOverride = platform;
 		public static void SetSystemLanguage(SystemLanguage language) => Application.languageOverride = language;
 
 		public static IReadOnlyList<string> OpenedUrls => Application.openedUrls;

@@ -14,7 +14,6 @@ namespace UnityEngine
 		public int layer { get; set; }
 		public bool activeSelf { get; internal set; } = true;
 
-		public GameObject() : this("New Game Object") { }
 		public GameObject(string name, params Type[] components)
 		{
 			this.name = name;
@@ -63,8 +62,6 @@ namespace UnityEngine
 				for (Type t = c.GetType(); t != null; t = t.BaseType) if (t.Name == type) return c;
 			return null;
 		}
-		public T[] GetComponents<T>() => components.OfType<T>().ToArray();
-		public Component[] GetComponents(Type type) => components.Where(type.IsInstanceOfType).ToArray();
 
 		// Self first, then children depth-first; active objects only
 		public T GetComponentInChildren<T>() => (T)(object)GetComponentInChildren(typeof(T));

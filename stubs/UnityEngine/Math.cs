@@ -12,13 +12,9 @@ namespace UnityEngine
 		public static Vector2 zero => new Vector2(0f, 0f);
 		public static Vector2 one => new Vector2(1f, 1f);
 		public float magnitude => (float)Math.Sqrt(x * x + y * y);
-		public static float Distance(Vector2 a, Vector2 b) => (a - b).magnitude;
 		public static implicit operator Vector3(Vector2 v) => new Vector3(v.x, v.y, 0f);
 		public static implicit operator Vector2(Vector3 v) => new Vector2(v.x, v.y);
-		public static Vector2 operator +(Vector2 a, Vector2 b) => new Vector2(a.x + b.x, a.y + b.y);
-		public static Vector2 operator -(Vector2 a, Vector2 b) => new Vector2(a.x - b.x, a.y - b.y);
 		public static Vector2 operator *(Vector2 a, float d) => new Vector2(a.x * d, a.y * d);
-		public static Vector2 operator /(Vector2 a, float d) => new Vector2(a.x / d, a.y / d);
 		public override string ToString() => string.Format(CultureInfo.InvariantCulture, "({0:F1}, {1:F1})", x, y);
 	}
 
@@ -159,7 +155,6 @@ namespace UnityEngine
 		public static int Max(int a, int b) => a > b ? a : b;
 		public static float Clamp(float v, float min, float max) => v < min ? min : v > max ? max : v;
 		public static int Clamp(int v, int min, int max) => v < min ? min : v > max ? max : v;
-		public static float Lerp(float a, float b, float t) => a + (b - a) * Clamp01(t);
 		public static int FloorToInt(float f) => (int)Math.Floor(f);
 		public static int CeilToInt(float f) => (int)Math.Ceiling(f);
 		public static float Clamp01(float v) => v < 0f ? 0f : v > 1f ? 1f : v;

@@ -23,7 +23,6 @@ namespace UnityEngine
 			return Engine.StartRoutine(this, e, methodName);
 		}
 		public void StopCoroutine(string methodName) => Engine.StopRoutines(this, methodName);
-		public void StopAllCoroutines() => Engine.StopRoutines(this, null);
 		public static void print(object message) => Debug.Log(message);
 	}
 

@@ -88,7 +88,6 @@ namespace UnityEngine
 			for (Type t = src.GetType(); t != typeof(MonoBehaviour) && t != typeof(Behaviour) && t != typeof(Component); t = t.BaseType)
 				foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
 					f.SetValue(dst, Remap(f.GetValue(src), map));
-			if (src is Behaviour b) ((Behaviour)dst).isEnabled = b.isEnabled;
 		}
 
 		static object Remap(object v, Dictionary<Object, Object> map)
@@ -135,16 +134,12 @@ namespace UnityEngine
 		internal GameObject go = Engine.newOwner;
 		public GameObject gameObject => go;
 		public Transform transform => go.transform;
-		public string tag { get => go.tag; set => go.tag = value; }
 
 		public T GetComponent<T>() => go.GetComponent<T>();
 		public Component GetComponent(Type type) => go.GetComponent(type);
 		public Component GetComponent(string type) => go.GetComponent(type);
-		public T[] GetComponents<T>() => go.GetComponents<T>();
-		public Component[] GetComponents(Type type) => go.GetComponents(type);
 		public T GetComponentInChildren<T>() => go.GetComponentInChildren<T>();
 		public Component GetComponentInChildren(Type t) => go.GetComponentInChildren(t);
-		public T[] GetComponentsInChildren<T>() => go.GetComponentsInChildren<T>();
 
 		public void SendMessage(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver) => go.SendMessage(methodName, value, options);
 		public void SendMessage(string methodName, SendMessageOptions options) => go.SendMessage(methodName, null, options);
@@ -152,18 +147,5 @@ namespace UnityEngine
 		public void SendMessageUpwards(string methodName, SendMessageOptions options) => go.SendMessageUpwards(methodName, null, options);
 	}
 
-	public class Behaviour : Component
-	{
-		internal bool isEnabled = true;
-		public bool enabled
-		{
-			get => isEnabled;
-			set
-			{
-				if (isEnabled == value) return;
-				isEnabled = value;
-				if (this is MonoBehaviour m) { if (value) Engine.Activate(m); else m.onEnableDone = false; }
-			}
-		}
-	}
+	public class Behaviour : Component { }
 }

@@ -60,7 +60,6 @@ namespace UnityEngine
 		public static string inputString { get; private set; } = "";
 		public static int touchCount => current.Length;
 		public static Touch[] touches => (Touch[])current.Clone();
-		public static Touch GetTouch(int index) => current[index];
 
 		internal static void Set(KeyCode key, bool isDown)
 		{
@@ -98,7 +97,6 @@ namespace UnityEngine
 		public static int width { get; private set; } = 1280;
 		public static int height { get; private set; } = 720;
 		public static bool fullScreen { get; set; }
-		public static Resolution currentResolution => new Resolution { width = width, height = height };
 		public static Resolution[] resolutions =>
 			Enumerable.Range(0, sizes.Length / 2).Select(i => new Resolution { width = sizes[2 * i], height = sizes[2 * i + 1] }).ToArray();
 		public static void SetResolution(int width, int height, bool fullscreen)
@@ -113,12 +111,11 @@ namespace UnityEngine
 	public static class Application
 	{
 		internal static string dataPathOverride;
-		internal static RuntimePlatform? platformOverride;
 		internal static SystemLanguage? languageOverride;
 		internal static readonly List<string> openedUrls = new List<string>();
 
 		public static string loadedLevelName { get; internal set; } = "";
-		public static RuntimePlatform platform => platformOverride ?? RuntimePlatform.LinuxPlayer;
+		public static RuntimePlatform platform => RuntimePlatform.LinuxPlayer;
 
 		// Host setting, else UNITY_PERSISTENT_DATA_PATH, else <local app data>/VoodooDoodle; created if missing
 		public static string persistentDataPath
@@ -246,7 +243,6 @@ namespace UnityEngine
 	{
 		static string Text(object m) => m?.ToString() ?? "Null";
 		public static void Log(object message) => Console.WriteLine(Text(message));
-		public static void LogWarning(object message) => Console.WriteLine("Warning: " + Text(message));
 		public static void LogError(object message)
 		{
 			Engine.errors.Add(Text(message));

@@ -93,24 +93,21 @@ namespace UnityEngine
 	// Arrays are copied in and out, as Unity does
 	public sealed class Mesh : Object
 	{
-		Vector3[] verts = new Vector3[0], norms = new Vector3[0];
+		Vector3[] verts = new Vector3[0];
 		Vector2[] uvs = new Vector2[0];
-		Color[] cols = new Color[0];
 		int[] tris = new int[0];
 		internal MeshFilter owner;
 		static T[] Copy<T>(T[] a) => a == null ? new T[0] : (T[])a.Clone();
 
 		public Vector3[] vertices { get => Copy(verts); set => verts = Copy(value); }
-		public Vector3[] normals { get => Copy(norms); set => norms = Copy(value); }
 		public Vector2[] uv { get => Copy(uvs); set => uvs = Copy(value); }
-		public Color[] colors { get => Copy(cols); set => cols = Copy(value); }
 		// Setting triangles recalculates the bounds
 		public int[] triangles { get => Copy(tris); set { tris = Copy(value); RecalculateBounds(); } }
 		public Bounds bounds { get; set; }
 		public void RecalculateBounds() => bounds = Bounds.FromPoints(verts);
 		public void Clear()
 		{
-			verts = new Vector3[0]; norms = new Vector3[0]; uvs = new Vector2[0]; cols = new Color[0]; tris = new int[0];
+			verts = new Vector3[0]; uvs = new Vector2[0]; tris = new int[0];
 			bounds = default;
 		}
 		internal override Object Duplicate() { var m = (Mesh)base.Duplicate(); m.owner = null; return m; }
@@ -143,7 +140,6 @@ namespace UnityEngine
 	{
 		public string text { get; set; } = "";
 		public Font font { get; set; }
-		public Color color { get; set; } = Color.white;
 		public TextAnchor anchor { get; set; } = TextAnchor.UpperLeft;
 		public float characterSize { get; set; } = 1f;
 		public int fontSize { get; set; }
@@ -188,7 +184,6 @@ namespace UnityEngine
 		public float nearClipPlane { get; set; } = 0.3f;
 		public bool orthographic { get; set; }
 		public float orthographicSize { get; set; } = 5f;
-		public float aspect => (float)Screen.width / Screen.height;
 
 		public Vector3 ScreenToWorldPoint(Vector3 position)
 		{
@@ -210,8 +205,6 @@ namespace UnityEngine
 	{
 		string playing;
 		public bool Play(string animation) { playing = animation; return true; }
-		public void Stop() => playing = null;
-		public bool isPlaying => playing != null;
 		public bool IsPlaying(string animation) => playing == animation;
 	}
 
@@ -221,7 +214,6 @@ namespace UnityEngine
 		public TextAsset(string text) { data = Encoding.UTF8.GetBytes(text ?? ""); }
 		internal TextAsset(byte[] bytes) { data = bytes; }
 		public string text => Decode(data);
-		public byte[] bytes => (byte[])data.Clone();
 		// UTF-8 unless a byte-order mark says otherwise
 		internal static string Decode(byte[] b) => new StreamReader(new MemoryStream(b), Encoding.UTF8, true).ReadToEnd();
 	}

@@ -40,7 +40,6 @@ namespace UnityEngine
 
 		public Transform root => parentT == null ? this : parentT.root;
 		public Transform parent { get => parentT; set => SetParent(value, true); }
-		public void SetParent(Transform p) => SetParent(p, true);
 		public void SetParent(Transform p, bool worldPositionStays)
 		{
 			if (p == parentT) return;
@@ -60,8 +59,6 @@ namespace UnityEngine
 			Engine.ActivityChanged(go, was);
 		}
 
-		// Moves along the object's own axes
-		public void Translate(Vector3 translation) => position += rotation * translation;
 		// Turns about the object's own axes
 		public void Rotate(Vector3 eulerAngles) => localRotation = localRotation * Quaternion.Euler(eulerAngles);
 		// Turns in place about a world axis, by angle degrees
@@ -82,7 +79,6 @@ namespace UnityEngine
 			}
 			return t;
 		}
-		public Transform Find(string name) => FindChild(name);
 		public IEnumerator GetEnumerator() => children.ToArray().GetEnumerator();
 	}
 }

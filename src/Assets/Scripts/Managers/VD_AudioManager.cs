@@ -124,22 +124,6 @@ public class VD_AudioManager : VD_Manager
 		return newSongs;
 	}
 
-	// The clip the song plays: the song in the current set, or nothing when no song plays
-	public string GetCurrentSongClip()
-	{
-		if (!songPlaying || songPaused)
-		{
-			return null;
-		}
-		return (newSongs ? "NewSongs/" : "OldSongs/") + currentSong;
-	}
-
-	// The volume the song plays at now (its fade included)
-	public float GetCurrentSongVolume()
-	{
-		return songVolume * songFade;
-	}
-
 	public void PlayFx(string name, GameObject go, bool ignorePosition = false, bool loop = false)
 	{
 		Play(name, go, ignorePosition, loop, false);
