@@ -18,13 +18,13 @@ public class VD_HudSlidingBarSFX : VD_HudSlidingBar
     }
     public override void Initialize()
     {
+        base.Initialize();
+
         musicBar = VD_HudSlidingBarMusic.Instance;
         voiceBar = VD_HudSlidingBarVoice.Instance;
 
         VD_TextManager l_oTextManager = VD_TextManager.Instance;
         voiceTest = l_oTextManager.GetText("Menu", "voice");
-
-        base.Initialize();
     }
 
 

@@ -18,6 +18,8 @@ public class VD_HudSlidingBarVoice : VD_HudSlidingBar
     }
     public override void Initialize()
     {
+        base.Initialize();
+
         musicBar = VD_HudSlidingBarMusic.Instance;
         fxBar = VD_HudSlidingBarSFX.Instance;
 
@@ -25,8 +27,6 @@ public class VD_HudSlidingBarVoice : VD_HudSlidingBar
         voiceTest = l_oTextManager.GetText("Menu", "voice");
 
         menuManager = VD_MenuManager.Instance;
-
-        base.Initialize();
     }
 
 

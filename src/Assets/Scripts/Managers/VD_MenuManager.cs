@@ -342,6 +342,7 @@ public class VD_MenuManager : VD_Manager
 				if (!element.IsInitialized() && element.transform.root != hudManager.transform.root)
 				{
 					element.Initialize();
+					element.Reset();
 				}
 			}
 			((VD_MiniGameController)FindObjectOfType(typeof(VD_MiniGameController))).Initialize();

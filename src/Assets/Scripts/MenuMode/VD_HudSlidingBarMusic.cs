@@ -19,11 +19,11 @@ public class VD_HudSlidingBarMusic : VD_HudSlidingBar
 	}	
 	public override void Initialize ()
 	{
+		base.Initialize ();
 		fxBar = VD_HudSlidingBarSFX.Instance;
 		voiceBar = VD_HudSlidingBarVoice.Instance;
 		VD_TextManager textManager = VD_TextManager.Instance;
 		voiceTest = textManager.GetText("Menu","voice");	
-		base.Initialize ();
 	}
 	
 	public override void Reset ()

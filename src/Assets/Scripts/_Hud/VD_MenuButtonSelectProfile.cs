@@ -31,7 +31,9 @@ public class VD_MenuButtonSelectProfile : VD_HudButtonWithText
 	public override void Initialize()
 	{
 		menuManager = VD_MenuManager.Instance;
-		initialTextScale = base.transform.FindChild("AssociatedText").localScale;
+		
+		base.Initialize();	
+		initialTextScale = textMesh.transform.localScale;
 		
 		profileManager = VD_ProfileManager.Instance;
 		
@@ -41,8 +43,6 @@ public class VD_MenuButtonSelectProfile : VD_HudButtonWithText
 		yellowColorMesh = base.transform.FindChild("IconColorYellow").GetComponent<MeshRenderer>();
 		redColorMesh = base.transform.FindChild("IconColorRed").GetComponent<MeshRenderer>();
 		blackColorMesh = base.transform.FindChild("IconColorBlack").GetComponent<MeshRenderer>();
-		
-		base.Initialize();	
 		
 		HideProfileAchievements();
 	}

@@ -62,7 +62,6 @@ public class VD_HudElement : MonoBehaviour
 		initialScale = transform.localScale;
 		quad = new VD_Quad(Vector3.zero, 0f, 0f);
 		isInitialized = true;
-		Reset();
 	}
 
 	public virtual void Reset()
