@@ -139,30 +139,17 @@ public class LevelObjectTests
 		StartLevel("ElectricLevel", GameEvent.GetYellowColor, GameEvent.GetEraserColor);
 		VD_EnergyReciever reciever = Find<VD_EnergyReciever>("Reciever");
 		VD_BrushManager.Instance.SetSelectedBrushColor(TerrainColor.Yellow);
-		Drag(-100f, 0f, -126f);
+		Drag(-100f, 0f, -124f);
 		Assert.False(reciever.IsConnected());
-		Drag(0f, 100f, -126f);
+		Drag(0f, 100f, -124f);
 		Assert.True(reciever.IsConnected(0));
-		VD_BrushManager.Instance.SetSelectedBrushColor(TerrainColor.Black);
-		Drag(0f, 0f, -126f);
-		Assert.False(reciever.IsConnected());
-		Assert.Empty(Host.LoggedErrors);
-	}
-
-	[Fact]
-	public void CuttingOneOfTwoYellowPathsLeavesTheReceiverConnectedAlongTheOther()
-	{
-		StartLevel("ElectricLevel", GameEvent.GetYellowColor, GameEvent.GetEraserColor);
-		VD_EnergyReciever reciever = Find<VD_EnergyReciever>("Reciever");
-		VD_BrushManager.Instance.SetSelectedBrushColor(TerrainColor.Yellow);
-		Drag(-100f, 100f, -124f);
+		// a second yellow path below: the eraser above the floor cuts the upper one, the electricity goes along the other
 		Drag(-100f, 100f, -156f);
 		VD_BrushManager.Instance.SetSelectedBrushColor(TerrainColor.Black);
-		// the eraser above the floor takes the upper band away, the lower one is left
 		Drag(0f, 0f, -96f);
 		Assert.True(reciever.IsConnected(0));
-		Mesh electricity = Find<MeshFilter>("PaintElectricity(Clone)").sharedMesh;
-		Assert.True(electricity.bounds.min.y < -130f);
+		Assert.True(Find<MeshFilter>("PaintElectricity(Clone)").sharedMesh.bounds.min.y < -130f);
+		// both cut
 		Drag(0f, 0f, -150f);
 		Assert.False(reciever.IsConnected());
 		Assert.Empty(Host.LoggedErrors);
