@@ -251,7 +251,8 @@ public class MinigameTests
 		Assert.Equal(GameState.Minigame, State);
 		Assert.True(Shown("MinigameTitle") && !Shown("Puntuaciones"));
 		Until(() => Shown("Puntuaciones"));
-		Objects.SetSpawnAlimentsTimer(1000f);
+		// the test throws the foods; no bonus comes to give an iron stomach while the lives are counted
+		Objects.InitializeValues(1000f, 1000f, 0f);
 		Assert.Equal(5, Lives);
 		Assert.Equal(0f, Game.GetPuntuation());
 
