@@ -59,24 +59,23 @@ namespace Prime31
 	{
 		internal static readonly HashSet<string> granted = new HashSet<string>();
 		public static void GrantPurchase(string sku) => granted.Add(sku);
-		// Forgets grants, the last alert and theme, and every billing event subscriber
+		// Forgets grants, the last alert, and every billing event subscriber
 		public static void Reset()
 		{
 			granted.Clear();
 			GoogleIABManager.Clear();
-			EtceteraAndroid.alertTheme = 0;
 			EtceteraAndroid.lastAlert = null;
 		}
 	}
 
 	public static class EtceteraAndroid
 	{
-		internal static int alertTheme;
 		internal static string lastAlert;
 		// "[alert] title: message [button]" of the last alert shown, or null
 		public static string LastAlert => lastAlert;
 
-		public static void setAlertDialogTheme(int theme) => alertTheme = theme;
+		// no dialog is drawn here, so its theme changes nothing
+		public static void setAlertDialogTheme(int theme) { }
 		public static void showAlert(string title, string message, string positiveButton)
 		{
 			lastAlert = "[alert] " + title + ": " + message + " [" + positiveButton + "]";
