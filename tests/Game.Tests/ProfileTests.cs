@@ -146,6 +146,30 @@ public class ProfileTests
 	}
 
 	[Fact]
+	public void ADeletionThatFailsLeavesTheProfileAndTheGameGoesOn()
+	{
+		string data = GameHost.NewDataFolder();
+		GameHost.Boot(data);
+		Profiles.CreateProfile("Ana", 0);
+		Profiles.CreateProfile("Bo", 1);
+		GameHost.Boot(data);
+		PlayerInput.Tap("SelectProfile");
+		PlayerInput.Tap("DeleteProfile");
+		PlayerInput.Tap("ProfileSlot1");
+		// a file where the data folder was: deleting the save raises an IO error, as a locked save does
+		Directory.Move(data, data + "-away");
+		File.WriteAllText(data, "");
+		PlayerInput.Tap("DeleteProfile");
+		Assert.Equal(GameState.KeyboardInputProfileName, State);
+		Assert.Empty(Host.LoggedErrors);
+
+		File.Delete(data);
+		Directory.Move(data + "-away", data);
+		GameHost.Boot(data);
+		Assert.Equal("Bo", Profiles.GetProfileName(1));
+	}
+
+	[Fact]
 	public void ColoursComeWithTheLevelsClearedAndGoWithoutTheirTutorial()
 	{
 		GameHost.Boot(GameHost.NewDataFolder());

@@ -1539,9 +1539,9 @@ public class VD_ProfileManager : VD_Manager
 			menuManager.SetCurrentInputProfileSlot(selectedProfile);
 			doFlushQuota = true;
 		}
-		catch (IOException)
+		catch (IOException e)
 		{
-			DeleteProfile(profileSlot);
+			Debug.Log("ERROR Archivo : " + profileSlot + " - " + e.ToString());
 		}
 	}
 
