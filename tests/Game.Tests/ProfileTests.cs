@@ -15,12 +15,12 @@ public class ProfileTests
 		return Profiles.Decrypt(doc.DocumentElement.InnerText);
 	}
 
-	// A save copy with a value emptied, as the loader finds a damaged file
-	static void DamageCopy(string data, string file, string element)
+	// A save copy with a value emptied (or another put), as the loader finds a damaged file
+	static void DamageCopy(string data, string file, string element, string value = "")
 	{
 		string content = SaveContent(data, file);
 		int start = content.IndexOf("<" + element + ">") + element.Length + 2;
-		content = content.Substring(0, start) + content.Substring(content.IndexOf("</" + element + ">"));
+		content = content.Substring(0, start) + value + content.Substring(content.IndexOf("</" + element + ">"));
 		File.WriteAllText(Path.Combine(data, file), "<profile>" + Profiles.Encrypt(content) + "</profile>");
 	}
 
@@ -142,6 +142,32 @@ public class ProfileTests
 		Assert.False(File.Exists(Path.Combine(data, "00savegame.xml")) || File.Exists(Path.Combine(data, "01savegame.xml")));
 		Assert.True(Profiles.IsProfileEmpty(0) && !Profiles.IsProfileCorrupted(0));
 		Assert.Equal("Bo", Profiles.GetCurrentProfileName());
+		Assert.Empty(Host.LoggedErrors);
+	}
+
+	[Fact]
+	public void AFirstCopyCutShortOrWithAValueNotReadGivesWayToTheSecond()
+	{
+		string data = GameHost.NewDataFolder();
+		GameHost.Boot(data);
+		Profiles.CreateProfile("Ana", 0);
+		Profiles.UpdateSelectedProfileLevel(204, true);
+		GameHost.Frames(1);
+
+		DamageCopy(data, "00savegame.xml", "level", "x");
+		GameHost.Boot(data);
+		Assert.Equal(204, Profiles.GetSelectedProfileLevel());
+		Assert.Empty(Host.LoggedErrors);
+
+		// the first copies of the save and of the meta data cut in half
+		foreach (string file in new[] { "00savegame.xml", "0metaprofiledata.xml" })
+		{
+			string text = File.ReadAllText(Path.Combine(data, file));
+			File.WriteAllText(Path.Combine(data, file), text.Substring(0, text.Length / 2));
+		}
+		GameHost.Boot(data);
+		Assert.Equal("Ana", Profiles.GetCurrentProfileName());
+		Assert.Equal(204, Profiles.GetSelectedProfileLevel());
 		Assert.Empty(Host.LoggedErrors);
 	}
 

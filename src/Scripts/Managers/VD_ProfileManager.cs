@@ -710,456 +710,470 @@ public class VD_ProfileManager : VD_Manager
 		bool found = File.Exists(profilePath);
 		if (found)
 		{
-			XmlTextReader profileXMLReader;
-			if (DecryptData)
+			XmlTextReader profileXMLReader = null;
+			try
 			{
-				profileXMLReader = new XmlTextReader(new StringReader(DecryptXML(profilePath)));
-			}
-			else
-			{
-				profileXMLReader = new XmlTextReader(profilePath);
-			}
-			profileXMLReader.XmlResolver = null;
+				if (DecryptData)
+				{
+					profileXMLReader = new XmlTextReader(new StringReader(DecryptXML(profilePath)));
+				}
+				else
+				{
+					profileXMLReader = new XmlTextReader(profilePath);
+				}
+				profileXMLReader.XmlResolver = null;
 
-			profiles[profileSlot].Reset(brushManager.defaultBrushColor,HasSeenInternetLanguage());
-			while (profileXMLReader.Read())
-			{
-				if (profileXMLReader.NodeType == XmlNodeType.Element &&
-					 profileXMLReader.Name.CompareTo("name") == 0)
+				profiles[profileSlot].Reset(brushManager.defaultBrushColor,HasSeenInternetLanguage());
+				while (profileXMLReader.Read())
 				{
-					profileXMLReader.Read();
-					if (profileXMLReader.NodeType == XmlNodeType.Text)
-					{
-						profiles[profileSlot].name = profileXMLReader.Value;
-						profiles[profileSlot].isEmpty = false;
-						loadedName = true;
-					}
-					else
-					{
-						corruptedFile = true;
-					}
-				}
-				else if (profileXMLReader.NodeType == XmlNodeType.Element &&
-					 profileXMLReader.Name.CompareTo("event") == 0)
-				{
-					profileXMLReader.Read();
-					if (profileXMLReader.NodeType == XmlNodeType.Text)
-					{
-						profiles[profileSlot].SetGameEventHappened(StringToEvent(profileXMLReader.Value));
-					}
-					else
-					{
-						corruptedFile = true;
-					}
-				}
-				else if (profileXMLReader.NodeType == XmlNodeType.Element &&
-					 profileXMLReader.Name.CompareTo("unlocked_minigame") == 0)
-				{
-					profileXMLReader.Read();
-					if (profileXMLReader.NodeType == XmlNodeType.Text)
-					{
-						UnlockedMinigames e = (UnlockedMinigames)Enum.Parse(typeof(UnlockedMinigames), profileXMLReader.Value);
-						profiles[profileSlot].SetUnlockedMinigameHappened(e);
-					}
-					else
-					{
-						corruptedFile = true;
-					}
-				}
-				else if (profileXMLReader.NodeType == XmlNodeType.Element &&
-					 profileXMLReader.Name.CompareTo("unlocked_artgallery") == 0)
-				{
-					profileXMLReader.Read();
-					if (profileXMLReader.NodeType == XmlNodeType.Text)
-					{
-						UnlockedArtGallery e = (UnlockedArtGallery)Enum.Parse(typeof(UnlockedArtGallery), profileXMLReader.Value);
-						profiles[profileSlot].SetUnlockedArtGalleryHappened(e);
-					}
-					else
-					{
-						corruptedFile = true;
-					}
-				}
-				else if (profileXMLReader.NodeType == XmlNodeType.Element &&
-					 profileXMLReader.Name.CompareTo("unviewed_minigame") == 0)
-				{
-					profileXMLReader.Read();
-					if (profileXMLReader.NodeType == XmlNodeType.Text)
-					{
-						ExtrasUnviewedMinigameEvents e = (ExtrasUnviewedMinigameEvents)Enum.Parse(typeof(ExtrasUnviewedMinigameEvents), profileXMLReader.Value);
-						profiles[profileSlot].SetUnviewedMinigame(e);
-					}
-					else
-					{
-						corruptedFile = true;
-					}
-				}
-				else if (profileXMLReader.NodeType == XmlNodeType.Element &&
-					 profileXMLReader.Name.CompareTo("unviewed_artgallery") == 0)
-				{
-					profileXMLReader.Read();
-					if (profileXMLReader.NodeType == XmlNodeType.Text)
-					{
-						ExtrasUnviewedArtGalleryEvents e = (ExtrasUnviewedArtGalleryEvents)Enum.Parse(typeof(ExtrasUnviewedArtGalleryEvents), profileXMLReader.Value);
-						profiles[profileSlot].SetUnviewedArtGallery(e);
-					}
-					else
-					{
-						corruptedFile = true;
-					}
-				}
-				else if (profileXMLReader.NodeType == XmlNodeType.Element &&
-					 profileXMLReader.Name.CompareTo("unviewed_settings") == 0)
-				{
-					profileXMLReader.Read();
-					if (profileXMLReader.NodeType == XmlNodeType.Text)
-					{
-						SettingsUnviewedElements e = (SettingsUnviewedElements)Enum.Parse(typeof(SettingsUnviewedElements), profileXMLReader.Value);
-						profiles[profileSlot].SetUnviewedSettings(e);
-					}
-					else
-					{
-						corruptedFile = true;
-					}
-				}
-				else if (profileXMLReader.NodeType == XmlNodeType.Element &&
-					 profileXMLReader.Name.CompareTo("challengelevelcleared") == 0)
-				{
-					profileXMLReader.Read();
-					if (profileXMLReader.NodeType == XmlNodeType.Text)
-					{
-						profiles[profileSlot].SetClearedLevelInChallengeMode(Int32.Parse(profileXMLReader.Value));
-					}
-					else
-					{
-						corruptedFile = true;
-					}
-				}
-				else if (profileXMLReader.NodeType == XmlNodeType.Element &&
-					 profileXMLReader.Name.CompareTo("language") == 0)
-				{
-					profileXMLReader.Read();
-					if (profileXMLReader.NodeType == XmlNodeType.Text)
-					{
-						profiles[profileSlot].selectedLanguage = StringToLanguage(profileXMLReader.Value);
-						loadedLanguage = true;
-					}
-					else
-					{
-						corruptedFile = true;
-					}
-				}
-				else if (profileXMLReader.NodeType == XmlNodeType.Element &&
-					 profileXMLReader.Name.CompareTo("newsongs") == 0)
-				{
-					profileXMLReader.Read();
-					if (profileXMLReader.NodeType == XmlNodeType.Text)
-					{
-						profiles[profileSlot].newSongs = Boolean.Parse(profileXMLReader.Value);
-						loadedNewsongs = true;
-					}
-					else
-					{
-						corruptedFile = true;
-					}
-				}
-				else if (profileXMLReader.NodeType == XmlNodeType.Element &&
-					 profileXMLReader.Name.CompareTo("hudmode") == 0)
-				{
-					profileXMLReader.Read();
-					if (profileXMLReader.NodeType == XmlNodeType.Text)
-					{
-						profiles[profileSlot].hudMode = StringToHudMode(profileXMLReader.Value);
-						loadedHudMode = true;
-					}
-					else
-					{
-						corruptedFile = true;
-					}
-				}
-				else if (profileXMLReader.NodeType == XmlNodeType.Element &&
-					 profileXMLReader.Name.CompareTo("fxvolume") == 0)
-				{
-					profileXMLReader.Read();
-					if (profileXMLReader.NodeType == XmlNodeType.Text)
-					{
-						profiles[profileSlot].fxVolume = float.Parse(profileXMLReader.Value);
-						loadedFxVolume = true;
-					}
-					else
-					{
-						corruptedFile = true;
-					}
-				}
-				else if (profileXMLReader.NodeType == XmlNodeType.Element &&
-					 profileXMLReader.Name.CompareTo("voicevolume") == 0)
-				{
-					profileXMLReader.Read();
-					if (profileXMLReader.NodeType == XmlNodeType.Text)
-					{
-						profiles[profileSlot].voiceVolume = float.Parse(profileXMLReader.Value);
-						loadedVoiceVolume = true;
-					}
-					else
-					{
-						corruptedFile = true;
-					}
-				}
-				else if (profileXMLReader.NodeType == XmlNodeType.Element &&
-					 profileXMLReader.Name.CompareTo("songvolume") == 0)
-				{
-					profileXMLReader.Read();
-					if (profileXMLReader.NodeType == XmlNodeType.Text)
-					{
-						profiles[profileSlot].songVolume = float.Parse(profileXMLReader.Value);
-						loadedSongVolume = true;
-					}
-					else
-					{
-						corruptedFile = true;
-					}
-				}
-				else if (profileXMLReader.NodeType == XmlNodeType.Element &&
-					 profileXMLReader.Name.CompareTo("mouse_sensibility") == 0)
-				{
-					profileXMLReader.Read();
-					if (profileXMLReader.NodeType == XmlNodeType.Text)
-					{
-						profiles[profileSlot].mouseSensibility = float.Parse(profileXMLReader.Value);
-						loadedMouseSensibility = true;
-					}
-					else
-					{
-						corruptedFile = true;
-					}
-				}
-				else if (profileXMLReader.NodeType == XmlNodeType.Element &&
-					 profileXMLReader.Name.CompareTo("level") == 0)
-				{
-					profileXMLReader.Read();
-					if (profileXMLReader.NodeType == XmlNodeType.Text)
-					{
-						profiles[profileSlot].level = Int32.Parse(profileXMLReader.Value);
-						loadedLevel = true;
-					}
-					else
-					{
-						corruptedFile = true;
-					}
-				}
-				else if (profileXMLReader.NodeType == XmlNodeType.Element && profileXMLReader.Name.CompareTo("lastlevelplayed") == 0)
-				{
-					profileXMLReader.Read();
-					if (profileXMLReader.NodeType == XmlNodeType.Text)
-					{
-						profiles[profileSlot].lastLevelPlayed = Int32.Parse(profileXMLReader.Value);
-						loadedLastLevelPlayed = true;
-					}
-					else
-					{
-						corruptedFile = true;
-					}
-				}
-				else if (profileXMLReader.NodeType == XmlNodeType.Element && profileXMLReader.Name.CompareTo("width") == 0)
-				{
-					profileXMLReader.Read();
-					if (profileXMLReader.NodeType == XmlNodeType.Text)
-					{
-						profiles[profileSlot].lWidth = float.Parse(profileXMLReader.Value);
-					}
-					else
-					{
-						corruptedFile = true;
-					}
-				}
-				else if (profileXMLReader.NodeType == XmlNodeType.Element && profileXMLReader.Name.CompareTo("height") == 0)
-				{
-					profileXMLReader.Read();
-					if (profileXMLReader.NodeType == XmlNodeType.Text)
-					{
-						profiles[profileSlot].lHeight = float.Parse(profileXMLReader.Value);
-					}
-					else
-					{
-						corruptedFile = true;
-					}
-				}
-				else if (profileXMLReader.NodeType == XmlNodeType.Element && profileXMLReader.Name.CompareTo("fullscreen") == 0)
-				{
-					profileXMLReader.Read();
-					if (profileXMLReader.NodeType == XmlNodeType.Text)
-					{
-						profiles[profileSlot].lFullscreen = Boolean.Parse(profileXMLReader.Value);
-					}
-					else
-					{
-						corruptedFile = true;
-					}
-				}
-				else if (profileXMLReader.NodeType == XmlNodeType.Element &&
-					 profileXMLReader.Name.CompareTo("challengemodeactivated") == 0)
-				{
-					profileXMLReader.Read();
-					if (profileXMLReader.NodeType == XmlNodeType.Text)
-					{
-						profiles[profileSlot].challengeModeActivated = Boolean.Parse(profileXMLReader.Value);
-						loadedChallengeModeActivated = true;
-					}
-					else
-					{
-						corruptedFile = true;
-					}
-				}
-				else if (profileXMLReader.NodeType == XmlNodeType.Element &&
-					 profileXMLReader.Name.CompareTo("timeplayed") == 0)
-				{
-					profileXMLReader.Read();
-					if (profileXMLReader.NodeType == XmlNodeType.Text)
-					{
-						profiles[profileSlot].timePlayed = float.Parse(profileXMLReader.Value);
-						loadedTimePlayed = true;
-					}
-					else
-					{
-						corruptedFile = true;
-					}
-				}
-				else if (profileXMLReader.NodeType == XmlNodeType.Element &&
-					 profileXMLReader.Name.CompareTo("selectedbrushmanagercolor") == 0)
-				{
-					profileXMLReader.Read();
-					if (profileXMLReader.NodeType == XmlNodeType.Text)
-					{
-						profiles[profileSlot].selectedBrushManagerColor = StringToTerrainColor(profileXMLReader.Value);
-						loadedBrushColor = true;
-					}
-					else
-					{
-						corruptedFile = true;
-					}
-				}
-				else if(profileXMLReader.NodeType == XmlNodeType.Element && profileXMLReader.Name.CompareTo("crawlaggar") == 0)
-				{
-					profileXMLReader.Read();
-					if(profileXMLReader.NodeType == XmlNodeType.Text)
-					{
-						profiles[profileSlot].CrawlaggarPoints = Int32.Parse(profileXMLReader.Value);
-					}
-					else
-					{
-						corruptedFile = true;
-					}
-				}
-				else if (profileXMLReader.NodeType == XmlNodeType.Element && profileXMLReader.Name.CompareTo("crawlaggarTrophy") == 0)
-				{
-					profileXMLReader.Read();
-					if (profileXMLReader.NodeType == XmlNodeType.Text)
-					{
-						profiles[profileSlot].CrawlaggarTrophy = profileXMLReader.Value;
-					}
-					else
-					{
-						corruptedFile = true;
-					}
-				}
-				else if (profileXMLReader.NodeType == XmlNodeType.Element && profileXMLReader.Name.CompareTo("vaccumore") == 0)
-				{
-					profileXMLReader.Read();
-					if (profileXMLReader.NodeType == XmlNodeType.Text)
-					{
-						profiles[profileSlot].VaccumorePoints = Int32.Parse(profileXMLReader.Value);
-					}
-					else
-					{
-						corruptedFile = true;
-					}
-				}
-				else if (profileXMLReader.NodeType == XmlNodeType.Element && profileXMLReader.Name.CompareTo("vaccumoreTrophy") == 0)
-				{
-					profileXMLReader.Read();
-					if (profileXMLReader.NodeType == XmlNodeType.Text)
-					{
-						profiles[profileSlot].VaccumoreTrophy = profileXMLReader.Value;
-					}
-					else
-					{
-						corruptedFile = true;
-					}
-				}
-				else if (profileXMLReader.NodeType == XmlNodeType.Element && profileXMLReader.Name.CompareTo("shyphonith") == 0)
-				{
-					profileXMLReader.Read();
-					if (profileXMLReader.NodeType == XmlNodeType.Text)
-					{
-						profiles[profileSlot].ShyphonithPoints = Int32.Parse(profileXMLReader.Value);
-					}
-					else
-					{
-						corruptedFile = true;
-					}
-				}
-				else if (profileXMLReader.NodeType == XmlNodeType.Element && profileXMLReader.Name.CompareTo("shyphonithTrophy") == 0)
-				{
-					profileXMLReader.Read();
-					if (profileXMLReader.NodeType == XmlNodeType.Text)
-					{
-						profiles[profileSlot].ShyphonithTrophy = profileXMLReader.Value;
-					}
-					else
-					{
-						corruptedFile = true;
-					}
-				}
-				else if (profileXMLReader.NodeType == XmlNodeType.Element && profileXMLReader.Name.CompareTo("klimeth") == 0)
-				{
-					profileXMLReader.Read();
-					if (profileXMLReader.NodeType == XmlNodeType.Text)
-					{
-						profiles[profileSlot].KlimethPoints = Int32.Parse(profileXMLReader.Value);
-					}
-					else
-					{
-						corruptedFile = true;
-					}
-				}
-				else if (profileXMLReader.NodeType == XmlNodeType.Element && profileXMLReader.Name.CompareTo("klimethTrophy") == 0)
-				{
-					profileXMLReader.Read();
-					if (profileXMLReader.NodeType == XmlNodeType.Text)
-					{
-						profiles[profileSlot].KlimethTrophy = profileXMLReader.Value;
-					}
-					else
-					{
-						corruptedFile = true;
-					}
-				}
-				else if (profileXMLReader.NodeType == XmlNodeType.Element && profileXMLReader.Name.CompareTo("custodiss") == 0)
-				{
-					profileXMLReader.Read();
-					if (profileXMLReader.NodeType == XmlNodeType.Text)
-					{
-						profiles[profileSlot].CustodissPoints = Int32.Parse(profileXMLReader.Value);
-					}
-					else
-					{
-						corruptedFile = true;
-					}
-				}
-				else if (profileXMLReader.NodeType == XmlNodeType.Element && profileXMLReader.Name.CompareTo("custodissTrophy") == 0)
-				{
-					profileXMLReader.Read();
-					if (profileXMLReader.NodeType == XmlNodeType.Text)
-					{
-						profiles[profileSlot].CustodissTrophy = profileXMLReader.Value;
-					}
-					else
-					{
-						corruptedFile = true;
+					if (profileXMLReader.NodeType == XmlNodeType.Element &&
+						 profileXMLReader.Name.CompareTo("name") == 0)
+					{
+						profileXMLReader.Read();
+						if (profileXMLReader.NodeType == XmlNodeType.Text)
+						{
+							profiles[profileSlot].name = profileXMLReader.Value;
+							profiles[profileSlot].isEmpty = false;
+							loadedName = true;
+						}
+						else
+						{
+							corruptedFile = true;
+						}
+					}
+					else if (profileXMLReader.NodeType == XmlNodeType.Element &&
+						 profileXMLReader.Name.CompareTo("event") == 0)
+					{
+						profileXMLReader.Read();
+						if (profileXMLReader.NodeType == XmlNodeType.Text)
+						{
+							profiles[profileSlot].SetGameEventHappened(StringToEvent(profileXMLReader.Value));
+						}
+						else
+						{
+							corruptedFile = true;
+						}
+					}
+					else if (profileXMLReader.NodeType == XmlNodeType.Element &&
+						 profileXMLReader.Name.CompareTo("unlocked_minigame") == 0)
+					{
+						profileXMLReader.Read();
+						if (profileXMLReader.NodeType == XmlNodeType.Text)
+						{
+							UnlockedMinigames e = (UnlockedMinigames)Enum.Parse(typeof(UnlockedMinigames), profileXMLReader.Value);
+							profiles[profileSlot].SetUnlockedMinigameHappened(e);
+						}
+						else
+						{
+							corruptedFile = true;
+						}
+					}
+					else if (profileXMLReader.NodeType == XmlNodeType.Element &&
+						 profileXMLReader.Name.CompareTo("unlocked_artgallery") == 0)
+					{
+						profileXMLReader.Read();
+						if (profileXMLReader.NodeType == XmlNodeType.Text)
+						{
+							UnlockedArtGallery e = (UnlockedArtGallery)Enum.Parse(typeof(UnlockedArtGallery), profileXMLReader.Value);
+							profiles[profileSlot].SetUnlockedArtGalleryHappened(e);
+						}
+						else
+						{
+							corruptedFile = true;
+						}
+					}
+					else if (profileXMLReader.NodeType == XmlNodeType.Element &&
+						 profileXMLReader.Name.CompareTo("unviewed_minigame") == 0)
+					{
+						profileXMLReader.Read();
+						if (profileXMLReader.NodeType == XmlNodeType.Text)
+						{
+							ExtrasUnviewedMinigameEvents e = (ExtrasUnviewedMinigameEvents)Enum.Parse(typeof(ExtrasUnviewedMinigameEvents), profileXMLReader.Value);
+							profiles[profileSlot].SetUnviewedMinigame(e);
+						}
+						else
+						{
+							corruptedFile = true;
+						}
+					}
+					else if (profileXMLReader.NodeType == XmlNodeType.Element &&
+						 profileXMLReader.Name.CompareTo("unviewed_artgallery") == 0)
+					{
+						profileXMLReader.Read();
+						if (profileXMLReader.NodeType == XmlNodeType.Text)
+						{
+							ExtrasUnviewedArtGalleryEvents e = (ExtrasUnviewedArtGalleryEvents)Enum.Parse(typeof(ExtrasUnviewedArtGalleryEvents), profileXMLReader.Value);
+							profiles[profileSlot].SetUnviewedArtGallery(e);
+						}
+						else
+						{
+							corruptedFile = true;
+						}
+					}
+					else if (profileXMLReader.NodeType == XmlNodeType.Element &&
+						 profileXMLReader.Name.CompareTo("unviewed_settings") == 0)
+					{
+						profileXMLReader.Read();
+						if (profileXMLReader.NodeType == XmlNodeType.Text)
+						{
+							SettingsUnviewedElements e = (SettingsUnviewedElements)Enum.Parse(typeof(SettingsUnviewedElements), profileXMLReader.Value);
+							profiles[profileSlot].SetUnviewedSettings(e);
+						}
+						else
+						{
+							corruptedFile = true;
+						}
+					}
+					else if (profileXMLReader.NodeType == XmlNodeType.Element &&
+						 profileXMLReader.Name.CompareTo("challengelevelcleared") == 0)
+					{
+						profileXMLReader.Read();
+						if (profileXMLReader.NodeType == XmlNodeType.Text)
+						{
+							profiles[profileSlot].SetClearedLevelInChallengeMode(Int32.Parse(profileXMLReader.Value));
+						}
+						else
+						{
+							corruptedFile = true;
+						}
+					}
+					else if (profileXMLReader.NodeType == XmlNodeType.Element &&
+						 profileXMLReader.Name.CompareTo("language") == 0)
+					{
+						profileXMLReader.Read();
+						if (profileXMLReader.NodeType == XmlNodeType.Text)
+						{
+							profiles[profileSlot].selectedLanguage = StringToLanguage(profileXMLReader.Value);
+							loadedLanguage = true;
+						}
+						else
+						{
+							corruptedFile = true;
+						}
+					}
+					else if (profileXMLReader.NodeType == XmlNodeType.Element &&
+						 profileXMLReader.Name.CompareTo("newsongs") == 0)
+					{
+						profileXMLReader.Read();
+						if (profileXMLReader.NodeType == XmlNodeType.Text)
+						{
+							profiles[profileSlot].newSongs = Boolean.Parse(profileXMLReader.Value);
+							loadedNewsongs = true;
+						}
+						else
+						{
+							corruptedFile = true;
+						}
+					}
+					else if (profileXMLReader.NodeType == XmlNodeType.Element &&
+						 profileXMLReader.Name.CompareTo("hudmode") == 0)
+					{
+						profileXMLReader.Read();
+						if (profileXMLReader.NodeType == XmlNodeType.Text)
+						{
+							profiles[profileSlot].hudMode = StringToHudMode(profileXMLReader.Value);
+							loadedHudMode = true;
+						}
+						else
+						{
+							corruptedFile = true;
+						}
+					}
+					else if (profileXMLReader.NodeType == XmlNodeType.Element &&
+						 profileXMLReader.Name.CompareTo("fxvolume") == 0)
+					{
+						profileXMLReader.Read();
+						if (profileXMLReader.NodeType == XmlNodeType.Text)
+						{
+							profiles[profileSlot].fxVolume = float.Parse(profileXMLReader.Value);
+							loadedFxVolume = true;
+						}
+						else
+						{
+							corruptedFile = true;
+						}
+					}
+					else if (profileXMLReader.NodeType == XmlNodeType.Element &&
+						 profileXMLReader.Name.CompareTo("voicevolume") == 0)
+					{
+						profileXMLReader.Read();
+						if (profileXMLReader.NodeType == XmlNodeType.Text)
+						{
+							profiles[profileSlot].voiceVolume = float.Parse(profileXMLReader.Value);
+							loadedVoiceVolume = true;
+						}
+						else
+						{
+							corruptedFile = true;
+						}
+					}
+					else if (profileXMLReader.NodeType == XmlNodeType.Element &&
+						 profileXMLReader.Name.CompareTo("songvolume") == 0)
+					{
+						profileXMLReader.Read();
+						if (profileXMLReader.NodeType == XmlNodeType.Text)
+						{
+							profiles[profileSlot].songVolume = float.Parse(profileXMLReader.Value);
+							loadedSongVolume = true;
+						}
+						else
+						{
+							corruptedFile = true;
+						}
+					}
+					else if (profileXMLReader.NodeType == XmlNodeType.Element &&
+						 profileXMLReader.Name.CompareTo("mouse_sensibility") == 0)
+					{
+						profileXMLReader.Read();
+						if (profileXMLReader.NodeType == XmlNodeType.Text)
+						{
+							profiles[profileSlot].mouseSensibility = float.Parse(profileXMLReader.Value);
+							loadedMouseSensibility = true;
+						}
+						else
+						{
+							corruptedFile = true;
+						}
+					}
+					else if (profileXMLReader.NodeType == XmlNodeType.Element &&
+						 profileXMLReader.Name.CompareTo("level") == 0)
+					{
+						profileXMLReader.Read();
+						if (profileXMLReader.NodeType == XmlNodeType.Text)
+						{
+							profiles[profileSlot].level = Int32.Parse(profileXMLReader.Value);
+							loadedLevel = true;
+						}
+						else
+						{
+							corruptedFile = true;
+						}
+					}
+					else if (profileXMLReader.NodeType == XmlNodeType.Element && profileXMLReader.Name.CompareTo("lastlevelplayed") == 0)
+					{
+						profileXMLReader.Read();
+						if (profileXMLReader.NodeType == XmlNodeType.Text)
+						{
+							profiles[profileSlot].lastLevelPlayed = Int32.Parse(profileXMLReader.Value);
+							loadedLastLevelPlayed = true;
+						}
+						else
+						{
+							corruptedFile = true;
+						}
+					}
+					else if (profileXMLReader.NodeType == XmlNodeType.Element && profileXMLReader.Name.CompareTo("width") == 0)
+					{
+						profileXMLReader.Read();
+						if (profileXMLReader.NodeType == XmlNodeType.Text)
+						{
+							profiles[profileSlot].lWidth = float.Parse(profileXMLReader.Value);
+						}
+						else
+						{
+							corruptedFile = true;
+						}
+					}
+					else if (profileXMLReader.NodeType == XmlNodeType.Element && profileXMLReader.Name.CompareTo("height") == 0)
+					{
+						profileXMLReader.Read();
+						if (profileXMLReader.NodeType == XmlNodeType.Text)
+						{
+							profiles[profileSlot].lHeight = float.Parse(profileXMLReader.Value);
+						}
+						else
+						{
+							corruptedFile = true;
+						}
+					}
+					else if (profileXMLReader.NodeType == XmlNodeType.Element && profileXMLReader.Name.CompareTo("fullscreen") == 0)
+					{
+						profileXMLReader.Read();
+						if (profileXMLReader.NodeType == XmlNodeType.Text)
+						{
+							profiles[profileSlot].lFullscreen = Boolean.Parse(profileXMLReader.Value);
+						}
+						else
+						{
+							corruptedFile = true;
+						}
+					}
+					else if (profileXMLReader.NodeType == XmlNodeType.Element &&
+						 profileXMLReader.Name.CompareTo("challengemodeactivated") == 0)
+					{
+						profileXMLReader.Read();
+						if (profileXMLReader.NodeType == XmlNodeType.Text)
+						{
+							profiles[profileSlot].challengeModeActivated = Boolean.Parse(profileXMLReader.Value);
+							loadedChallengeModeActivated = true;
+						}
+						else
+						{
+							corruptedFile = true;
+						}
+					}
+					else if (profileXMLReader.NodeType == XmlNodeType.Element &&
+						 profileXMLReader.Name.CompareTo("timeplayed") == 0)
+					{
+						profileXMLReader.Read();
+						if (profileXMLReader.NodeType == XmlNodeType.Text)
+						{
+							profiles[profileSlot].timePlayed = float.Parse(profileXMLReader.Value);
+							loadedTimePlayed = true;
+						}
+						else
+						{
+							corruptedFile = true;
+						}
+					}
+					else if (profileXMLReader.NodeType == XmlNodeType.Element &&
+						 profileXMLReader.Name.CompareTo("selectedbrushmanagercolor") == 0)
+					{
+						profileXMLReader.Read();
+						if (profileXMLReader.NodeType == XmlNodeType.Text)
+						{
+							profiles[profileSlot].selectedBrushManagerColor = StringToTerrainColor(profileXMLReader.Value);
+							loadedBrushColor = true;
+						}
+						else
+						{
+							corruptedFile = true;
+						}
+					}
+					else if(profileXMLReader.NodeType == XmlNodeType.Element && profileXMLReader.Name.CompareTo("crawlaggar") == 0)
+					{
+						profileXMLReader.Read();
+						if(profileXMLReader.NodeType == XmlNodeType.Text)
+						{
+							profiles[profileSlot].CrawlaggarPoints = Int32.Parse(profileXMLReader.Value);
+						}
+						else
+						{
+							corruptedFile = true;
+						}
+					}
+					else if (profileXMLReader.NodeType == XmlNodeType.Element && profileXMLReader.Name.CompareTo("crawlaggarTrophy") == 0)
+					{
+						profileXMLReader.Read();
+						if (profileXMLReader.NodeType == XmlNodeType.Text)
+						{
+							profiles[profileSlot].CrawlaggarTrophy = profileXMLReader.Value;
+						}
+						else
+						{
+							corruptedFile = true;
+						}
+					}
+					else if (profileXMLReader.NodeType == XmlNodeType.Element && profileXMLReader.Name.CompareTo("vaccumore") == 0)
+					{
+						profileXMLReader.Read();
+						if (profileXMLReader.NodeType == XmlNodeType.Text)
+						{
+							profiles[profileSlot].VaccumorePoints = Int32.Parse(profileXMLReader.Value);
+						}
+						else
+						{
+							corruptedFile = true;
+						}
+					}
+					else if (profileXMLReader.NodeType == XmlNodeType.Element && profileXMLReader.Name.CompareTo("vaccumoreTrophy") == 0)
+					{
+						profileXMLReader.Read();
+						if (profileXMLReader.NodeType == XmlNodeType.Text)
+						{
+							profiles[profileSlot].VaccumoreTrophy = profileXMLReader.Value;
+						}
+						else
+						{
+							corruptedFile = true;
+						}
+					}
+					else if (profileXMLReader.NodeType == XmlNodeType.Element && profileXMLReader.Name.CompareTo("shyphonith") == 0)
+					{
+						profileXMLReader.Read();
+						if (profileXMLReader.NodeType == XmlNodeType.Text)
+						{
+							profiles[profileSlot].ShyphonithPoints = Int32.Parse(profileXMLReader.Value);
+						}
+						else
+						{
+							corruptedFile = true;
+						}
+					}
+					else if (profileXMLReader.NodeType == XmlNodeType.Element && profileXMLReader.Name.CompareTo("shyphonithTrophy") == 0)
+					{
+						profileXMLReader.Read();
+						if (profileXMLReader.NodeType == XmlNodeType.Text)
+						{
+							profiles[profileSlot].ShyphonithTrophy = profileXMLReader.Value;
+						}
+						else
+						{
+							corruptedFile = true;
+						}
+					}
+					else if (profileXMLReader.NodeType == XmlNodeType.Element && profileXMLReader.Name.CompareTo("klimeth") == 0)
+					{
+						profileXMLReader.Read();
+						if (profileXMLReader.NodeType == XmlNodeType.Text)
+						{
+							profiles[profileSlot].KlimethPoints = Int32.Parse(profileXMLReader.Value);
+						}
+						else
+						{
+							corruptedFile = true;
+						}
+					}
+					else if (profileXMLReader.NodeType == XmlNodeType.Element && profileXMLReader.Name.CompareTo("klimethTrophy") == 0)
+					{
+						profileXMLReader.Read();
+						if (profileXMLReader.NodeType == XmlNodeType.Text)
+						{
+							profiles[profileSlot].KlimethTrophy = profileXMLReader.Value;
+						}
+						else
+						{
+							corruptedFile = true;
+						}
+					}
+					else if (profileXMLReader.NodeType == XmlNodeType.Element && profileXMLReader.Name.CompareTo("custodiss") == 0)
+					{
+						profileXMLReader.Read();
+						if (profileXMLReader.NodeType == XmlNodeType.Text)
+						{
+							profiles[profileSlot].CustodissPoints = Int32.Parse(profileXMLReader.Value);
+						}
+						else
+						{
+							corruptedFile = true;
+						}
+					}
+					else if (profileXMLReader.NodeType == XmlNodeType.Element && profileXMLReader.Name.CompareTo("custodissTrophy") == 0)
+					{
+						profileXMLReader.Read();
+						if (profileXMLReader.NodeType == XmlNodeType.Text)
+						{
+							profiles[profileSlot].CustodissTrophy = profileXMLReader.Value;
+						}
+						else
+						{
+							corruptedFile = true;
+						}
 					}
 				}
 			}
-			profileXMLReader.Close();
+			catch (Exception e) when (e is XmlException || e is FormatException || e is ArgumentException || e is OverflowException || e is CryptographicException)
+			{
+				// a copy cut short or damaged, or a value that is not read: the copy is corrupted
+				corruptedFile = true;
+			}
+			finally
+			{
+				if (profileXMLReader != null)
+				{
+					profileXMLReader.Close();
+				}
+			}
 			CheckColorEventsClearedLevelsAndGetColors(profileSlot);
 		}
 		else
@@ -1662,107 +1676,121 @@ public class VD_ProfileManager : VD_Manager
 			
 			if (found)
 			{	    
-				XmlTextReader profileXMLReader;
-				if (DecryptData)
+				XmlTextReader profileXMLReader = null;
+				try
 				{
-					profileXMLReader = new XmlTextReader(new StringReader(DecryptXML(profilePath)));
-				}
-				else
-				{
-					profileXMLReader = new XmlTextReader(profilePath);
-				}
-				profileXMLReader.XmlResolver = null;
-
-				while (profileXMLReader.Read())
-				{
-					if(profileXMLReader.NodeType == XmlNodeType.Element)
+					if (DecryptData)
 					{
-						if (profileXMLReader.Name.CompareTo("selectedprofile") == 0)
+						profileXMLReader = new XmlTextReader(new StringReader(DecryptXML(profilePath)));
+					}
+					else
+					{
+						profileXMLReader = new XmlTextReader(profilePath);
+					}
+					profileXMLReader.XmlResolver = null;
+
+					while (profileXMLReader.Read())
+					{
+						if(profileXMLReader.NodeType == XmlNodeType.Element)
 						{
-							profileXMLReader.Read();
-							if (profileXMLReader.NodeType == XmlNodeType.Text)
+							if (profileXMLReader.Name.CompareTo("selectedprofile") == 0)
 							{
-								selectedProfile = Int32.Parse(profileXMLReader.Value);
-								loadedSelectedProfile = true;
-							}
-							else
-							{
-								corruptedFile = true;
-							}
-						}
-						else if(profileXMLReader.Name.CompareTo("defaultlanguage") == 0)
-						{
-							profileXMLReader.Read();
-							if(profileXMLReader.NodeType == XmlNodeType.Text)
-							{
-								textManager.SetSelectedLanguage(StringToLanguage(profileXMLReader.Value));
-								defaultLanguge = textManager.GetSelectedLanguage();
-								loadedDefaultLanguage = true;
-							}
-							else
-							{
-								corruptedFile = true;
-							}
-						}
-						else if(profileXMLReader.Name.CompareTo("haspromptedrateapplication") == 0)
-						{
-							profileXMLReader.Read();
-							if(profileXMLReader.NodeType == XmlNodeType.Text)
-							{
-								gameWorldManager.SetHasPromptedRateApplication(Boolean.Parse(profileXMLReader.Value));
-								loadedHasPromptedRateApplication = true;
-							}
-							else
-							{
-								corruptedFile = true;
-							}
-						}
-						else if (profileXMLReader.Name.CompareTo("hasselecteddefaultlanguage") == 0)
-						{
-							profileXMLReader.Read();
-							if (profileXMLReader.NodeType == XmlNodeType.Text)
-							{
-								hasSelectedDefaultLanguage = Boolean.Parse(profileXMLReader.Value);
-								loadedHasSelectedDefaultLanguage = true;
-							}
-							else
-							{
-								corruptedFile = true;
-							}
-						}
-						else if(profileXMLReader.Name.CompareTo("unlockedinternetlanguage") == 0)
-						{
-							profileXMLReader.Read();
-							if(profileXMLReader.NodeType == XmlNodeType.Text)
-							{
-								textManager.SetHasUnlockedInternetLanguage(Boolean.Parse(profileXMLReader.Value));
-								loadedUnlockedInternetLanguage = true;
-							}
-							else
-							{
-								corruptedFile = true;
-							}
-						}
-						else if (profileXMLReader.Name.CompareTo("unlockedOldSongs") == 0)
-						{
-							profileXMLReader.Read();
-							if (profileXMLReader.NodeType == XmlNodeType.Text)
-							{
-								loadedunlockedOldSongs = true;
-								unlockedOldSongs = Boolean.Parse(profileXMLReader.Value);
-								if (!unlockedOldSongs)
+								profileXMLReader.Read();
+								if (profileXMLReader.NodeType == XmlNodeType.Text)
 								{
-									profiles[selectedProfile].newSongs = true;
+									selectedProfile = Int32.Parse(profileXMLReader.Value);
+									loadedSelectedProfile = true;
+								}
+								else
+								{
+									corruptedFile = true;
 								}
 							}
-							else
+							else if(profileXMLReader.Name.CompareTo("defaultlanguage") == 0)
 							{
-								corruptedFile = true;
+								profileXMLReader.Read();
+								if(profileXMLReader.NodeType == XmlNodeType.Text)
+								{
+									textManager.SetSelectedLanguage(StringToLanguage(profileXMLReader.Value));
+									defaultLanguge = textManager.GetSelectedLanguage();
+									loadedDefaultLanguage = true;
+								}
+								else
+								{
+									corruptedFile = true;
+								}
+							}
+							else if(profileXMLReader.Name.CompareTo("haspromptedrateapplication") == 0)
+							{
+								profileXMLReader.Read();
+								if(profileXMLReader.NodeType == XmlNodeType.Text)
+								{
+									gameWorldManager.SetHasPromptedRateApplication(Boolean.Parse(profileXMLReader.Value));
+									loadedHasPromptedRateApplication = true;
+								}
+								else
+								{
+									corruptedFile = true;
+								}
+							}
+							else if (profileXMLReader.Name.CompareTo("hasselecteddefaultlanguage") == 0)
+							{
+								profileXMLReader.Read();
+								if (profileXMLReader.NodeType == XmlNodeType.Text)
+								{
+									hasSelectedDefaultLanguage = Boolean.Parse(profileXMLReader.Value);
+									loadedHasSelectedDefaultLanguage = true;
+								}
+								else
+								{
+									corruptedFile = true;
+								}
+							}
+							else if(profileXMLReader.Name.CompareTo("unlockedinternetlanguage") == 0)
+							{
+								profileXMLReader.Read();
+								if(profileXMLReader.NodeType == XmlNodeType.Text)
+								{
+									textManager.SetHasUnlockedInternetLanguage(Boolean.Parse(profileXMLReader.Value));
+									loadedUnlockedInternetLanguage = true;
+								}
+								else
+								{
+									corruptedFile = true;
+								}
+							}
+							else if (profileXMLReader.Name.CompareTo("unlockedOldSongs") == 0)
+							{
+								profileXMLReader.Read();
+								if (profileXMLReader.NodeType == XmlNodeType.Text)
+								{
+									loadedunlockedOldSongs = true;
+									unlockedOldSongs = Boolean.Parse(profileXMLReader.Value);
+									if (!unlockedOldSongs)
+									{
+										profiles[selectedProfile].newSongs = true;
+									}
+								}
+								else
+								{
+									corruptedFile = true;
+								}
 							}
 						}
 					}
 				}
-				profileXMLReader.Close();
+				catch (Exception e) when (e is XmlException || e is FormatException || e is ArgumentException || e is OverflowException || e is CryptographicException)
+				{
+					// a copy cut short or damaged, or a value that is not read: the copy is corrupted
+					corruptedFile = true;
+				}
+				finally
+				{
+					if (profileXMLReader != null)
+					{
+						profileXMLReader.Close();
+					}
+				}
 
 				corruptedFile = corruptedFile || !(loadedSelectedProfile && loadedDefaultLanguage && loadedHasPromptedRateApplication && loadedUnlockedInternetLanguage && loadedunlockedOldSongs && loadedHasSelectedDefaultLanguage);
 			}
