@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Diagnostics;
+using System.Globalization;
 using System.IO;
 using System.Net;
 using System.Net.Sockets;
@@ -160,11 +161,19 @@ public class AdTests
 	{
 		Host.Reset();
 		GameHost.Frames(4);
-		using (AdServer server = new AdServer(Ad.Replace("BottomRight", "TopRight").Replace(">20<", ">2.5<"), Png(8, 8), Png(8, 9)))
+		// the server's 2.5, read on a device whose numbers take a decimal comma
+		CultureInfo culture = CultureInfo.CurrentCulture;
+		CultureInfo.CurrentCulture = new CultureInfo("es-ES");
+		try
 		{
+			using AdServer server = new AdServer(Ad.Replace("BottomRight", "TopRight").Replace(">20<", ">2.5<"), Png(8, 8), Png(8, 9));
 			InternetAdInfo info = Load();
 			Assert.Equal((1, true, 100, 40, 2.5f, 10f, HudAlignment.TopRight, "http://ads.example/game", 8, 9),
 				(info.currentVersion, info.showAd, info.sizeX, info.sizeY, info.positionX, info.positionY, info.hudAlignment, info.adURL, info.textureIdle.height, info.texturePush.height));
+		}
+		finally
+		{
+			CultureInfo.CurrentCulture = culture;
 		}
 		// turned off first: the rest is not read, no texture is fetched
 		using (AdServer server = new AdServer("<showad>false</showad>" + Ad))

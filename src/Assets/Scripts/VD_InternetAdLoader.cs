@@ -2,6 +2,7 @@ using System;
 using UnityEngine;
 using System.IO;
 using System.Xml;
+using System.Globalization;
 
 public class VD_InternetAdLoader
 {
@@ -200,7 +201,7 @@ public class VD_InternetAdLoader
 					textReader.Read();
 					if (textReader.NodeType == XmlNodeType.Text)
 					{
-						adInfo.positionX = float.Parse(textReader.Value);
+						adInfo.positionX = float.Parse(textReader.Value, CultureInfo.InvariantCulture);
 					}
 					else
 					{
@@ -212,7 +213,7 @@ public class VD_InternetAdLoader
 					textReader.Read();
 					if (textReader.NodeType == XmlNodeType.Text)
 					{
-						adInfo.positionY = float.Parse(textReader.Value);
+						adInfo.positionY = float.Parse(textReader.Value, CultureInfo.InvariantCulture);
 					}
 					else
 					{
