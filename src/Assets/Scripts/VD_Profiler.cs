@@ -77,7 +77,7 @@ public class VD_Profiler : VD_Manager
             
             if (profileMaxDeltaTime)
             {
-                lastFramesMaxDeltaTime[id] = profiledTimeEnd[id] - profiledTimeStart[id];
+                lastFramesMaxDeltaTime[id] = (lastFramesMaxDeltaTime.ContainsKey(id) ? lastFramesMaxDeltaTime[id] : 0.0f) + profiledTimeEnd[id] - profiledTimeStart[id];
             }
         }
     }

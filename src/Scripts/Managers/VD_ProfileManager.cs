@@ -1510,7 +1510,7 @@ public class VD_ProfileManager : VD_Manager
 		{
 			if (!IsMemoryFull())
 			{
-				XmlTextWriter profileXMLWriter = new XmlTextWriter(GetProfileFile(profileSlot, fileCopyNumber), new UTF8Encoding());
+				using XmlTextWriter profileXMLWriter = new XmlTextWriter(GetProfileFile(profileSlot, fileCopyNumber), new UTF8Encoding());
 				profileXMLWriter.Formatting = Formatting.Indented; 
 				profileXMLWriter.WriteStartDocument();
 				profileXMLWriter.WriteStartElement("profile");
@@ -1618,7 +1618,7 @@ public class VD_ProfileManager : VD_Manager
 		{
 			if (!IsMemoryFull())
 			{
-				XmlTextWriter profileXMLWriter = new XmlTextWriter(GetProfileMetaDataFile(fileCopyNumber), new UTF8Encoding());
+				using XmlTextWriter profileXMLWriter = new XmlTextWriter(GetProfileMetaDataFile(fileCopyNumber), new UTF8Encoding());
 				profileXMLWriter.Formatting = Formatting.Indented; 
 				profileXMLWriter.WriteStartDocument();
 				profileXMLWriter.WriteStartElement("metaprofiledata");
