@@ -145,4 +145,28 @@ public class SettingsTests
 		Assert.Equal("1920 x 1200", Label);
 		Assert.Empty(Host.LoggedErrors);
 	}
+
+	[Fact]
+	public void WithBlackBordersTheHudFitsTheScreenOfANewResolution()
+	{
+		GameHost.Boot(GameHost.NewDataFolder());
+		VD_ScreenManager.Instance.usingBlackBordersDefault = true;
+		VD_GameWorldManager.Instance.LoadLevel("Menu", false);
+		GameHost.Frames(60);
+		PlayerInput.Tap("Settings");
+		PlayerInput.Tap("QualitySettings");
+		PlayerInput.Tap("ResolutionRight");
+		PlayerInput.Tap("ResolutionApply");
+		Assert.Equal(800, Screen.width);
+		// a touch where the back button is drawn: its place on the HUD, stretched over the whole screen
+		Vector2 hud = VD_HudManager.Instance.halfHudSize * 2f;
+		Vector3 back = VD_HudManager.Instance.GetHudElement("QualitySettingsBackToSettings").quad.center;
+		Vector2 at = new Vector2(back.x / hud.x * Screen.width, back.y / hud.y * Screen.height);
+		Host.SetTouches(new Touch { position = at, phase = TouchPhase.Began });
+		Host.Frame();
+		Host.SetTouches(new Touch { position = at, phase = TouchPhase.Ended });
+		GameHost.Frames(2);
+		Assert.Equal(GameState.SettingsMenu, State);
+		Assert.Empty(Host.LoggedErrors);
+	}
 }

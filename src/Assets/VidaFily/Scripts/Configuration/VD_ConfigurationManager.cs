@@ -80,7 +80,7 @@ public class VD_ConfigurationManager
 	
 	public void UpdateResolution ()
 	{
-		mAspectRatio = (float)Screen.height / (float)Screen.width;
+		mAspectRatio = mViewport.y / mViewport.x;
 		gameCamera.UpdateResolution();
 		screenManager.UpdateResolution();
 		inputManager.UpdateResolution();
@@ -91,6 +91,8 @@ public class VD_ConfigurationManager
 	{
 		// Only if its actually a different resolution, we change it and trigger the callbacks:
 		if (aWidth != Screen.width || aHeight != Screen.height || Screen.fullScreen != mFullscreen) {
+			// the screen takes the new size only at the next frame
+			mViewport = new Vector2(aWidth, aHeight);
 			Screen.SetResolution (aWidth, aHeight, mFullscreen);
 			UpdateResolution ();
 		}
