@@ -271,6 +271,17 @@ public class MenuTests
 	}
 
 	[Fact]
+	public void ALevelStartsInAStateThatIsNeitherAMenuNorPlay()
+	{
+		GameHost.Boot(GameHost.NewDataFolder());
+		World.LoadLevel("Level101", false, GameState.PauseMainMenu);
+		GameHost.Frames(60);
+		AssertAt("Level101", GameState.PauseMainMenu);
+		AssertShown(true, "ResumeButton");
+		Assert.Empty(Host.LoggedErrors);
+	}
+
+	[Fact]
 	public void ANewGameStartsWithTheIntroWhichCanBeSkipped()
 	{
 		GameHost.Boot(GameHost.NewDataFolder());

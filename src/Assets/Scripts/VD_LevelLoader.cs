@@ -381,7 +381,7 @@ public class VD_LevelLoader : MonoBehaviour
 					menuManager.StartingMenuForFirstTime();
 				}
 		}
-		else if (menuManager.IsMenuMode(startingGameState))
+		else
 		{
 				menuManager.SetGameState(GameState.LoadingPlayMode);
 				menuManager.SetGameState(startingGameState);
