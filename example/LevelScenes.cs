@@ -16,7 +16,7 @@ public static partial class BootScene
 		VD_HudTerrainPainter painter = Child(hud, "HudTerrainPainter", typeof(VD_HudTerrainPainter)).GetComponent<VD_HudTerrainPainter>();
 		painter.alignment = HudAlignment.BottomLeft;
 		painter.transform.localScale = new Vector3(4096f, 4096f, 1f);
-		painter.clickQuadOffsetLeft = painter.clickQuadOffsetTop = 4096f;
+		painter.clickQuadOffsetRight = painter.clickQuadOffsetTop = 4096f;
 		painter.zOrder = 5f;
 		// the terrain painter adds the palette by this name
 		VD_HudPalette palette = hud.transform.FindChild("Palette").GetComponent<VD_HudPalette>();

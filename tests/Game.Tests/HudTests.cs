@@ -8,7 +8,8 @@ public class HudTests
 	static VD_HudManager Hud => VD_HudManager.Instance;
 
 	// Boots, then loads a scene of HUD elements (inspector values set here, blank art) with only them on the HUD:
-	// the share button and the three buttons it shows, a sliding bar, a text, a sprite; linked for the arrows
+	// the share button and the three buttons it shows, a sliding bar, a text, a sprite, a text button without its text, an element that hides by alpha;
+	// linked for the arrows
 	static void LoadHudScene()
 	{
 		GameHost.Boot(GameHost.NewDataFolder());
@@ -18,6 +19,8 @@ public class HudTests
 			Element<VD_HudButton>("RateApplicationButton", 70, 20, 40, 40);
 			Element<VD_HudButton>("FacebookButton", 120, 20, 40, 40);
 			Element<VD_HudButton>("TwitterButton", 170, 20, 40, 40);
+			Element<VD_HudButtonWithText>("PlainTextButton", 230, 20, 40, 40);
+			Part(null, "Fader", typeof(VD_HudHideByAlpha));
 			VD_HudSlidingBar bar = Element<VD_HudSlidingBar>("SlidingBar", 0, 0, 200, 20);
 			bar.alignment = HudAlignment.Center;
 			bar.selectedMesh = Quad();
@@ -131,6 +134,12 @@ public class HudTests
 		Assert.All(shareButtons, name => Assert.False(Get<VD_HudButton>(name).isElementPressUp()));
 		Click(share);
 		Assert.All(shareButtons, name => Assert.False(Hud.HasHudElement(name)));
+
+		// the text is enlarged while held, back to its size once let go
+		Mouse(text.quad.center, true);
+		Assert.Equal(text.initialScale * text.scaleWhenSelected, text.transform.localScale);
+		Mouse(text.quad.center, false);
+		Assert.Equal(text.initialScale, text.transform.localScale);
 
 		// a press outside every quad clicks nothing
 		Mouse(new Vector2(Hud.halfHudSize.x * 2f - 5f, 5f), true);
@@ -264,6 +273,77 @@ public class HudTests
 		Vector2 cell = material.GetTextureOffset("_MainTex");
 		GameHost.Frames(20);
 		Assert.Equal(cell, material.GetTextureOffset("_MainTex"));
+		Assert.Empty(Host.LoggedErrors);
+	}
+
+	[Fact]
+	public void AClickMarginWidensTheQuadOnItsOwnSide()
+	{
+		LoadHudScene();
+		// Twitter spans 170 to 210; 20 more on its right
+		VD_HudButton twitter = Get<VD_HudButton>("TwitterButton");
+		twitter.clickQuadOffsetRight = 20f;
+		Hud.AddHudElement("TwitterButton");
+		Host.Frame();
+		Mouse(new Vector2(225f, 40f), true);
+		Mouse(new Vector2(225f, 40f), false);
+		Assert.True(twitter.isElementPressUpAndFingerReleased());
+
+		// the sprite, 64 wide at the centre, 20 more on its left
+		VD_HudSpriteWithMultipleAtlas badge = Get<VD_HudSpriteWithMultipleAtlas>("Badge");
+		badge.clickQuadOffsetLeft = 20f;
+		Hud.AddHudElement("Badge");
+		Host.Frame();
+		Assert.True(badge.quad.IsPointInsideQuad(new Vector3(Hud.halfHudSize.x - 45f, Hud.halfHudSize.y, 0f)));
+		Assert.Empty(Host.LoggedErrors);
+	}
+
+	[Fact]
+	public void ATextButtonWithoutItsTextComesAndClicks()
+	{
+		LoadHudScene();
+		Hud.AddHudElement("PlainTextButton");
+		VD_HudButtonWithText button = Get<VD_HudButtonWithText>("PlainTextButton");
+		Click(button);
+		Assert.True(button.isElementPressUpAndFingerReleased());
+		Assert.Empty(Host.LoggedErrors);
+	}
+
+	[Fact]
+	public void AnElementHiddenByAlphaThenHiddenCompletelyGoesOut()
+	{
+		LoadHudScene();
+		Hud.AddHudElement("Fader");
+		VD_HudHideByAlpha fader = Get<VD_HudHideByAlpha>("Fader");
+		fader.Hide();
+		GameHost.Frames(40);
+		Assert.True(fader.IsHidden() && fader.IsAnimationDone());
+		fader.HideCompletely();
+		GameHost.Frames(40);
+		Assert.True(fader.IsAnimationDone());
+		Assert.False(fader.GetComponent<Renderer>().enabled);
+		Assert.Empty(Host.LoggedErrors);
+	}
+
+	[Fact]
+	public void TheTorchDarknessFlickersOnceShown()
+	{
+		LoadHudScene();
+		VD_HudFocusPointDarkness darkness = Get<VD_HudFocusPointDarkness>("FocusPointDarkness");
+		darkness.translucidMaterial = darkness.sidesTranslucidMaterial = new Material(Shader.Find("Unlit/Transparent"));
+		Hud.AddHudElement("FocusPointDarkness");
+		darkness.SetFocusPoint(DarknessType.Translucid, Vector2.zero, 0f, HudAlignment.Center, 4f, true, Vector3.one, new Vector3(10f, 10f, 1f), 0.5f, true);
+		darkness.Show();
+		// shown: from the largest scale down to the smallest in a quarter of a second
+		GameHost.Frames(5);
+		Assert.True(darkness.transform.localScale.x > 1f);
+		GameHost.Frames(20);
+		Assert.True(darkness.HasFinishedShowing());
+		// then the torch makes it flicker from its smallest scale up
+		float x = darkness.transform.localScale.x;
+		GameHost.Frames(20);
+		Assert.NotEqual(x, darkness.transform.localScale.x);
+		Assert.InRange(darkness.transform.localScale.x, 1f, 1.4f);
 		Assert.Empty(Host.LoggedErrors);
 	}
 }

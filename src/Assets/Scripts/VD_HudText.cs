@@ -180,10 +180,10 @@ public class VD_HudText : VD_HudElement
         Vector3 l_oQuadCenter = ApplyAnchorDisplacement(transform.position - hudManager.GetHudCamera().transform.position + quadCenterOffset);
 
 
-        l_oQuadCenter.x += clickQuadOffsetLeft * 0.5f;
+        l_oQuadCenter.x -= clickQuadOffsetLeft * 0.5f;
         l_oQuadCenter.y += clickQuadOffsetTop * 0.5f;
 
-        l_oQuadCenter.x -= clickQuadOffsetRight * 0.5f;
+        l_oQuadCenter.x += clickQuadOffsetRight * 0.5f;
         l_oQuadCenter.y -= clickQuadOffsetBottom * 0.5f;
 
         VD_Quad l_oRet = new VD_Quad(l_oQuadCenter, dimensions.x * boundsFactor + clickQuadOffsetLeft + clickQuadOffsetRight, dimensions.y * boundsFactor + clickQuadOffsetBottom + clickQuadOffsetTop);
@@ -354,7 +354,7 @@ public class VD_HudText : VD_HudElement
             textMesh.font = textManager.GetSelectedLanguageFont();
             textMesh.GetComponent<Renderer>().material = textManager.GetSelectedLanguageFontMaterial();
 
-            UpdateSize(true);
+            UpdateSize(false);
             textMesh.GetComponent<Renderer>().material.color = colorWhenNotActive;
         }
         else

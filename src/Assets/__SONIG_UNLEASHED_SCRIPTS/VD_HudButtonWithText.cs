@@ -70,7 +70,10 @@ public class VD_HudButtonWithText : VD_HudButton
 			this.textMesh.GetComponent<Renderer>().material.color = this.textColor;
 		}
 		base.Initialize();
-		this.initialTextDisplacement = this.textMesh.transform.localPosition.y;
+		if (base.transform.childCount > 0)
+		{
+			this.initialTextDisplacement = this.textMesh.transform.localPosition.y;
+		}
 	}
 
 	protected virtual void SetInitialText()
@@ -85,7 +88,10 @@ public class VD_HudButtonWithText : VD_HudButton
 			{
 				this.textToWrite = this.textManager.GetText(this.textPackID, this.textID);
 			}
-			this.ChangeToCurrentLanguageFont();
+			if (base.transform.childCount > 0)
+			{
+				this.ChangeToCurrentLanguageFont();
+			}
 			if (this.textToWrite != null)
 			{
 				this.SetText(this.textToWrite.GetText());
@@ -128,12 +134,12 @@ public class VD_HudButtonWithText : VD_HudButton
 		{
 			if (!this.isTouched)
 			{
-				this.textMesh.GetComponent<Renderer>().material.color = this.colorWhenActive;
+				this.SetTextColor(this.colorWhenActive);
 			}
 		}
 		else if (this.isTouched)
 		{
-			this.textMesh.GetComponent<Renderer>().material.color = this.textColor;
+			this.SetTextColor(this.textColor);
 		}
 		base.SetTouched(touched);
 	}

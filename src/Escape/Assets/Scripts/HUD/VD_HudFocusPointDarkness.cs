@@ -198,6 +198,11 @@ public class VD_HudFocusPointDarkness : VD_HudElementTextured
 		transform.localScale = minScale + (maxScale - minScale) * s;
 	}
 	
+	// the scale is the transition's and the torch's (UpdateScale, LateUpdate), not the initial one
+	protected override void SetScale ()
+	{
+	}
+	
 	public override void ForceHide ()
 	{
 		hidden = true;
@@ -240,7 +245,7 @@ public class VD_HudFocusPointDarkness : VD_HudElementTextured
 			else if (TorchEffect && !hidden && !isHiding)
 			{
 				float scaleFactor = (Mathf.Sin(Time.time * 1.5f)+1)*0.2f + 1;
-				transform.localScale = minScale + (maxScale - minScale) * currentScale * scaleFactor;
+				transform.localScale = minScale * scaleFactor;
 			}
 			
 			if (currentScale == 1.0f)

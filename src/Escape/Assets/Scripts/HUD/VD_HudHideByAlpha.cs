@@ -168,7 +168,7 @@ public class VD_HudHideByAlpha : VD_HudElementTextured
     {
         if (isAddedToHudManager)
         {
-            if (isHidingCompletely &&!hidden && currentAlpha != 0.0f)
+            if (isHidingCompletely && currentAlpha != 0.0f)
             {
                 currentAlpha -= hideSpeed * Time.deltaTime;
 

@@ -217,7 +217,7 @@ public class VD_HudElement : MonoBehaviour
 	protected VD_Quad ClickQuad(Vector2 size)
 	{
 		Vector3 center = transform.position - hudManager.GetHudCamera().transform.position;
-		center.x += hudManager.halfHudSize.x + (clickQuadOffsetLeft - clickQuadOffsetRight) * 0.5f;
+		center.x += hudManager.halfHudSize.x + (clickQuadOffsetRight - clickQuadOffsetLeft) * 0.5f;
 		center.y += hudManager.halfHudSize.y + (clickQuadOffsetTop - clickQuadOffsetBottom) * 0.5f;
 		center.z = hudManager.hudZposition + zOrder;
 		return new VD_Quad(center, size.x + clickQuadOffsetLeft + clickQuadOffsetRight, size.y + clickQuadOffsetTop + clickQuadOffsetBottom);

@@ -74,9 +74,9 @@ public class VD_HudSprite : VD_HudElement {
 		bottomLeftPos.x += hudManager.halfHudSize.x;
 		bottomLeftPos.y += hudManager.halfHudSize.y;
 		
-		bottomLeftPos.x += clickQuadOffsetLeft * 0.5f;
+		bottomLeftPos.x -= clickQuadOffsetLeft * 0.5f;
 		bottomLeftPos.y += clickQuadOffsetTop * 0.5f;
-		bottomLeftPos.x -= clickQuadOffsetRight * 0.5f;
+		bottomLeftPos.x += clickQuadOffsetRight * 0.5f;
 		bottomLeftPos.y -= clickQuadOffsetBottom * 0.5f;
 		
 		quad = new VD_Quad(bottomLeftPos, sprite.GetWidth() + clickQuadOffsetLeft + clickQuadOffsetRight, 
