@@ -39,10 +39,10 @@ public class VD_HudButton : VD_HudElementTextured
 	public override void Reset()
 	{
 		base.Reset();
-		this.isTouched = false;
-		this.isSelected = false;
 		this.SetTouched(false);
 		this.SetSelected(false);
+		this.isTouched = false;
+		this.isSelected = false;
 	}
 
 	protected virtual void SetInitialMeshAndDimensions()

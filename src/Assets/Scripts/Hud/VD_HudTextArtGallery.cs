@@ -90,9 +90,12 @@ public class VD_HudTextArtGallery : VD_HudText {
 		}
 		if(selected)
 		{
-			mWorldManager.RemoveUnviewedArtGalleryHappened(UnviewedArtGalleryEventToClear);
-			mNewContent.GetComponent<Renderer>().enabled=false;
-			hasUnviewed=true;
+			if(!mLocked)
+			{
+				mWorldManager.RemoveUnviewedArtGalleryHappened(UnviewedArtGalleryEventToClear);
+				mNewContent.GetComponent<Renderer>().enabled=false;
+				hasUnviewed=true;
+			}
             if (!mLocked)
 				mArtGalleryImages.SetMesh(Page, ElementInPage, true);
             else

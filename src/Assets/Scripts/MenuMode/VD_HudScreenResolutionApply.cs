@@ -50,6 +50,10 @@ public class VD_HudScreenResolutionApply : VD_HudButtonWithText
 				}
 				
 			}
+			else
+			{
+				mRightAuxHudElement = (VD_HudElement) hudManager.GetHudElement("PauseQualityOptionsBackToPauseSettings");
+			}
 			mInit = true;
 		}
 		

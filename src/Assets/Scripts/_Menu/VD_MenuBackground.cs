@@ -215,7 +215,7 @@ public class VD_MenuBackground : VD_Logic
 				if (showInChallenge == false && showInNormal == true && GetComponent<Renderer>() != null && GetUsedMaterial() != null)
 				{
 					Color original = GetUsedMaterial().GetColor(colorToSet);				
-					GetUsedMaterial().SetColor(colorToSet, new Color(original.r, original.g, original.b, currentAlphaPerc * (1.0f - challengeModeButton.GetCurrentChallengeModeAlpha() * maxAlpha)));
+					GetUsedMaterial().SetColor(colorToSet, new Color(original.r, original.g, original.b, currentAlphaPerc * (1.0f - challengeModeButton.GetCurrentChallengeModeAlpha()) * maxAlpha));
 				}
 			}
 			else

@@ -188,7 +188,7 @@ public class VD_MenuBackgroundMagenta : VD_MenuBackground
 		{
 			currentOffset1 = new Vector2(currentOffset1.x - 1f, currentOffset1.y);
 		}
-		else if (currentOffset1.x < 1f)
+		else if (currentOffset1.x < 0f)
 		{
 			currentOffset1 = new Vector2(currentOffset1.x + 1f, currentOffset1.y);
 		}
@@ -197,7 +197,7 @@ public class VD_MenuBackgroundMagenta : VD_MenuBackground
 		{
 			currentOffset1 = new Vector2(currentOffset1.x, currentOffset1.y - 1f);
 		}
-		else if (currentOffset1.y < 1f)
+		else if (currentOffset1.y < 0f)
 		{
 			currentOffset1 = new Vector2(currentOffset1.x, currentOffset1.y + 1f);
 		}
@@ -212,7 +212,7 @@ public class VD_MenuBackgroundMagenta : VD_MenuBackground
 		{
 			currentOffset2 = new Vector2(currentOffset2.x - 1f, currentOffset2.y);
 		}
-		else if (currentOffset2.x < 1f)
+		else if (currentOffset2.x < 0f)
 		{
 			currentOffset2 = new Vector2(currentOffset2.x + 1f, currentOffset2.y);
 		}
@@ -221,7 +221,7 @@ public class VD_MenuBackgroundMagenta : VD_MenuBackground
 		{
 			currentOffset2 = new Vector2(currentOffset2.x, currentOffset2.y - 1f);
 		}
-		else if (currentOffset2.y < 1f)
+		else if (currentOffset2.y < 0f)
 		{
 			currentOffset2 = new Vector2(currentOffset2.x, currentOffset2.y + 1f);
 		}

@@ -134,8 +134,6 @@ public class VD_HudSlidingBar : VD_HudButton {
 		}
 		
 		SetSlidingBarValue(slidingBarValue);
-		
-		OnUpdateSlidingBarValue(currentSlidingBarValue);
 	}
 	
 	public override void	DoRightIntroAction() {
@@ -146,7 +144,5 @@ public class VD_HudSlidingBar : VD_HudButton {
 		}
 		
 		SetSlidingBarValue(slidingBarValue);
-		
-		OnUpdateSlidingBarValue(currentSlidingBarValue);
 	}
 }

@@ -102,7 +102,7 @@ public class VD_HudButtonSelectLanguage : VD_HudButton
         {
             if(this.isTouched)
             {
-                this.meshFilter.sharedMesh = this.normalNotSelected;
+                this.meshFilter.sharedMesh = this.isSelected ? this.normalSelected : this.normalNotSelected;
 
                 if(this.meshFilter.sharedMesh != null)
                 { 
