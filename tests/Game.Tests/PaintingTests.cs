@@ -154,11 +154,22 @@ public class PaintingTests
 			paint.AddQuad(false, false, null, i * 40f - 16f, -16f, -5f, 32f, 32f, 0f, 0f, 1f, 1f, true);
 		}
 		paint.UpdateMesh();
+		// the last painted quad: the third, centred at x 80
+		VD_Quad last = paint.GetLastPaintedQuad();
+		Assert.Equal(new[] { 80f, 0f, 32f, 32f }, new[] { last.center.x, last.center.y, last.width, last.height });
 		// a stroke's bounds with a margin reach a quad above them
 		Assert.True(paint.QuadOverlapsBounds(new VD_Quad(new Vector3(0f, 40f, 0f), 0f, 0f), 0f, 30f));
 		Assert.Equal(2, paint.RemoveGeometryInsideQuad(new VD_Quad(new Vector3(60f, 0f, 0f), 0f, 0f), false, 25f, null, false, false, TerrainColor.Black));
 		Assert.True(paint.HasPaintingInsideRadium(Vector3.zero, 1f));
 		Assert.False(paint.HasPaintingInsideRadium(new Vector3(40f, 0f, 0f), 1f));
 		Assert.Empty(Host.LoggedErrors);
+	}
+
+	[Fact]
+	public void TheBrushManagerReadsTheWorldInALevelsName()
+	{
+		GameHost.Boot(GameHost.NewDataFolder());
+		Assert.Equal(2, VD_BrushManager.Instance.GetWorld("Level_World02_3"));
+		Assert.Equal(-1, VD_BrushManager.Instance.GetWorld("HelloWorld"));
 	}
 }

@@ -284,9 +284,9 @@ public class VD_Paint : MonoBehaviour
     {
         if (verticesList.Count > 2)
         {
-            Vector3 center = (verticesList[verticesList.Count - 2] + verticesList[verticesList.Count - 3]) * 0.5f;
-            float width  = Mathf.Abs(verticesList[verticesList.Count - 2].x - verticesList[verticesList.Count - 3].x);
-            float height = Mathf.Abs(verticesList[verticesList.Count - 2].y - verticesList[verticesList.Count - 3].y);
+            Vector3 center = (verticesList[verticesList.Count - 1] + verticesList[verticesList.Count - 3]) * 0.5f;
+            float width  = Mathf.Abs(verticesList[verticesList.Count - 1].x - verticesList[verticesList.Count - 3].x);
+            float height = Mathf.Abs(verticesList[verticesList.Count - 1].y - verticesList[verticesList.Count - 3].y);
 
             lastPaintedQuad = new VD_Quad(center, width, height);
         }
@@ -375,7 +375,7 @@ public class VD_Paint : MonoBehaviour
 		verticesList[trianglesList[index + 1]] = new Vector3(verticesList[trianglesList[index + 1]].x, verticesList[trianglesList[index + 1]].y, brushManager.removedBrushZ);
 		verticesList[trianglesList[index]] = new Vector3(verticesList[trianglesList[index]].x, verticesList[trianglesList[index]].y, brushManager.removedBrushZ);
 
-		removedVerticesCount++;
+		removedVerticesCount += 4;
 
         erasedAPainting = true;
 	}

@@ -565,7 +565,7 @@ public class VD_BrushManager : VD_Manager {
 	
 	public void AddRemovingQuad (Vector3 position, TerrainColor color) {
 		addedRemovingQuads = true;
-		if(currentNumberOfRemovingPaintingsAddedThisFrame <= maxNumberOfRemovingPaintingsAddedPerFrame) {
+		if(currentNumberOfRemovingPaintingsAddedThisFrame < maxNumberOfRemovingPaintingsAddedPerFrame) {
 			terrainPainter.PaintRemovingQuad(color, false, position, colorBarTransform);
 			currentNumberOfRemovingPaintingsAddedThisFrame++;
 		}
@@ -646,10 +646,10 @@ public class VD_BrushManager : VD_Manager {
 		string cadena2 = string.Empty;
 
 
-		aux = System.Text.RegularExpressions.Regex.Split(s, @"\"+pattern);
+		aux = System.Text.RegularExpressions.Regex.Split(s, pattern);
 
 
-		if (aux.Length > 1) {
+		if (aux.Length > 1 && aux[1].Length > 1) {
 			cadena2 = ParseFirstNumber (aux[1]);
 
 			if (cadena2.CompareTo (string.Empty) != 0) {
