@@ -536,7 +536,7 @@ public class VD_MiniGameController : VD_Manager
 			mBrushManager.ChangeMouseVisible(true);
 			mHudManager.RemoveHudElement("Puntuaciones");
 			//Check if is new record
-			if(mPuntuation >= mGoldMedalPoints || mPuntuation >= mSilverMedalPoints || mPuntuation >= mBronzeMedalPoints)
+			if(mPuntuation > mProfileManager.GetMinigamePoints(mMinigameName) && (mPuntuation >= mGoldMedalPoints || mPuntuation >= mSilverMedalPoints || mPuntuation >= mBronzeMedalPoints))
 			{
 				mHudManager.AddHudElement("NewRecordLabel");
 			}

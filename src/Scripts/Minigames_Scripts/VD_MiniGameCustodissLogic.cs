@@ -173,7 +173,7 @@ public class VD_MiniGameCustodissLogic : VD_MiniGameController
 			mPuntuacionRonda += mPuntuacionPorRonda;
 			if(mTimerRound >= 1)
 			{
-				mPuntuacionRonda += mPuntuacionPorTimer/((int)mTimerRound);
+				mPuntuacionRonda += mPuntuacionPorTimer*((int)mTimerRound);
 			}
 			mAccuracy = (float)mSuccessKill/(float)mTryKill;
 			mPuntuacionRonda += (int)(mPuntuacionPorAccuracy*mAccuracy);
