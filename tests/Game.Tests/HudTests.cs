@@ -40,6 +40,7 @@ public class HudTests
 				new VD_GraphicsComponent.SpriteAnimation { name = "Intro", frames = 4, framesPerSecond = 8f },
 				new VD_GraphicsComponent.SpriteAnimation { name = "Idle", frames = 3, framesPerSecond = 6f, loop = true, atlas = new Texture2D(4, 1) },
 			};
+			badge.GetComponent<Renderer>().sharedMaterial.mainTexture = new Texture2D(4, 1);
 		});
 		Application.LoadLevel("HudTest");
 		GameHost.Frames(2);
@@ -248,6 +249,7 @@ public class HudTests
 		VD_HudSpriteWithMultipleAtlas badge = Get<VD_HudSpriteWithMultipleAtlas>("Badge");
 		VD_GraphicsSpriteWithMultipleAtlas sprite = badge.GetComponent<VD_GraphicsSpriteWithMultipleAtlas>();
 		Material material = badge.GetComponent<Renderer>().material;
+		Texture own = material.mainTexture;
 		Host.Frame();
 		Assert.Equal("Intro", sprite.GetCurrentAnimation());
 		Assert.Equal(64f, badge.quad.width);
@@ -264,6 +266,12 @@ public class HudTests
 		Vector2 cell = material.GetTextureOffset("_MainTex");
 		GameHost.Frames(20);
 		Assert.Equal(cell, material.GetTextureOffset("_MainTex"));
+
+		// shown again: the intro on the material's own texture
+		Hud.RemoveHudElement("Badge");
+		Hud.AddHudElement("Badge");
+		Assert.Equal("Intro", sprite.GetCurrentAnimation());
+		Assert.Same(own, material.mainTexture);
 		Assert.Empty(Host.LoggedErrors);
 	}
 }

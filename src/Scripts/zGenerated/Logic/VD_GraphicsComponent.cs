@@ -32,6 +32,9 @@ public class VD_GraphicsComponent : MonoBehaviour
 	protected bool lookingRight = true;
 	protected bool reverse;
 	protected bool paused;
+	// the material's own texture, kept while an animation's atlas is on it
+	protected Texture materialTexture;
+	protected bool atlasShown;
 
 	void Awake()
 	{
@@ -81,10 +84,13 @@ public class VD_GraphicsComponent : MonoBehaviour
 		current = next;
 		this.lookingRight = lookingRight;
 		this.reverse = reverse;
-		if (current.atlas != null)
+		Material material = GetComponent<Renderer>().material;
+		if (!atlasShown)
 		{
-			GetComponent<Renderer>().material.mainTexture = current.atlas;
+			materialTexture = material.mainTexture;
 		}
+		atlasShown = current.atlas != null;
+		material.mainTexture = atlasShown ? current.atlas : materialTexture;
 		Step(-elapsed);
 	}
 
