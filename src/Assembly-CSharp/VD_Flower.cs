@@ -42,7 +42,7 @@ public class VD_Flower : VD_Logic {
 		AnimatedUV uv = transform.GetComponentInChildren<AnimatedUV>();
 		uv.SETCOLOR = true;
 		flowerGlow = transform.FindChild("FlowerGlow").gameObject;
-		AnimatedUV uv2 = transform.GetComponentInChildren<AnimatedUV>();
+		AnimatedUV uv2 = flowerGlow.GetComponentInChildren<AnimatedUV>();
 		uv2.SETCOLOR = true;
 		flowerLightPoints = transform.FindChild("FlowerLightPoints").gameObject;
 	}

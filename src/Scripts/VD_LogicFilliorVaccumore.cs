@@ -156,10 +156,10 @@ public class VD_LogicFilliorVaccumore : VD_Logic
 				mVaccumoreLogic.SetPenalization(mPenalizacion);
 
 				physicsComponent.insideTriggerObjects[i].SendMessageUpwards("ComerAlimento",SendMessageOptions.DontRequireReceiver);
-			}
 
-			//confirmamos
-			lEnemyCollision = true;
+				//confirmamos
+				lEnemyCollision = true;
+			}
 		}
 
 		return lEnemyCollision;

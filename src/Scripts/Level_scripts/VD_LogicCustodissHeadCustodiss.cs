@@ -60,7 +60,7 @@ public class VD_LogicCustodissHeadCustodiss : VD_Logic
 	
 	public void Attack()
 	{
-		if( currentState != LogicState.AttackStart || currentState != LogicState.AttackEnd )
+		if( currentState != LogicState.AttackStart && currentState != LogicState.AttackEnd )
 		{
 			isAttacking = true;
 		}

@@ -300,9 +300,10 @@ public class VD_GameWorldManager : VD_Manager
 
 	void EndPlayLevel()
 	{
-		if (playLevel)
+		if (playLevel || minigameLevel)
 		{
 			playLevel = false;
+			minigameLevel = false;
 			brushManager.EndLevel();
 			foreach (VD_LogicParticle particle in particles)
 			{

@@ -5,9 +5,10 @@ using System;
 
 public static class ListUtils
 {
+    static System.Random random = new System.Random();
+
     public static void Shuffle<T>(this IList<T> list)
     {
-        System.Random random = new System.Random();
         int n = list.Count;
         while (n > 1)
         {

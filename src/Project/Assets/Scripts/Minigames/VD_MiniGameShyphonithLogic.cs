@@ -517,6 +517,10 @@ public class VD_MiniGameShyphonithLogic : VD_MiniGameController
 		mMultiplicadorObjectx8.GetComponent<Renderer>().enabled = false;
 		mMultiplicadorObjectx8Extra.GetComponent<Renderer>().enabled = false;
 		StopCoroutine("MultiplicadorAnimation");
+		mMultiplicadorObjectx2Getting = false;
+		mMultiplicadorObjectx4Getting = false;
+		mMultiplicadorObjectx8Getting = false;
+		mMultiplicadorObjectx8ExtraGetting = false;
 	}
 	
 	IEnumerator MultiplicadorAnimation(int aIndex)
@@ -667,7 +671,10 @@ public class VD_MiniGameShyphonithLogic : VD_MiniGameController
 	IEnumerator MultiplicadorCounterAnimation()
 	{
 		while (true) {
-			mMultiplicadorTime -= Time.deltaTime;
+			if(!mPaused)
+			{
+				mMultiplicadorTime -= Time.deltaTime;
+			}
 			if(mMultiplicadorTime < 0)
 			{
 				mMultiplicadorTime = 0;

@@ -167,7 +167,10 @@ public class VD_LogicParticle : VD_Logic
 
 	public void StopAudio()
 	{
-		this.gameWorldManager.StopFx(this.audioPlayedWhenCreated.clipName, this.GetFxGameObject());
+		if (this.audioPlayedWhenCreated != null)
+		{
+			this.gameWorldManager.StopFx(this.audioPlayedWhenCreated.clipName, this.GetFxGameObject());
+		}
 	}
 
 	protected void StopAudioIfLoop()

@@ -44,6 +44,7 @@ public class VD_LogicGiveEliminateAlphaTrigger : VD_LogicBornTrigger
 	
 	public override void Reset ()
 	{	
+		oneTimeTrigger = false;
 		base.Reset ();
 	}
 }
