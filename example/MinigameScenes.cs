@@ -300,7 +300,7 @@ public static partial class BootScene
 		VD_MiniGameCustodissLogic game = MinigameScene<VD_MiniGameCustodissLogic>(root, 1000f, 3000f, 6000f);
 		game.mPuntuacionPorTarget = 100;
 		game.mPuntuacionPorRonda = 500;
-		game.mPuntuacionPorTimer = 1000;
+		game.mPuntuacionPorTimer = 20;
 		game.mPuntuacionPorAccuracy = 300f;
 		game.mMinVelocity = 40f;
 		game.mSumRandomVelocity = 40f;

@@ -55,7 +55,7 @@ public class MinigameRoundTests
 			Strike(false);
 		}
 		Until(() => Shown("ButtonNextRound"));
-		int points = 3 * 100 + 500 + 1000 * (int)game.GetRoundTimer() + (int)(300f * (3f / tries));
+		int points = 3 * 100 + 500 + 20 * (int)game.GetRoundTimer() + (int)(300f * (3f / tries));
 		Assert.Equal(points, game.GetPointsInRound());
 		Assert.Equal("3", ((VD_HudText)Hud("KillsCounter")).GetTextMesh().text);
 		Assert.Equal((int)(3f / tries * 100) + "%", ((VD_HudText)Hud("AccuracyCounter")).GetTextMesh().text);
