@@ -90,14 +90,13 @@ public class VD_HudTextArtGallery : VD_HudText {
 		}
 		if(selected)
 		{
-			if(!mLocked)
-			{
+            if (!mLocked)
+            {
 				mWorldManager.RemoveUnviewedArtGalleryHappened(UnviewedArtGalleryEventToClear);
 				mNewContent.GetComponent<Renderer>().enabled=false;
 				hasUnviewed=true;
-			}
-            if (!mLocked)
 				mArtGalleryImages.SetMesh(Page, ElementInPage, true);
+            }
             else
                 mArtGalleryImages.SetLockedMesh(Page, ElementInPage);
 		}
