@@ -186,9 +186,7 @@ public class VD_HudText : VD_HudElement
         l_oQuadCenter.x += clickQuadOffsetRight * 0.5f;
         l_oQuadCenter.y -= clickQuadOffsetBottom * 0.5f;
 
-        VD_Quad l_oRet = new VD_Quad(l_oQuadCenter, dimensions.x * boundsFactor + clickQuadOffsetLeft + clickQuadOffsetRight, dimensions.y * boundsFactor + clickQuadOffsetBottom + clickQuadOffsetTop);
-
-        return l_oRet;
+        return new VD_Quad(l_oQuadCenter, dimensions.x * boundsFactor + clickQuadOffsetLeft + clickQuadOffsetRight, dimensions.y * boundsFactor + clickQuadOffsetBottom + clickQuadOffsetTop);
     }
 
 

@@ -598,11 +598,7 @@ public class VD_TextManager : VD_Manager
 
 	protected string GetDocumentPath(string filename)
 	{
-		string path = string.Empty;
-		
-		path = Application.persistentDataPath + "/" + filename;
-		
-		return path;
+		return Application.persistentDataPath + "/" + filename;
 	}
 	
 }

@@ -21,8 +21,8 @@ public class VD_HudMenuMinigameButton : VD_HudButton
 		{
 			if(hudManager.GetHudElement("ApplyResolution") != null)
 			{
-				mUpHudElement = (VD_HudElement) hudManager.GetHudElement("ApplyResolution");
-				mLeftHudElement = (VD_HudElement) hudManager.GetHudElement("ApplyResolution");
+				mUpHudElement = hudManager.GetHudElement("ApplyResolution");
+				mLeftHudElement = hudManager.GetHudElement("ApplyResolution");
 			}
 			
 			mInit = true;

@@ -7,13 +7,13 @@ public class VD_HudQualitySettingsButton : VD_HudMenuButtonWithText
 		base.OnAddedToHudManager();
 		if(menuManager.IsMenuMode(menuManager.GetGameState()) == true)
 		{
-			mDownHudElement = (VD_HudElement) hudManager.GetHudElement("SettingsBackToMainMenu");
-			mRightHudElement = (VD_HudElement) hudManager.GetHudElement("SettingsBackToMainMenu");
+			mDownHudElement = hudManager.GetHudElement("SettingsBackToMainMenu");
+			mRightHudElement = hudManager.GetHudElement("SettingsBackToMainMenu");
 		}
 		else
 		{
-			mDownHudElement = (VD_HudElement) hudManager.GetHudElement("PauseSettingsBackToPauseMainMenu");
-			mRightHudElement = (VD_HudElement) hudManager.GetHudElement("PauseSettingsBackToPauseMainMenu");
+			mDownHudElement = hudManager.GetHudElement("PauseSettingsBackToPauseMainMenu");
+			mRightHudElement = hudManager.GetHudElement("PauseSettingsBackToPauseMainMenu");
 		}
 	}
 

@@ -13,7 +13,7 @@ public class VD_HudRenderToTexturePaintings : VD_HudOnOffToggle
 	public override void OnAddedToHudManager()
 	{
 		base.OnAddedToHudManager();
-		mRightHudElement = (VD_HudElement)hudManager.GetHudElement(GetBackToSettingsName());
+		mRightHudElement = hudManager.GetHudElement(GetBackToSettingsName());
 	}
 
 	protected override bool ResetIsDisabled ()

@@ -46,13 +46,13 @@ public class VD_HudScreenResolutionApply : VD_HudButtonWithText
 				}
 				else
 				{
-					mRightAuxHudElement = (VD_HudElement) hudManager.GetHudElement("QualitySettingsBackToSettings");
+					mRightAuxHudElement = hudManager.GetHudElement("QualitySettingsBackToSettings");
 				}
 				
 			}
 			else
 			{
-				mRightAuxHudElement = (VD_HudElement) hudManager.GetHudElement("PauseQualityOptionsBackToPauseSettings");
+				mRightAuxHudElement = hudManager.GetHudElement("PauseQualityOptionsBackToPauseSettings");
 			}
 			mInit = true;
 		}
@@ -87,7 +87,7 @@ public class VD_HudScreenResolutionApply : VD_HudButtonWithText
 		{
 			if(mResolutionText == null)
 			{
-				mResolutionText = (VD_HudElement) hudManager.GetHudElement("DisplayLabel");
+				mResolutionText = hudManager.GetHudElement("DisplayLabel");
 			}
 			mResolutionText.GetComponent<VD_HudButtonWithText>().SetText(
 				VD_ConfigurationManager.GetInstance().GetResolutions()[mIndexResolution].width + " x " +

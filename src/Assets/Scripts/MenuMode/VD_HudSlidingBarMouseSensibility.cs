@@ -45,9 +45,9 @@ public class VD_HudSlidingBarMouseSensibility : VD_HudSlidingBar
 			if(menuManager.IsMenuMode(menuManager.GetGameState()))
 			{
 				if(menuManager.GetGameState() == GameState.PauseMinigameSettingsMenu)
-					mRightAuxHudElement = (VD_HudElement) hudManager.GetHudElement("SettingsBack");
+					mRightAuxHudElement = hudManager.GetHudElement("SettingsBack");
 				else
-					mRightAuxHudElement = (VD_HudElement) hudManager.GetHudElement("SettingsBackToMainMenu");
+					mRightAuxHudElement = hudManager.GetHudElement("SettingsBackToMainMenu");
 
 			}
 			mInit = true;

@@ -38,7 +38,7 @@ public class VD_LogicBornMainMenu : VD_Logic
 		
 		//Get all the graphics.
 		magenta1 = GameObject.Find("BackgroundMagentaDark1");
-		magenta2 = GameObject.Find("BackgroundMagentaDark2") as GameObject;
+		magenta2 = GameObject.Find("BackgroundMagentaDark2");
 		
 		//Done.
 		base.Initialize();

@@ -9,8 +9,8 @@ public class VD_LogicGiveEliminateAlphaTrigger : VD_LogicBornTrigger
 	
 	protected override void PhysicsTriggerExit (VD_Physics col)
 	{
-		if(aUV.timeToReach == 5) 	aUV.timeToFade = 5;
-		else 						aUV.timeToFade = 5 - aUV.timeToReach;
+		if(aUV.timeToReach == AnimatedUV.fadeTime) 	aUV.timeToFade = AnimatedUV.fadeTime;
+		else 						aUV.timeToFade = AnimatedUV.fadeTime - aUV.timeToReach;
 		aUV.GIVEALPHA = false;
 		aUV.ELIMINATEALPHA = true;
 		aUV.SETCOLOR = false;
@@ -24,7 +24,7 @@ public class VD_LogicGiveEliminateAlphaTrigger : VD_LogicBornTrigger
 			aUV.GIVEALPHA = true;
 			aUV.ELIMINATEALPHA = false;
 			aUV.SETCOLOR = false;
-			aUV.timeToFade = 5 - aUV.timeToReach;
+			aUV.timeToFade = AnimatedUV.fadeTime - aUV.timeToReach;
 			oneTimeTrigger = true;
 		}
 	
