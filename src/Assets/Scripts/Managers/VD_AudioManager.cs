@@ -134,9 +134,9 @@ public class VD_AudioManager : VD_Manager
 		Stop(name, go, false);
 	}
 
-	public void PlayVoice(string name, GameObject go, bool b)
+	public void PlayVoice(string name, GameObject go, bool ignorePosition)
 	{
-		Play(name, go, b, false, true);
+		Play(name, go, ignorePosition, false, true);
 	}
 
 	public void StopVoice(string name, GameObject go)

@@ -407,9 +407,9 @@ public class VD_GameWorldManager : VD_Manager
 		return Mathf.RoundToInt(screen.quad.center.x / screen.quad.width);
 	}
 
-	public void SetCameraMode(CameraMode mode, bool b)
+	public void SetCameraMode(CameraMode mode, bool transition)
 	{
-		VD_GameCamera.Instance.SetCameraMode(mode, b);
+		VD_GameCamera.Instance.SetCameraMode(mode, transition);
 	}
 
 	// The level's backgrounds are shown again once a reset hid them
@@ -470,13 +470,13 @@ public class VD_GameWorldManager : VD_Manager
 		}
 	}
 
-	public void AddLogicObject(VD_Logic logic, bool b)
+	public void AddLogicObject(VD_Logic logic, bool reset)
 	{
 		if (!logicObjects.Contains(logic))
 		{
 			logicObjects.Add(logic);
 		}
-		if (b)
+		if (reset)
 		{
 			ResetLogicObject(logic);
 		}
