@@ -1,6 +1,5 @@
 using UnityEngine;
 using UnityEngine.Profiling;
-using SELTARIX;
 
 public class VD_HudBetaDebug : VD_HudText
 {

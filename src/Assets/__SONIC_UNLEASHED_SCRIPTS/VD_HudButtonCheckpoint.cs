@@ -1,5 +1,4 @@
 using UnityEngine;
-using SELTARIX;
 
 public class VD_HudButtonCheckpoint : VD_HudButton
 {

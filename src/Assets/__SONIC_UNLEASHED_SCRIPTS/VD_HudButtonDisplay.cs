@@ -1,4 +1,3 @@
-using SELTARIX;
 
 public class VD_HudButtonDisplay : VD_HudButtonWithText
 {

@@ -1,5 +1,4 @@
 using UnityEngine;
-using SELTARIX;
 
 public class VD_HudButtonWithText : VD_HudButton
 {
