@@ -56,7 +56,7 @@ public class VD_FadeOutWeather: VD_LogicBornTrigger {
 		}
 	}
 	
-	private void UpdateFadeIn() {
+	private void UpdateFadeOut() {
 		currentAlpha -= fadeOutSpeed * Time.deltaTime;
 		if (currentAlpha < 0.0f) {
 			currentAlpha = 0.0f;
@@ -76,7 +76,7 @@ public class VD_FadeOutWeather: VD_LogicBornTrigger {
 		}
 	}
 	
-	private void UpdateFadeOut() {
+	private void UpdateFadeIn() {
 		currentAlpha += fadeOutSpeed * Time.deltaTime;
 		if (!mIsActive) {
 			mIsActive = true;
@@ -98,9 +98,9 @@ public class VD_FadeOutWeather: VD_LogicBornTrigger {
 	public override void OnUpdateActivated(){
 	    base.OnUpdateActivated();
         if (fadeOut) {
-			UpdateFadeIn();
-		} else {
 			UpdateFadeOut();
+		} else {
+			UpdateFadeIn();
 		}
 	}
 	
@@ -112,9 +112,9 @@ public class VD_FadeOutWeather: VD_LogicBornTrigger {
 			//asi cuando se lo luego el born sigue muerto y la meteo sigue por donde estava. Pero si el born se resucita, queremos que siga la logica
 			//osea que el oningun estado vuelva a como estava
 			if (fadeOut) {
-				UpdateFadeOut();
-			} else {
 				UpdateFadeIn();
+			} else {
+				UpdateFadeOut();
 			}
 		}
 	}

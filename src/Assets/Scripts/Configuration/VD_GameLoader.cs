@@ -128,41 +128,41 @@ public class VD_GameLoader : MonoBehaviour
 			paintingsCamera.Initialize();
 			break;
 		case 18:
-			socialNetworkManager = (VD_SocialNetworkManager)FindObjectOfType(typeof(VD_SocialNetworkManager)) as VD_SocialNetworkManager;
+			socialNetworkManager = (VD_SocialNetworkManager)FindObjectOfType(typeof(VD_SocialNetworkManager));
 			socialNetworkManager.Initialize ();
 			break;
 		case 19:
-			screenManager = (VD_ScreenManager)VD_ScreenManager.Instance;
+			screenManager = VD_ScreenManager.Instance;
 			screenManager.Initialize();
 			break;
 		case 20:
-			hudManager = (VD_HudManager)VD_HudManager.Instance;
+			hudManager = VD_HudManager.Instance;
 			hudManager.Initialize();
 			break;
 		case 21:
-			menuManager = (VD_MenuManager)VD_MenuManager.Instance;
+			menuManager = VD_MenuManager.Instance;
 			menuManager.Initialize();
 			break;
 		case 22:
-			brushManager = (VD_BrushManager)VD_BrushManager.Instance;
+			brushManager = VD_BrushManager.Instance;
 			brushManager.Initialize();
 			break;
 		case 23:
-			physicsManager = (VD_PhysicsManager)VD_PhysicsManager.Instance;
+			physicsManager = VD_PhysicsManager.Instance;
 			physicsManager.Initialize();
 			break;
 		case 24:
-			gameWorldManager = (VD_GameWorldManager)VD_GameWorldManager.Instance;
+			gameWorldManager = VD_GameWorldManager.Instance;
 			gameWorldManager.Initialize();
 			break;
 		case 25:
 			// after initializing the gameworldmanager because it has to get some variables from there!
-			profileManager = (VD_ProfileManager)VD_ProfileManager.Instance;
+			profileManager = VD_ProfileManager.Instance;
 			profileManager.Initialize();
 			break;
 		case 26:
 			// should be initialized last!!
-			profiler = (VD_Profiler)VD_Profiler.Instance;
+			profiler = VD_Profiler.Instance;
 			profiler.Initialize();
 			break;
 			

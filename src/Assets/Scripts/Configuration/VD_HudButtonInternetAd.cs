@@ -10,7 +10,7 @@ public class VD_HudButtonInternetAd : VD_HudMenuButton
 	
 	public override void Initialize ()
 	{
-		gameWorldManager 		= (VD_GameWorldManager)FindObjectOfType(typeof(VD_GameWorldManager)) as VD_GameWorldManager;
+		gameWorldManager 		= (VD_GameWorldManager)FindObjectOfType(typeof(VD_GameWorldManager));
 		loader					= gameWorldManager.internetAdLoader;
 		
 		base.Initialize();

@@ -394,7 +394,7 @@ public class VD_BrushManager : VD_Manager {
 	}
 
 	public void ChangeMouseVisible(bool aVisible){
-		bool lastMousePosition = mMouseVisible;
+		bool wasMouseVisible = mMouseVisible;
 		mMouseVisible = aVisible;
 		if (aVisible == true && hudPalette.isAddedToHudManager == true && menuManager.IsPlayingGameState() == true){
 			cursor.GetComponent<Renderer>().enabled = false;
@@ -402,7 +402,7 @@ public class VD_BrushManager : VD_Manager {
 			cursor.GetComponent<Renderer>().enabled = aVisible;
 		}
 
-		if (lastMousePosition == false){
+		if (wasMouseVisible == false){
 			UpdateMouse ();
 		}
 	}
@@ -664,8 +664,7 @@ public class VD_BrushManager : VD_Manager {
 		string s = ParseStringAndGetNumber ("World", levelName);
 		
 		if(s.CompareTo (string.Empty) != 0){
-			int number = System.Convert.ToInt32(s);
-			return number;
+			return System.Convert.ToInt32(s);
 		}
 		else{
 			return -1;
@@ -691,7 +690,7 @@ public class VD_BrushManager : VD_Manager {
 		if (brushes == null){
 			brushes = Resources.Load("BrushesWorld01");
 		}
-		Object brushesClone = (Object)Instantiate(brushes, new Vector3(0, 0, 0), Quaternion.identity);
+		Object brushesClone = Instantiate(brushes, new Vector3(0, 0, 0), Quaternion.identity);
 		GameObject brushesCloneGameObject = (GameObject) brushesClone;
 		VD_LevelBrushes brushesCloneScript = (VD_LevelBrushes) brushesCloneGameObject.GetComponent(typeof(VD_LevelBrushes));
 		blueBrush.SetLevelBrushTexture(brushesCloneScript);

@@ -16,12 +16,12 @@ public class VD_TerrainPainter : MonoBehaviour
 	private List<VD_Terrain> paintingTerrains = new List<VD_Terrain>();
 	private VD_Paint currentStroke;
 
-	public void InitializeTerrainPainter(VD_BrushManager brushManager, VD_Terrain terrain, VD_PhysicsManager physicsManager, float removingSpeed, float removingDistance, bool b, int i)
+	public void InitializeTerrainPainter(VD_BrushManager brushManager, VD_Terrain terrain, VD_PhysicsManager physicsManager, float removingSpeed, float removingDistance, bool b, int firstPaintId)
 	{
 		this.brushManager = brushManager;
 		this.removingSpeed = removingSpeed;
 		this.removingDistance = removingDistance;
-		nextPaintId = i;
+		nextPaintId = firstPaintId;
 		DeletePaintings();
 	}
 
@@ -72,10 +72,10 @@ public class VD_TerrainPainter : MonoBehaviour
 	}
 
 	// A quad of taken paint that flies to the colour bar
-	public void PaintRemovingQuad(TerrainColor color, bool b, Vector3 position, Transform colorBarTransform)
+	public void PaintRemovingQuad(TerrainColor color, bool doRecentVertexAnimation, Vector3 position, Transform colorBarTransform)
 	{
 		float size = brushManager.brushWidth;
-		NewPainting(color, null).AddQuad(b, true, colorBarTransform, position.x - size * 0.5f, position.y - size * 0.5f, position.z, size, size, 0f, 0f, 1f, 1f, true);
+		NewPainting(color, null).AddQuad(doRecentVertexAnimation, true, colorBarTransform, position.x - size * 0.5f, position.y - size * 0.5f, position.z, size, size, 0f, 0f, 1f, 1f, true);
 	}
 
 	public void ApplyChanges()

@@ -587,7 +587,6 @@ public class VD_MiniGameCrawLaggarScreensManager : VD_Logic
 		mTimer += aTimeSinceLastFrame;
 		mCurrentTimerRespawnMovingObject += aTimeSinceLastFrame;
 		float aDesplazamiento = mVelocity * aTimeSinceLastFrame;
-		VD_Profiler aProfiler = FindObjectOfType(typeof(VD_Profiler)) as VD_Profiler;
 
 		UpdateBackgroundObjects(aDesplazamiento);
 
