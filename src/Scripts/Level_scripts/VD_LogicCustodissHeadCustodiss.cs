@@ -26,12 +26,12 @@ public class VD_LogicCustodissHeadCustodiss : VD_Logic
 	#region Init
 	public override void Initialize()
 	{
-		custodiesArm1 = (VD_LogicCustodissArmCustodiss) transform.FindChild("Arm Left").transform.FindChild("Arm Left Top").GetComponent<VD_LogicCustodissArmCustodiss>();
-		custodiesArm2 = (VD_LogicCustodissArmCustodiss) transform.FindChild("Arm Right").transform.FindChild("Arm Right Top").GetComponent<VD_LogicCustodissArmCustodiss>();
-		custodiesEye = (VD_LogicCustodissEyeCustodiss) transform.FindChild("Eye").GetComponent<VD_LogicCustodissEyeCustodiss>();
-		sprite = (VD_GraphicsSpriteWithMultipleAtlas) GetComponent<VD_GraphicsSpriteWithMultipleAtlas>();							  
+		custodiesArm1 = transform.FindChild("Arm Left").transform.FindChild("Arm Left Top").GetComponent<VD_LogicCustodissArmCustodiss>();
+		custodiesArm2 = transform.FindChild("Arm Right").transform.FindChild("Arm Right Top").GetComponent<VD_LogicCustodissArmCustodiss>();
+		custodiesEye = transform.FindChild("Eye").GetComponent<VD_LogicCustodissEyeCustodiss>();
+		sprite = GetComponent<VD_GraphicsSpriteWithMultipleAtlas>();							  
 		sprite.transform.position = new Vector3(sprite.transform.position.x, sprite.transform.position.y, zPosition);
-		attackTrigger = (VD_PhysicsTrigger) GetComponent<VD_PhysicsTrigger>();
+		attackTrigger = GetComponent<VD_PhysicsTrigger>();
 		mGameLogic = FindObjectOfType(typeof(VD_MiniGameCustodissLogic)) as VD_MiniGameCustodissLogic;
 		
 		base.Initialize();

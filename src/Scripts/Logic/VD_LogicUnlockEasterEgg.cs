@@ -53,7 +53,6 @@ public class VD_LogicUnlockEasterEgg : VD_LogicBornTrigger
 				this.gameWorldManager.SetUnviewedArtGallery(this.extrasUnviewedArtGalleryEventsToAddWhenLevelIsCleared[j]);
 			}
 		}
-		Achievements achievements = Achievements.EASTER_EGG;
-		this.gameWorldManager.SetAchievement(achievements);
+		this.gameWorldManager.SetAchievement(Achievements.EASTER_EGG);
 	}
 }

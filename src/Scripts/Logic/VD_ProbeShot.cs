@@ -65,7 +65,7 @@ public class VD_ProbeShot : VD_Logic
 		int num = 0;
 		for (int i = 0; i < base.transform.childCount; i++)
 		{
-			VD_PhysicsMovable vD_PhysicsMovable = ((VD_PhysicsMovable)base.transform.GetChild(i).GetComponent(typeof(VD_PhysicsMovable))) as VD_PhysicsMovable;
+			VD_PhysicsMovable vD_PhysicsMovable = (VD_PhysicsMovable)base.transform.GetChild(i).GetComponent(typeof(VD_PhysicsMovable));
 			if (vD_PhysicsMovable != null)
 			{
 				num++;
@@ -75,7 +75,7 @@ public class VD_ProbeShot : VD_Logic
 		num = 0;
 		for (int j = 0; j < base.transform.childCount; j++)
 		{
-			VD_PhysicsMovable vD_PhysicsMovable2 = ((VD_PhysicsMovable)base.transform.GetChild(j).GetComponent(typeof(VD_PhysicsMovable))) as VD_PhysicsMovable;
+			VD_PhysicsMovable vD_PhysicsMovable2 = (VD_PhysicsMovable)base.transform.GetChild(j).GetComponent(typeof(VD_PhysicsMovable));
 			if (vD_PhysicsMovable2 != null)
 			{
 				this.physicsComponents[num] = vD_PhysicsMovable2;

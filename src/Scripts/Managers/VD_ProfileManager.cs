@@ -1561,8 +1561,7 @@ public class VD_ProfileManager : VD_Manager
 
 	public List<string> GetAllProfilesId()
 	{
-		List<string> openSavedGames = new List<string>();
-		return openSavedGames;
+		return new List<string>();
 	}
 
 	public void SaveGame()

@@ -56,8 +56,8 @@ public class VD_MiniGameCustodissLogic : VD_MiniGameController
 	{
 		base.Initialize();
 		mPlayer = GameObject.Find ("CustodissMinigame").GetComponent<VD_LogicCustodissHeadCustodiss>();
-		mCustodiesArm1 = ((VD_LogicCustodissArmCustodiss) GameObject.Find ("CustodissMinigame").transform.FindChild("Arm Left").transform.FindChild("Arm Left Top").GetComponent<VD_LogicCustodissArmCustodiss>());
-		mCustodiesArm2 = ((VD_LogicCustodissArmCustodiss) GameObject.Find ("CustodissMinigame").transform.FindChild("Arm Right").transform.FindChild("Arm Right Top").GetComponent<VD_LogicCustodissArmCustodiss>());
+		mCustodiesArm1 = GameObject.Find ("CustodissMinigame").transform.FindChild("Arm Left").transform.FindChild("Arm Left Top").GetComponent<VD_LogicCustodissArmCustodiss>();
+		mCustodiesArm2 = GameObject.Find ("CustodissMinigame").transform.FindChild("Arm Right").transform.FindChild("Arm Right Top").GetComponent<VD_LogicCustodissArmCustodiss>();
 		mRoundCounter = GameObject.Find("RoundCounter").GetComponent<VD_HudRoundCounter>();	
 		mRoundsCounter = GameObject.Find("RoundsCounter").GetComponent<VD_HudRoundsCounter>();
 		
