@@ -30,20 +30,20 @@ public static partial class BootScene
 		}
 	}
 
-	static partial void BuildHudLanguages(GameObject root)
+	static partial void BuildHudLanguages(GameObject hud)
 	{
 		// settings: the button to the language choice, with the selected language's flag
-		VD_HudSelectLanguageButton button = Child(root, "LanguageButton", typeof(MeshFilter), typeof(MeshRenderer), typeof(VD_HudSelectLanguageButton)).GetComponent<VD_HudSelectLanguageButton>();
+		VD_HudSelectLanguageButton button = Child(hud, "LanguageButton", typeof(MeshFilter), typeof(MeshRenderer), typeof(VD_HudSelectLanguageButton)).GetComponent<VD_HudSelectLanguageButton>();
 		button.transform.localScale = new Vector3(120f, 30f, 1f);
 		button.positionOffsetY = -100f;
 		button.textID = "language";
 		button.useCustomTextPack = true;
 		button.textPackID = "Menu";
 		Child(button.gameObject, "AssociatedText", typeof(TextMesh));
-		Child(root, "LanguageFlag", typeof(MeshFilter), typeof(MeshRenderer), typeof(VD_HudElementTextured));
+		Child(hud, "LanguageFlag", typeof(MeshFilter), typeof(MeshRenderer), typeof(VD_HudElementTextured));
 
 		// the language choice: a title and a flag button per language, in two rows, linked left and right
-		VD_HudText title = Child(root, "LanguageTitle", typeof(VD_HudText)).GetComponent<VD_HudText>();
+		VD_HudText title = Child(hud, "LanguageTitle", typeof(VD_HudText)).GetComponent<VD_HudText>();
 		title.positionOffsetY = 100f;
 		title.textID = "selectlanguage";
 		title.useCustomTextPack = true;
@@ -53,7 +53,7 @@ public static partial class BootScene
 		for (Language language = Language.English; language < Language.Error; language++)
 		{
 			int i = (int)language;
-			GameObject flag = Child(root, "Language" + language, typeof(MeshFilter), typeof(MeshRenderer), language == Language.Internet ? typeof(VD_HudButtonSelectLanguageWithNewContent) : typeof(VD_HudButtonSelectLanguage));
+			GameObject flag = Child(hud, "Language" + language, typeof(MeshFilter), typeof(MeshRenderer), language == Language.Internet ? typeof(VD_HudButtonSelectLanguageWithNewContent) : typeof(VD_HudButtonSelectLanguage));
 			flag.transform.localScale = new Vector3(56f, 36f, 1f);
 			VD_HudButtonSelectLanguage select = flag.GetComponent<VD_HudButtonSelectLanguage>();
 			select.language = language;
